@@ -1,0 +1,385 @@
+using UnityEngine;
+
+using System.Collections;
+
+[System.Serializable]
+[AddComponentMenu("Scripts/Noise/Sound Pitch")]
+[RequireComponent(typeof(AudioSource))]
+public class NoiseSndPitchIntensity : MonoBehaviour
+{
+	public float intensityMin = 0.5f;
+
+	public float intensityMax = 1;
+
+	public float speed = 50.0f;
+
+	public bool checkVol;
+
+	private float startPitch;
+
+	public void Start()
+	{
+		// Cached once so every later pitch is a multiple of the clip's original pitch rather than
+		// compounding on the last random value.
+		startPitch = audio.pitch;
+	}
+
+	public void Update()
+	{
+		// With checkVol set, near-silent sources (volume under 0.05) keep their last pitch instead
+		// of being retuned each frame.
+		if ((checkVol && (audio.volume < 0.05f)))
+		{
+			return;
+		}
+		// Lerp maps the random factor between intensityMin and intensityMax; with a factor of 0.5
+		// and the defaults, pitch becomes startPitch * 0.75.
+		audio.pitch = (startPitch * Mathf.Lerp(intensityMin, intensityMax, SmoothRandom.Get(speed)));
+	}
+
+	public void Main()
+	{
+	}
+}
+[System.Serializable]
+public class NoiseVertexAnimNoZ : MonoBehaviour
+{
+	public float scale = 1;
+
+	public float speed = 1;
+
+	public float randomness;
+
+	public bool recalculateNormals;
+
+	private Vector3[] baseVertices;
+
+	private Perlin noise;
+
+	private object realSpeed;
+
+	private Mesh mesh;
+
+	public void Start()
+	{
+		noise = new Perlin();
+		// Rolled once per instance so identical copies drift at different rates; for speed 1 and
+		// randomness 0.2 the result lies in 0.8 to 1.2.
+		realSpeed = UnityEngine.Random.Range((speed - randomness), (speed + randomness));
+		mesh = (Mesh)((MeshFilter)((Component)this).GetComponent(typeof(MeshFilter))).mesh;
+	}
+
+	public void Update()
+	{
+		// The unmodified mesh is captured on the first frame only, so each frame's noise is
+		// applied to the rest pose and does not accumulate.
+		if (((object)baseVertices == null))
+		{
+			baseVertices = mesh.vertices;
+		}
+		Vector3[] vertices = new Vector3[((System.Array)baseVertices).Length];
+		// The two fixed offsets give x and y separate noise fields; with one shared offset both
+		// axes would move identically.
+		float time = (Time.time * System.Convert.ToSingle(realSpeed)) + 0.1365143f;
+		float time2 = (Time.time * System.Convert.ToSingle(realSpeed)) + 1.21688f;
+		for (int i = 0; i < ((System.Array)vertices).Length; i++)
+		{
+			Vector3 vertex = baseVertices[i];
+			noise = new Perlin();
+			// Only x and y are displaced; z always keeps its base value.
+			vertex.x += ((float)(Perlin.Noise(time + vertex.x, time + vertex.y, time + vertex.z) * scale));
+			vertex.y += ((float)(Perlin.Noise(time2 + vertex.x, time2 + vertex.y, time2 + vertex.z) * scale));
+			vertices[i] = vertex;
+		}
+		if ((bool)mesh)
+		{
+			mesh.vertices = vertices;
+			if (recalculateNormals)
+			{
+				mesh.RecalculateNormals();
+			}
+			// Bounds are refreshed after moving vertices so culling and visibility callbacks see
+			// the displaced shape.
+			mesh.RecalculateBounds();
+			UnityEngine.Object.DontDestroyOnLoad(mesh);
+		}
+	}
+
+	/// <summary>
+	/// Updates pause while no camera sees the renderer, which freezes the mesh in its last shape
+	/// until it is visible again.
+	/// </summary>
+	public void OnBecameInvisible()
+	{
+		((Behaviour)this).enabled = false;
+	}
+
+	public void OnBecameVisible()
+	{
+		((Behaviour)this).enabled = true;
+	}
+
+	public void Main()
+	{
+	}
+}
+[System.Serializable]
+[RequireComponent(typeof(Rigidbody))]
+public class ClampVelocity : MonoBehaviour
+{
+	public Vector3 velocityClamp = new Vector3(10, 10, 10);
+
+	public void Update()
+	{
+		// Each axis is written back before the next is read, so the three clamps run one after
+		// another against the body's current velocity.
+		Vector3 velocity = rigidbody.velocity;
+		// Each component is held within plus or minus its clamp value; a negative clamp value
+		// gives Mathf.Clamp a min above its max.
+		velocity.x = Mathf.Clamp(rigidbody.velocity.x, (velocityClamp.x * -1), velocityClamp.x);
+		rigidbody.velocity = velocity;
+		velocity = rigidbody.velocity;
+		velocity.y = Mathf.Clamp(rigidbody.velocity.y, (velocityClamp.y * -1), velocityClamp.y);
+		rigidbody.velocity = velocity;
+		velocity = rigidbody.velocity;
+		velocity.z = Mathf.Clamp(rigidbody.velocity.z, (velocityClamp.z * -1), velocityClamp.z);
+		rigidbody.velocity = velocity;
+	}
+
+	public void Main()
+	{
+	}
+}
+[System.Serializable]
+public class SimpleRotatePhysics : MonoBehaviour
+{
+	public Vector3 speed = new Vector3(20, 15, 5);
+
+	public void Update()
+	{
+		// Torque is added every rendered frame, so the rotation speeds up with frame rate.
+		rigidbody.AddTorque((Vector3.forward * speed.x));
+	}
+
+	public void Main()
+	{
+	}
+}
+[System.Serializable]
+public class SoundOnCollision : MonoBehaviour
+{
+	public AudioClip collisionSnd;
+
+	public float clipVol = 0.25f;
+
+	public void OnCollisionExit()
+	{
+		// Without the global manager, as when a scene runs on its own, the sound is skipped.
+		if ((bool)Globals.instance)
+		{
+			Globals.soundMgr.PlayClipAtPointCustom(collisionSnd, ((Component)this).gameObject, clipVol, true);
+		}
+	}
+
+	public void Main()
+	{
+	}
+}
+[System.Serializable]
+public class CreditsSrc : MonoBehaviour
+{
+	public void Start()
+	{
+		Globals.guiMgr.SetGuiState(11);
+		GUIMgr.guiCreditsSrc.SetGuiVisible(true);
+	}
+
+	public void Main()
+	{
+	}
+}
+[System.Serializable]
+public class DemoSrc : MonoBehaviour
+{
+	public void Main()
+	{
+	}
+}
+[System.Serializable]
+public class AnglePad : MonoBehaviour
+{
+	public float duration = 0.25f;
+
+	public bool rotateOnContact;
+
+	public bool rotateQuarter;
+
+	private bool isFlipping;
+
+	public void OnCollisionEnter(Collision col)
+	{
+		if (rotateOnContact)
+		{
+			string tag = col.collider.gameObject.tag;
+			if (tag == "Player")
+			{
+				StartCoroutine_Auto(FlipAround());
+			}
+		}
+	}
+
+	public IEnumerator FlipAround()
+	{
+		// A second contact while a flip is underway is ignored.
+		if (isFlipping)
+		{
+			yield break;
+		}
+		isFlipping = true;
+		// The flip starts a quarter second after contact.
+		yield return new WaitForSeconds(0.25f);
+		Globals.soundMgr.GetPlayerSounds().PlaySound("flip");
+		Transform pos = ((Component)this).transform.parent;
+		Quaternion startRot = pos.rotation;
+		Quaternion endRot = new Quaternion();
+		if (rotateQuarter)
+		{
+			// rotateQuarter faces the parent along its old left, a 90 degree turn; otherwise it
+			// faces backwards, a 180 degree turn.
+			endRot = Quaternion.LookRotation(pos.right * -1);
+		}
+		else
+		{
+			endRot = Quaternion.LookRotation(pos.forward * -1);
+		}
+		Globals.gameUtils.StartCoroutine_Auto(Globals.gameUtils.RotateLerp(((Component)this).transform.parent, startRot, endRot, duration));
+		// The flag is cleared as soon as the rotation coroutine is launched, not when it finishes,
+		// so a contact during the turn can start another flip.
+		isFlipping = false;
+	}
+
+	public void OnDrawGizmos()
+	{
+		Gizmos.color = new Color(1, 0.5f, 0.5f);
+		Vector3 direction = ((Component)this).transform.TransformDirection(Vector3.up) * 8;
+		Gizmos.DrawRay(((Component)this).transform.position, direction);
+		Gizmos.color = Color.red;
+		Vector3 shootLoc = ((Component)this).transform.position + ((Component)this).transform.up * 8;
+		Vector3 shootDir = ((Component)this).transform.forward * 4;
+		Gizmos.DrawRay(shootLoc, shootDir);
+	}
+
+	public void Main()
+	{
+	}
+}
+[System.Serializable]
+public class ChangeGoalTextOnCollision : MonoBehaviour
+{
+	public string newGoalText;
+
+	public bool momentary = true;
+
+	public float momentaryTime = 6.0f;
+
+	public bool updateLevelInfo;
+
+	private float lastContactTime;
+
+	private bool momentaryTimeActive;
+
+	private LevelInfo activeLevelInfo;
+
+	private bool allow = true;
+
+	public void Start()
+	{
+		if (newGoalText == null)
+		{
+			Debug.Log(Time.time.ToString("f2") + ", You forgot to change the newGoalText value! Doh!");
+		}
+		if ((bool)Globals.instance)
+		{
+			activeLevelInfo = SceneMgr.gameplaySrc.GetActiveLevelInfo();
+		}
+	}
+
+	public void Update()
+	{
+		// A momentary text reverts momentaryTime seconds after the last contact or exit, and only
+		// if no other source has replaced it in the meantime.
+		if ((momentary && (Time.time > (lastContactTime + momentaryTime))) && momentaryTimeActive)
+		{
+			if (GUIMgr.guiGameplaySrc.GetGuiGoalTextRef() == this.newGoalText)
+			{
+				GUIMgr.guiGameplaySrc.SetGuiGoalText(SceneMgr.gameplaySrc.GetActiveLevelInfo().GetGoalText());
+			}
+			this.momentaryTimeActive = false;
+		}
+	}
+
+	public void OnCollisionEnter(Collision col)
+	{
+		if (((Behaviour)this).enabled)
+		{
+			string tag = col.collider.gameObject.tag;
+			if (allow)
+			{
+				// Non-momentary text is set once and stays; repeated contacts while it is shown do
+				// nothing.
+				if (((tag == "Player") && (GUIMgr.guiGameplaySrc.GetGuiGoalTextRef() != newGoalText)) && !momentary)
+				{
+					GUIMgr.guiGameplaySrc.SetGuiGoalText(newGoalText);
+					if (updateLevelInfo)
+					{
+						SceneMgr.gameplaySrc.GetActiveLevelInfo().SetGoalText(newGoalText);
+					}
+				}
+				else
+				{
+					if ((tag == "Player") && momentary)
+					{
+						momentaryTimeActive = true;
+						// Each momentary contact restarts the revert timer.
+						lastContactTime = Time.time;
+						if (GUIMgr.guiGameplaySrc.GetGuiGoalTextRef() != this.newGoalText)
+						{
+							GUIMgr.guiGameplaySrc.SetGuiGoalText(newGoalText);
+						}
+						if (updateLevelInfo)
+						{
+							SceneMgr.gameplaySrc.GetActiveLevelInfo().SetGoalText(newGoalText);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public void OnCollisionExit()
+	{
+		// The countdown is measured from when the player leaves, so standing on the object keeps
+		// the text up.
+		lastContactTime = Time.time;
+	}
+
+	public void UpdateNewGoalText(string evenNewerGoalText)
+	{
+		newGoalText = evenNewerGoalText;
+	}
+
+	public IEnumerator SetAllow(bool state)
+	{
+		if (allow != state)
+		{
+			// A change of state takes effect one second later; a request matching the current
+			// state does nothing.
+			yield return new WaitForSeconds(1);
+			allow = state;
+		}
+	}
+
+	public void Main()
+	{
+	}
+}

@@ -1,0 +1,636 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+using Array = UnityScript.Lang.Array;
+
+[Serializable]
+public class GuiOptionsSrc : MonoBehaviour
+{
+	public string[] guiLanguagesStr;
+	private Rect guiOptionsWindowRect;
+	private Array guiLanguagesBool = new Array();
+	private int guiLanguageSelected;
+	private Array guiQualitiesStr = new Array();
+	private Array guiQualitiesBool = new Array();
+	private int guiQualitySelected;
+	private GUISkin guiSkin;
+	private Vector2 scrollPositionLanguage = Vector2.zero;
+	private Vector2 scrollPositionQuality = Vector2.zero;
+	private float guiEffectsVolume = 0.5f;
+	private float guiMusicVolume = 0.5f;
+	private bool guiCompanionCubeBool = false;
+	private float guiMouseStrength = 0.5f;
+	private int guiScreenResIndex = 1;
+	private int guiScreenResPre;
+	private int guiScreenResIndexStart = 1;
+	private int guiScreenResPost;
+	private bool guiFullScreenBool = false;
+	private bool guiFullScreenBoolPre;
+	private bool guiFullScreenBoolStart;
+	private bool guiFullScreenBoolPost;
+	private float guiAlpha;
+	private float guiAlphaChangeRate = 0.5f;
+	private bool guiVisible;
+	private int guiOptionsReturn;
+	private bool userOK;
+	private bool isApply;
+	private bool isApplying;
+
+	public void Awake()
+	{
+		this.guiSkin = Globals.guiMgr.GetGuiSkin();
+		int num = 0;
+		string[] array = this.guiLanguagesStr;
+		int i = array.Length;
+		while (num < i)
+		{
+			// One flag per language string. The indexes must match guiLanguagesStr for the loop in
+			// GuiOptionsWindow.
+			this.guiLanguagesBool.Add(false);
+			num++;
+		}
+		// The quality labels are built first so the flag list gets one entry per label, which is
+		// six.
+		this.UpdateQualityStrs();
+		System.Collections.IEnumerator enumerator = this.guiQualitiesStr.GetEnumerator();
+		try
+		{
+			while (enumerator.MoveNext())
+			{
+				object obj = enumerator.Current;
+				this.guiQualitiesBool.Add(false);
+			}
+		}
+		finally
+		{
+			IDisposable disposable;
+			if ((disposable = (enumerator as IDisposable)) != null)
+			{
+				disposable.Dispose();
+			}
+		}
+	}
+
+	public void UserInput(bool state)
+	{
+		if (state)
+		{
+			this.userOK = true;
+		}
+	}
+
+	public void OnEnable()
+	{
+		bool flag = true;
+		this.isApply = false;
+		this.guiOptionsWindowRect = Globals.guiMgr.GetGuiWindowRect();
+		this.guiLanguageSelected = (int)Globals.instance.GetCurrentLangPref();
+		// The quality list runs in the opposite order to the quality level pref, so row = 5 -
+		// level. For example, pref 5 is row 0 and pref 0 is row 5. UpdateBoxValue writes back with
+		// the same 5 - row mapping.
+		this.guiQualitySelected = 5 - Globals.instance.GetCurrentQualityLevelPref();
+		this.guiEffectsVolume = Globals.instance.GetCurrentEffectsVolumePref();
+		this.guiMusicVolume = Globals.instance.GetCurrentMusicVolumePref();
+		// Any value other than 0 or 1 leaves the toggle as it was.
+		int num = Globals.instance.GetCurrentEnableCompanionPref();
+		if (num == 0)
+		{
+			this.guiCompanionCubeBool = false;
+		}
+		else if (num == 1)
+		{
+			this.guiCompanionCubeBool = true;
+		}
+		this.guiFullScreenBoolStart = Screen.fullScreen;
+		bool fullScreen = Screen.fullScreen;
+		if (!fullScreen)
+		{
+			this.guiFullScreenBool = false;
+		}
+		else if (fullScreen == flag)
+		{
+			this.guiFullScreenBool = true;
+		}
+		this.guiMouseStrength = Globals.instance.GetCurrentInputSensitivityPref();
+		this.guiScreenResIndex = Globals.instance.GetCurrentScreenResIndexPref();
+		// This is the resolution that was last applied. Apply stays offered only while the slider
+		// or the fullscreen toggle differs from these start values.
+		this.guiScreenResIndexStart = this.guiScreenResIndex;
+		this.userOK = false;
+		// Alpha starts at 0 on every enable so the window fades in again.
+		this.guiAlpha = 0f;
+		if (this.guiVisible != flag)
+		{
+			this.guiVisible = true;
+		}
+	}
+
+	public void OnDisable()
+	{
+		if (this.guiVisible)
+		{
+			this.guiVisible = false;
+		}
+		this.userOK = false;
+	}
+
+	public void OnGUI()
+	{
+		this.DoGuiVisibility();
+		GUI.skin = this.guiSkin;
+		// The window rect is clamped before drawing, and the rect returned after any drag is
+		// clamped again so the stored position stays on screen. The second call's return value is
+		// unused; it runs for the SetGuiWindowRect it performs.
+		this.guiOptionsWindowRect = GUI.Window(0, this.DoWindowOffscreenCheck(this.guiOptionsWindowRect), new GUI.WindowFunction(id => this.GuiOptionsWindow()), StringMgr.Get(Local.SYS_OPTIONS_HEADER), "window");
+		this.DoWindowOffscreenCheck(this.guiOptionsWindowRect);
+	}
+
+	public void GuiOptionsWindow()
+	{
+		GUILayout.BeginVertical(new GUILayoutOption[0]);
+		GUILayout.Space((float)3);
+		GUILayout.Label(StringMgr.Get(Local.WD_HEADER), "papyrus_black", new GUILayoutOption[0]);
+		GUILayout.Space((float)5);
+		GUILayout.EndVertical();
+		GUILayout.Space((float)6);
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.BeginVertical(new GUILayoutOption[]
+		{
+			GUILayout.Width(this.guiOptionsWindowRect.width * 0.42f)
+		});
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.SYS_OPTIONS_VOLUME_EFFECTS), new GUILayoutOption[0]);
+		GUILayout.Label(this.GetRelativeValue(this.guiEffectsVolume, 0f, 1f), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.FlexibleSpace();
+		GUILayout.EndHorizontal();
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Space((float)32);
+		// The old value is compared with the slider result so the pref is written only when the
+		// value changes, not on every OnGUI pass.
+		float num = this.guiEffectsVolume;
+		this.guiEffectsVolume = GUILayout.HorizontalSlider(this.guiEffectsVolume, 0f, 1f, new GUILayoutOption[0]);
+		float num2 = this.guiEffectsVolume;
+		if (num != num2)
+		{
+			Globals.instance.StartCoroutine_Auto(Globals.instance.SetEffectsVolumePref(this.guiEffectsVolume));
+		}
+		GUILayout.Space((float)32);
+		GUILayout.EndHorizontal();
+		GUILayout.Space((float)8);
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.SYS_OPTIONS_VOLUME_MUSIC), new GUILayoutOption[0]);
+		GUILayout.Label(this.GetRelativeValue(this.guiMusicVolume, 0f, 1f), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.FlexibleSpace();
+		GUILayout.EndHorizontal();
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Space((float)32);
+		float num3 = this.guiMusicVolume;
+		this.guiMusicVolume = GUILayout.HorizontalSlider(this.guiMusicVolume, 0f, 1f, new GUILayoutOption[0]);
+		float num4 = this.guiMusicVolume;
+		if (num3 != num4)
+		{
+			Globals.instance.StartCoroutine_Auto(Globals.instance.SetMusicVolumePref(this.guiMusicVolume));
+		}
+		GUILayout.Space((float)32);
+		GUILayout.EndHorizontal();
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.FlexibleSpace();
+		if (Globals.instance.GetLicensePref() == 0)
+		{
+			GUILayout.Label(StringMgr.Get(Local.SYS_LICENSE_INDIE), new GUILayoutOption[0]);
+		}
+		GUILayout.FlexibleSpace();
+		GUILayout.EndHorizontal();
+		GUILayout.FlexibleSpace();
+		GUILayout.Label(StringMgr.Get(Local.SYS_LANG_HEADER), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.BeginVertical("box", new GUILayoutOption[0]);
+		this.scrollPositionLanguage = GUILayout.BeginScrollView(this.scrollPositionLanguage, new GUILayoutOption[0]);
+		int num5 = 0;
+		while (num5 < this.guiLanguagesStr.Length)
+		{
+			// This works as a radio group. When a different row is ticked, UpdateBoxValue clears
+			// all rows and selects it. When the selected row is clicked off, it is ticked again
+			// here, so exactly one row always stays on.
+			this.guiLanguagesBool[num5] = this.PopulateBox(this.guiLanguagesStr, this.guiLanguagesBool, num5);
+			if (RuntimeServices.ToBool(this.guiLanguagesBool[num5]) && this.guiLanguageSelected != num5)
+			{
+				this.UpdateBoxValue("guiLanguagesBool", num5);
+			}
+			else if (this.guiLanguageSelected == num5 && !RuntimeServices.ToBool(this.guiLanguagesBool[num5]))
+			{
+				this.guiLanguagesBool[num5] = true;
+			}
+			num5++;
+		}
+		GUILayout.EndScrollView();
+		GUILayout.EndVertical();
+		GUILayout.Space((float)4);
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.FlexibleSpace();
+		bool flag = this.guiCompanionCubeBool;
+		this.guiCompanionCubeBool = GUILayout.Toggle(this.guiCompanionCubeBool, StringMgr.Get(Local.SYS_OPT_COMPANION) + " <3", new GUILayoutOption[0]);
+		bool flag2 = this.guiCompanionCubeBool;
+		if (flag2 != flag)
+		{
+			Globals.instance.StartCoroutine_Auto(Globals.instance.SetEnableCompanionPref(this.guiCompanionCubeBool));
+			if (SceneMgr.mainMenuSrc.enabled)
+			{
+				SceneMgr.mainMenuSrc.SetCompanionMREnabled(this.guiCompanionCubeBool);
+			}
+		}
+		GUILayout.FlexibleSpace();
+		GUILayout.EndHorizontal();
+		GUILayout.EndVertical();
+		GUILayout.BeginVertical(new GUILayoutOption[]
+		{
+			GUILayout.Width(this.guiOptionsWindowRect.width * 0.48f)
+		});
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.SYS_OPT_INPUT_SENSITIVITY), new GUILayoutOption[0]);
+		GUILayout.Label(this.GetRelativeValue(this.guiMouseStrength, 0.25f, 1.5f), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.FlexibleSpace();
+		GUILayout.EndHorizontal();
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Space((float)32);
+		float num6 = this.guiMouseStrength;
+		this.guiMouseStrength = GUILayout.HorizontalSlider(this.guiMouseStrength, 0.25f, 1.5f, new GUILayoutOption[0]);
+		float num7 = this.guiMouseStrength;
+		if (num6 != num7)
+		{
+			Globals.instance.StartCoroutine_Auto(Globals.instance.SetInputSensitivityPref(this.guiMouseStrength));
+		}
+		GUILayout.Space((float)32);
+		GUILayout.EndHorizontal();
+		GUILayout.Space((float)8);
+		if (!Globals.instance.GetIsWebPlayer())
+		{
+			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.SYS_OPT_SCREEN_RESOLUTION), new GUILayoutOption[0]);
+			GUILayout.Label(this.GetResolutionValue(this.guiScreenResIndex), "arial_small_left_black", new GUILayoutOption[0]);
+			GUILayout.FlexibleSpace();
+			GUILayout.EndHorizontal();
+			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.Space((float)32);
+			this.guiScreenResPre = this.guiScreenResIndex;
+			// The slider returns a float, and the cast truncates it to an index in the range 0 to
+			// the number of resolutions minus 1.
+			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider((float)this.guiScreenResIndex, 0f, (float)(Globals.instance.GetAvailableScreenRes().Length - 1), new GUILayoutOption[0]);
+			this.guiScreenResPost = this.guiScreenResIndex;
+			// Moving the slider turns on Apply. Moving it back to the start index clears Apply,
+			// but only if fullscreen also matches its start value.
+			if (this.guiScreenResPre != this.guiScreenResPost && !this.isApply)
+			{
+				this.isApply = true;
+			}
+			else if (this.isApply && this.guiScreenResPost == this.guiScreenResIndexStart && this.guiFullScreenBool == this.guiFullScreenBoolStart)
+			{
+				this.isApply = false;
+			}
+			GUILayout.Space((float)32);
+			GUILayout.EndHorizontal();
+		}
+		else
+		{
+			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.SYS_OPT_SCREEN_RESOLUTION), new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.SYS_NOT_AVAILABLE), "arial_small_left_black", new GUILayoutOption[0]);
+			GUILayout.FlexibleSpace();
+			GUILayout.EndHorizontal();
+			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.Space((float)32);
+			// With min and max both 0, the slider is pinned and cannot change the index.
+			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider((float)this.guiScreenResIndex, 0f, 0f, new GUILayoutOption[0]);
+			GUILayout.Space((float)32);
+			GUILayout.EndHorizontal();
+		}
+		GUILayout.Space((float)2);
+		GUILayout.Label(StringMgr.Get(Local.SYS_OPT_GRAPHIC_QUALITY), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.BeginVertical("box", new GUILayoutOption[0]);
+		this.scrollPositionQuality = GUILayout.BeginScrollView(this.scrollPositionQuality, new GUILayoutOption[0]);
+		num5 = 0;
+		while (num5 < this.guiQualitiesStr.length)
+		{
+			this.guiQualitiesBool[num5] = this.PopulateBox(this.guiQualitiesStr, this.guiQualitiesBool, num5);
+			if (RuntimeServices.ToBool(this.guiQualitiesBool[num5]) && this.guiQualitySelected != num5)
+			{
+				this.UpdateBoxValue("guiQualitiesBool", num5);
+			}
+			else if (this.guiQualitySelected == num5 && !RuntimeServices.ToBool(this.guiQualitiesBool[num5]))
+			{
+				this.guiQualitiesBool[num5] = true;
+			}
+			num5++;
+		}
+		GUILayout.EndScrollView();
+		GUILayout.EndVertical();
+		GUILayout.Space((float)4);
+		if (!Globals.instance.GetIsWebPlayer())
+		{
+			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.FlexibleSpace();
+			this.guiFullScreenBoolPre = this.guiFullScreenBool;
+			this.guiFullScreenBool = GUILayout.Toggle(this.guiFullScreenBool, StringMgr.Get(Local.SYS_OPT_FULLSCREEN), new GUILayoutOption[0]);
+			this.guiFullScreenBoolPost = this.guiFullScreenBool;
+			// This mirrors the resolution check. A toggle change turns on Apply, and Apply is
+			// cleared once both settings match the applied state again.
+			if (this.guiFullScreenBoolPre != this.guiFullScreenBoolPost)
+			{
+				this.isApply = true;
+			}
+			else if (this.isApply && this.guiScreenResPost == this.guiScreenResIndexStart && this.guiFullScreenBoolPost == this.guiFullScreenBoolStart)
+			{
+				this.isApply = false;
+			}
+			GUILayout.FlexibleSpace();
+			GUILayout.EndHorizontal();
+		}
+		else
+		{
+			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.FlexibleSpace();
+			GUILayout.Label(StringMgr.Get(Local.SYS_OPT_FULLSCREEN) + " " + StringMgr.Get(Local.SYS_NOT_AVAILABLE), new GUILayoutOption[0]);
+			GUILayout.FlexibleSpace();
+			GUILayout.EndHorizontal();
+		}
+		GUILayout.EndVertical();
+		GUILayout.EndHorizontal();
+		GUILayout.Space((float)16);
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.FlexibleSpace();
+		// The button is drawn only while Apply is pending, so resolution and fullscreen never
+		// change without an explicit click.
+		if (this.isApply && GUILayout.Button(StringMgr.Get(Local.SYS_APPLY), new GUILayoutOption[0]))
+		{
+			this.StartCoroutine_Auto(this.DoApply());
+		}
+		// userOK lets confirming input from outside the window close it the same way the button
+		// does. It is cleared at once so it fires a single time.
+		if (GUILayout.Button(StringMgr.Get(Local.SYS_CLOSE), new GUILayoutOption[0]) || this.userOK)
+		{
+			this.userOK = false;
+			// The GUI state returned to depends on whether gameplay is paused. In both cases the
+			// mouse strength is re-read so the sensitivity slider takes effect.
+			if (SceneMgr.gameplaySrc.GetIsPaused())
+			{
+				Globals.guiMgr.SetGuiState(4);
+				GUIMgr.guiGameplaySrc.UpdateStrings();
+				Globals.inputMgr.UpdateMouseStrength();
+			}
+			else
+			{
+				Globals.guiMgr.SetGuiState(2);
+				Globals.inputMgr.UpdateMouseStrength();
+			}
+		}
+		GUILayout.Space((float)4);
+		GUILayout.EndHorizontal();
+		GUILayout.Space((float)8);
+		// Dragging is blocked while an apply is running, so the centring in DoWindowOffscreenCheck
+		// is not fought by the user.
+		if (!this.isApplying)
+		{
+			GUI.DragWindow();
+		}
+	}
+
+	public bool PopulateBox(Array arrayStr, Array arrayValue, int arrayIndex)
+	{
+		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		if (RuntimeServices.EqualityOperator(arrayStr[arrayIndex], this.guiLanguageSelected))
+		{
+			UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
+			{
+				arrayStr[arrayIndex],
+				"arial_small_left_black"
+			}, typeof(MonoBehaviour));
+		}
+		else
+		{
+			UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
+			{
+				arrayStr[arrayIndex]
+			}, typeof(MonoBehaviour));
+		}
+		GUILayout.FlexibleSpace();
+		bool result = GUILayout.Toggle(RuntimeServices.UnboxBoolean(arrayValue[arrayIndex]), string.Empty, "radio", new GUILayoutOption[0]);
+		GUILayout.EndHorizontal();
+		return result;
+	}
+
+	public void UpdateBoxValue(string arrayAsString, int selected)
+	{
+		string text = arrayAsString;
+		if (text != null)
+		{
+			if (!(text == "guiLanguagesBool"))
+			{
+				if (!(text == "guiQualitiesBool"))
+				{
+				}
+				else if (this.guiQualitySelected != selected)
+				{
+					System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.guiQualitiesBool);
+					try
+					{
+						while (enumerator.MoveNext())
+						{
+							bool value = RuntimeServices.UnboxBoolean(enumerator.Current);
+							value = false;
+							UnityRuntimeServices.Update(enumerator, value);
+						}
+					}
+					finally
+					{
+						IDisposable disposable;
+						if ((disposable = (enumerator as IDisposable)) != null)
+						{
+							disposable.Dispose();
+						}
+					}
+					this.guiQualitySelected = selected;
+					this.guiQualitiesBool[selected] = true;
+					Globals.instance.StartCoroutine_Auto(Globals.instance.SetQualityLevelPref(5 - this.guiQualitySelected));
+				}
+			}
+			else if (this.guiLanguageSelected != selected)
+			{
+				System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(this.guiLanguagesBool);
+				try
+				{
+					while (enumerator2.MoveNext())
+					{
+						bool value2 = RuntimeServices.UnboxBoolean(enumerator2.Current);
+						value2 = false;
+						UnityRuntimeServices.Update(enumerator2, value2);
+					}
+				}
+				finally
+				{
+					IDisposable disposable2;
+					if ((disposable2 = (enumerator2 as IDisposable)) != null)
+					{
+						disposable2.Dispose();
+					}
+				}
+				this.guiLanguageSelected = selected;
+				this.guiLanguagesBool[selected] = true;
+				Globals.instance.StartCoroutine_Auto(Globals.instance.SetLangPref(selected));
+				// The quality labels are rebuilt in the new language. The list always holds six
+				// entries, so guiQualitiesBool stays aligned with it.
+				this.UpdateQualityStrs();
+			}
+		}
+	}
+
+	/// <summary>
+	/// This maps a slider value to a word using fractions of the range width. For 0 to 1: below
+	/// 0.01 gives Min, below 0.44 Low, below 0.77 Medium, below 0.99 High, and above 0.99 Max. A
+	/// value of exactly 0.99 returns null. For 0.25 to 1.5 the width is 1.25, so Low starts at
+	/// 0.0125 and Medium at 0.55.
+	/// </summary>
+	public string GetRelativeValue(float baseValue, float minValue, float maxValue)
+	{
+		string result = null;
+		if (baseValue < (maxValue - minValue) * 0.01f)
+		{
+			result = StringMgr.Get(Local.SYS_OPT_MIN);
+		}
+		else if (baseValue < (maxValue - minValue) * 0.44f)
+		{
+			result = StringMgr.Get(Local.SYS_OPT_LOW);
+		}
+		else if (baseValue < (maxValue - minValue) * 0.77f)
+		{
+			result = StringMgr.Get(Local.SYS_OPT_MEDIUM);
+		}
+		else if (baseValue < maxValue * 0.99f)
+		{
+			result = StringMgr.Get(Local.SYS_OPT_HIGH);
+		}
+		else if (baseValue > maxValue * 0.99f)
+		{
+			result = StringMgr.Get(Local.SYS_OPT_MAX);
+		}
+		return result;
+	}
+
+	public string GetResolutionValue(int baseValue)
+	{
+		string result = null;
+		// An index past the end of the list shows "not available" instead of indexing out of
+		// range.
+		if (Globals.instance.GetAvailableScreenRes().Length >= baseValue + 1)
+		{
+			Resolution[] arg1 = Globals.instance.GetAvailableScreenRes();
+			string arg = arg1[RuntimeServices.NormalizeArrayIndex(arg1, baseValue)].width.ToString() + "x";
+			Resolution[] arg2 = Globals.instance.GetAvailableScreenRes();
+			result = arg + arg2[RuntimeServices.NormalizeArrayIndex(arg2, baseValue)].height;
+		}
+		else
+		{
+			result = StringMgr.Get(Local.SYS_NOT_AVAILABLE);
+		}
+		return result;
+	}
+
+	public System.Collections.IEnumerator DoApply()
+	{
+		if (this.isApply)
+		{
+			this.isApplying = true;
+			// The start values are updated after applying so later comparisons are made against
+			// what is now in effect.
+			if (this.guiScreenResPost != this.guiScreenResIndexStart)
+			{
+				Globals.instance.SetCurrentScreenResIndexPref(this.guiScreenResIndex);
+				this.guiScreenResIndexStart = this.guiScreenResIndex;
+			}
+			// Fullscreen is changed by requesting the inverse of the current screen state, and
+			// only when it differs from the toggle.
+			if (this.guiFullScreenBool != Screen.fullScreen)
+			{
+				Globals.instance.StartCoroutine_Auto(Globals.instance.SetFullScreenPref(!Screen.fullScreen));
+			}
+			this.isApply = false;
+			this.isApplying = false;
+			// Screen.fullScreen is read after a short wait so the start value reflects the switch
+			// rather than the old state.
+			yield return new WaitForSeconds(0.25f);
+			this.guiFullScreenBoolStart = Screen.fullScreen;
+		}
+		yield break;
+	}
+
+	public Rect DoWindowOffscreenCheck(Rect windowRect)
+	{
+		if (this.isApplying)
+		{
+			// While applying, the window is recentred because the screen size may be changing. The
+			// clamp below then keeps it fully on screen.
+			windowRect.x = (float)Screen.width * 0.5f - windowRect.width * 0.5f;
+			windowRect.y = (float)Screen.height * 0.5f - windowRect.height * 0.5f;
+		}
+		windowRect.x = Mathf.Clamp(windowRect.x, 0f, (float)Screen.width - windowRect.width);
+		windowRect.y = Mathf.Clamp(windowRect.y, 0f, (float)Screen.height - windowRect.height);
+		Globals.guiMgr.SetGuiWindowRect(windowRect);
+		return windowRect;
+	}
+
+	public void DoCenterWindow(Rect windowRect)
+	{
+		windowRect.x = (float)Screen.width * 0.5f - windowRect.width * 0.5f;
+		windowRect.y = (float)Screen.height * 0.5f - windowRect.height * 0.5f;
+	}
+
+	public void UpdateQualityStrs()
+	{
+		this.guiQualitiesStr.Clear();
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_PERFORMANCE));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_SPEEDY));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_BALANCED));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_GOOD));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_BEAUTIFUL));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_FANTASTIC));
+	}
+
+	public void SetGuiVisible(bool state)
+	{
+		if (this.guiVisible != state)
+		{
+			this.guiVisible = state;
+		}
+	}
+
+	public void SetGuiColorAlpha(float newColorAlpha)
+	{
+		Color color = GUI.color;
+		color.a = newColorAlpha;
+		GUI.color = color;
+	}
+
+	public void SetGuiOptionsReturn(int state)
+	{
+		this.guiOptionsReturn = state;
+	}
+
+	/// <summary>
+	/// This fades the window alpha at guiAlphaChangeRate per second; 0.5 gives two seconds from 0
+	/// to full. It uses real delta time, not game time.
+	/// </summary>
+	public void DoGuiVisibility()
+	{
+		float realDeltaTime = GameTimeMgr.GetRealDeltaTime();
+		if (this.guiVisible)
+		{
+			this.guiAlpha = Mathf.Min(this.guiAlpha + this.guiAlphaChangeRate * realDeltaTime, 1f);
+		}
+		else
+		{
+			this.guiAlpha = Mathf.Max(this.guiAlpha - this.guiAlphaChangeRate * realDeltaTime, 0f);
+		}
+		Color color = GUI.color;
+		color.a = this.guiAlpha;
+		GUI.color = color;
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class LangSelectSrc : MonoBehaviour 
+{
+	public LangSelectSrc () {}
+	/// <summary>
+	/// Unity calls Start once on the first frame; it switches GUI state before showing the language
+	/// menu.
+	/// </summary>
+	public void  Start (){
+		Globals.guiMgr.SetGuiState((int)GUIState.GUI_LangSelectMenu);            
+		GUIMgr.guiLangSelectSrc.SetGuiVisible(true);
+	}
+	public void  Main (){}
+}

@@ -1,0 +1,341 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[Serializable]
+public class SoundMgr : MonoBehaviour
+{
+	public AudioClip splashIntroSnd;
+	public AudioClip squeakSnd;
+	public AudioClip jumpASnd;
+	public AudioClip jumpBSnd;
+	public AudioClip whistleSnd;
+	public string musicDirUrl = "music/";
+	public float musicPreload = 0.3f;
+	public bool playerSoundsEnabled = true;
+	public bool musicEnabled = true;
+	public AudioClip[] preloadedMusicClips;
+	private Transform cloneParentTR;
+	private PlayerSounds playerSounds;
+	private GameObject musicPlayerObj;
+	private AudioSource musicPlayer;
+	private WWW currentMusicURL;
+	private String currentMusicTrackName;
+	private String musicName;
+	private float musicVolPreLerp;
+	private float musicVolReduced;
+	private bool isMusicVolLerping = false;
+	private UnityScript.Lang.Array downloadedMusicClips = new UnityScript.Lang.Array();
+	private bool isMusicReady;
+	private int musicInternalSource = -1;
+	
+	public void Awake()
+	{
+	}
+	
+	public void OnApplicationPause( bool state )
+	{
+	}
+	
+	public void Start()
+	{
+		AudioListener.pause = false;
+		AudioListener.volume = 1f;
+		if ( !(bool)cloneParentTR )
+		{
+			cloneParentTR = Globals.cloneParentTR;
+		}
+		if ( !(bool)musicPlayer )
+		{
+			musicPlayerObj = GameObject.FindWithTag( "MusicPlayer" );
+			musicPlayer = ( AudioSource )musicPlayerObj.GetComponent( typeof( AudioSource ) );
+		}
+	}
+	
+	public void OnDisable()
+	{
+		if ( (bool)musicPlayer && isMusicVolLerping )
+		{
+			musicPlayer.volume = musicVolPreLerp;
+			isMusicVolLerping = false;
+		}
+	}
+	
+	public  void PlayGuiSound( string clip )
+	{
+		switch ( clip )
+		{
+			case "splashIntro":
+			{
+				PlayClipAtPointCustom( splashIntroSnd, Globals.mainCam.gameObject, 1f, true );
+				break;
+			}
+			case "squeakSnd":
+			{
+				PlayClipAtPointCustom( squeakSnd, Globals.mainCam.gameObject, 0.5f, true );
+				break;
+			}
+			case "jumpASnd":
+			{
+				PlayClipAtPointCustom( jumpASnd, Globals.mainCam.gameObject, 0.5f, true );
+				break;
+			}
+			case "jumpBSnd":
+			{
+				PlayClipAtPointCustom( jumpBSnd, Globals.mainCam.gameObject, 0.5f, true );
+				break;
+			}
+			case "whistleSnd":
+			{
+				PlayClipAtPointCustom( whistleSnd, Globals.mainCam.gameObject, 0.75f, true );
+				break;
+			}
+		}
+	}
+	
+	public  AudioSource PlayClipAtPointCustom( AudioClip clip, GameObject clipPosition, float clipVolume, bool posAsParent )
+	{
+		AudioSource r = default(AudioSource);
+		if ( (bool)clip )
+		{
+			GameObject gameObject = new GameObject( "PlayClipAtPointVol" );
+			gameObject.transform.position = clipPosition.transform.position;
+			if ( posAsParent )
+			{
+				gameObject.transform.parent = clipPosition.transform;
+			}
+			else
+			{
+				gameObject.transform.parent = cloneParentTR;
+			}
+			AudioSource audioSource = ( AudioSource )gameObject.AddComponent( typeof( AudioSource ) );
+			audioSource.clip = clip;
+			float currentEffectsVolumePref = Globals.instance.GetCurrentEffectsVolumePref();
+			audioSource.volume = clipVolume * currentEffectsVolumePref;
+			audioSource.Play();
+			UnityEngine.Object.Destroy( gameObject, clip.length );
+			r = audioSource;
+		}
+		return r;
+	}
+	
+	public  IEnumerator DownloadPlayMusic( String newMusicName )
+	{
+		musicInternalSource = -1;
+		musicPlayer.clip = null;
+		if ( !( Globals.instance.GetCurrentMusicVolumePref() > 0.02f ) || !musicEnabled )
+		{
+			yield break;
+		}
+		musicName = newMusicName;
+		currentMusicTrackName = newMusicName;
+		if ( !(bool)musicPlayer.clip )
+		{
+			AudioClip[] iteratorForPreloadedMusicClips = preloadedMusicClips;
+			int iteratorForIterator = iteratorForPreloadedMusicClips.Length;
+			for ( int iterator = 0; iterator < iteratorForIterator; iterator++ )
+			{
+				if ( iteratorForPreloadedMusicClips[iterator].name == currentMusicTrackName )
+				{
+					musicPlayer.clip = iteratorForPreloadedMusicClips[iterator];
+					musicInternalSource = 0;
+				}
+				yield return null;
+			}
+		}
+		if ( !(bool)musicPlayer.clip )
+		{
+			foreach ( object downloadedClip in downloadedMusicClips )
+			{
+				AudioClip cachedMusicClip = ( AudioClip )downloadedClip;
+				if ( cachedMusicClip.name == currentMusicTrackName )
+				{
+					musicPlayer.clip = cachedMusicClip;
+					musicInternalSource = 1;
+				}
+				yield return null;
+			}
+		}
+		if ( !(bool)musicPlayer.clip )
+		{
+			currentMusicTrackName = RuntimeServices.op_Addition( currentMusicTrackName.Replace( " ", "%20" ), ".ogg" );
+			currentMusicURL = new WWW( RuntimeServices.op_Addition( RuntimeServices.op_Addition( Globals.netMgr.GetBaseStreamingURL(), musicDirUrl ), currentMusicTrackName ) );
+			musicPlayer.clip = currentMusicURL.audioClip;
+			musicInternalSource = 2;
+		}
+		musicPlayer.clip.name = musicName;
+		musicPlayer.loop = true;
+		musicPlayer.volume = Globals.instance.GetCurrentMusicVolumePref();
+		int switchOnExpressionResult = musicInternalSource;
+		if ( switchOnExpressionResult == 0 )
+		{
+			StartCoroutine( DoMusicPlay() );
+		}
+		else if ( switchOnExpressionResult == 1 )
+		{
+			StartCoroutine( DoMusicPlay() );
+		}
+		else if ( switchOnExpressionResult == 2 )
+		{
+			while ( currentMusicURL.progress < musicPreload )
+			{
+				yield return null;
+			}
+			if ( musicPlayer.clip.isReadyToPlay && currentMusicURL.progress > musicPreload )
+			{
+				StartCoroutine( DoMusicPlay() );
+			}
+			while ( !currentMusicURL.isDone )
+			{
+				yield return null;
+			}
+			if ( currentMusicURL.isDone && musicInternalSource == 2 )
+			{
+				AudioClip savableMusicClip = musicPlayer.clip;
+				savableMusicClip.name = currentMusicTrackName = currentMusicTrackName.Replace( "%20", " " );
+				savableMusicClip.name = currentMusicTrackName = currentMusicTrackName.Replace( ".ogg", string.Empty );
+				downloadedMusicClips.Push( savableMusicClip );
+			}
+		}
+	}
+	
+	public  IEnumerator DoMusicPlay()
+	{
+		if ( !musicPlayer.isPlaying )
+		{
+			musicPlayer.Play();
+			float musicFadeInTime = 1f;
+			float fadeInTimer = 0f;
+			while ( fadeInTimer < musicFadeInTime )
+			{
+				musicPlayer.volume = Mathf.Lerp( 0, Globals.instance.GetCurrentMusicVolumePref(), fadeInTimer / musicFadeInTime );
+				yield return null;
+				fadeInTimer += Time.deltaTime;
+			}
+			musicPlayer.volume = Globals.instance.GetCurrentMusicVolumePref();
+			isMusicReady = true;
+		}
+	}
+	
+	public  int GetMusicInternalSource()
+	{
+		return musicInternalSource;
+	}
+	
+	public  bool GetIsMusicReady()
+	{
+		return isMusicReady;
+	}
+	
+	public  AudioSource GetMusicPlayer()
+	{
+		return musicPlayer;
+	}
+	
+	public  float GetMusicDownloadProgress()
+	{
+		float r = default(float);
+		if ( !RuntimeServices.EqualityOperator( currentMusicURL, null ) )
+		{
+			r = currentMusicURL.progress;
+		}
+		return r;
+	}
+	
+	public  String GetMusicName()
+	{
+		return musicName;
+	}
+	
+	public  bool GetMusicIsPlaying()
+	{
+		if ( (bool)musicPlayer )
+		{
+			return musicPlayer.isPlaying;
+		}
+		else
+		{
+			return false;
+		}
+	}
+	
+	public  void DoQuietMusicPlayerVolume( bool state )
+	{
+		bool r = true;
+		float x = musicPlayer.volume;
+		if ( state == r )
+		{
+			if ( isMusicVolLerping )
+			{
+				return;
+			}
+			isMusicVolLerping = true;
+			musicVolPreLerp = x;
+			musicVolReduced = Mathf.Clamp01( musicPlayer.volume * 0.5f );
+			StartCoroutine( DoFadeAudioSrc( musicPlayer, x, musicVolReduced, 1f ) );
+		}
+		else
+		{
+			if ( state==false )
+			{
+				if ( isMusicVolLerping )
+				{
+					StartCoroutine( DoFadeAudioSrc( musicPlayer, musicVolReduced, musicVolPreLerp, 1f ) );
+					isMusicVolLerping = false;
+				}
+			}
+		}
+	}
+	
+	public  IEnumerator StopMusic( float fadeOutDuration )
+	{
+		float fadeoutTimer = 0;
+		while ( fadeoutTimer < fadeOutDuration )
+		{
+			musicPlayer.volume = Mathf.Lerp( Globals.instance.GetCurrentMusicVolumePref(), 0, fadeoutTimer / fadeOutDuration );
+			yield return null;
+			fadeoutTimer += Time.deltaTime;
+		}
+		StopCoroutine( "DownloadPlayMusic" );
+		musicPlayer.pitch = 1;
+		musicPlayer.Stop();
+		isMusicReady = false;
+	}
+	
+	public  void InitPlayerSoundMgr()
+	{
+		if ( !(bool)playerSounds )
+		{
+			playerSounds = Globals.playerMain.GetPlayerSounds();
+		}
+	}
+	
+	public  PlayerSounds GetPlayerSounds()
+	{
+		PlayerSounds r = default(PlayerSounds);
+		if ( (bool)playerSounds )
+		{
+			r = playerSounds;
+		}
+		return r;
+	}
+	
+	public  bool GetPlayerSoundsEnabled()
+	{
+		return playerSoundsEnabled;
+	}
+	
+	public  IEnumerator DoFadeAudioSrc( AudioSource audioSrcToFade, float fadeFrom, float fadeTo, float duration )
+	{
+		float fadeoutTimer = 0;
+		while ( fadeoutTimer < duration )
+		{
+			audioSrcToFade.volume = Mathf.Lerp( fadeFrom, fadeTo, fadeoutTimer / duration );
+			yield return null;
+			fadeoutTimer += Time.deltaTime;
+		}
+		audioSrcToFade.volume = fadeTo;
+	}
+}
