@@ -338,7 +338,7 @@ public class StringMgr : UnityEngine.MonoBehaviour
         /// text that was already fetched. Its integer value is used directly as the column offset,
         /// so it must stay from 0 to 4.
         /// </summary>
-        public static Language activeLanguage = Language.english;
+        public static Language activeLanguage = Language.English;
 
         /// <summary>
         /// This returns the text for one entry in the current activeLanguage. Nothing is cached, so

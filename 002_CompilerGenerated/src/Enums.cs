@@ -85,3 +85,48 @@ public enum TransactionSource
     Intranet,
     ZenraVel,
 }
+/// <summary>
+/// Column order of the StringMgr table.
+/// </summary>
+[Serializable()]
+public enum Language
+{
+    English,
+    French,
+    German,
+    Spanish,
+    Italian,
+}
+/// <summary>
+/// The input states InputMgr.FSM switches on, carrying the Scenes numbers.
+/// </summary>
+[Serializable()]
+public enum InputStates
+{
+    MainMenuState = Scenes.MainMenu,
+    GameplayState = Scenes.Gameplay,
+    OptionsState = Scenes.OptionsMenu,
+    LevelSuccessState = Scenes.LevelSuccess,
+    DemoState = Scenes.DemoMenu,
+    LangSelectState = Scenes.LangSelectMenu,
+    UnlockState = Scenes.UnlockMenu,
+    CreditsState = Scenes.CreditsMenu,
+    PathSelectState = Scenes.PathSelect,
+    ScoresState = Scenes.Scores,
+}
+/// <summary>
+/// Game mode pref values; 0 is the classic relax mode with no exit conditions.
+/// </summary>
+[Serializable()]
+public enum GameModes
+{
+    GameModeNone,
+}
+[Serializable()]
+public enum Paths
+{
+    Path0,
+    Path1,
+    Path2,
+    Path3,
+}

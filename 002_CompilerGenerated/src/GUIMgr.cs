@@ -134,10 +134,10 @@ public class GUIMgr : MonoBehaviour
 		
 		switch(precedingState){
 			
-			case (int) GuiStates.GameSetupGUI:
+			case (int) GuiStates.DoNothing:
 				break;
 			
-			case (int) GuiStates.LoadingGUI:
+			case (int) GuiStates.IntroGUI:
 				break;
 				
 			//Exit main menu GUI
@@ -165,7 +165,7 @@ public class GUIMgr : MonoBehaviour
 				break;
 			
 			//Exit level success GUI
-			case (int) GuiStates.SuccessGUI:
+			case (int) GuiStates.LevelSuccessGUI:
 				guiLevelSuccessObj.SetActiveRecursively(false);
 				break;
 				
@@ -215,10 +215,10 @@ public class GUIMgr : MonoBehaviour
 		
 		switch(state){
 			
-			case (int) GuiStates.GameSetupGUI:
+			case (int) GuiStates.DoNothing:
 				break;
 			
-			case (int) GuiStates.LoadingGUI:
+			case (int) GuiStates.IntroGUI:
 				break;
 			
 			//Load main menu
@@ -256,7 +256,7 @@ public class GUIMgr : MonoBehaviour
 				break;
 			
 			//Load level success GUI
-			case (int) GuiStates.SuccessGUI:
+			case (int) GuiStates.LevelSuccessGUI:
 				guiLevelSuccessObj.SetActiveRecursively(true);
 				Globals.inputMgr.SetInputState((int) InputStates.LevelSuccessState);
 				break;

@@ -62,19 +62,19 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		
 		switch (currentCreditsQuoteInt) {
 			case 0:
-				currentCreditsQuoteStr = StringMgr.Get(Local.CREDITS_QUOTE_EN_01);
+				currentCreditsQuoteStr = StringMgr.Get(Local.langQuote0);
 				break;
 			case 1:
-				currentCreditsQuoteStr = StringMgr.Get(Local.CREDITS_QUOTE_EN_02);
+				currentCreditsQuoteStr = StringMgr.Get(Local.langQuote1);
 				break;
 			case 2:
-				currentCreditsQuoteStr = StringMgr.Get(Local.CREDITS_QUOTE_EN_03);
+				currentCreditsQuoteStr = StringMgr.Get(Local.langQuote2);
 				break;
 			case 3:
-				currentCreditsQuoteStr = StringMgr.Get(Local.CREDITS_QUOTE_EN_04);
+				currentCreditsQuoteStr = StringMgr.Get(Local.langQuote3);
 				break;
 			case 4:
-				currentCreditsQuoteStr = StringMgr.Get(Local.CREDITS_QUOTE_EN_05);
+				currentCreditsQuoteStr = StringMgr.Get(Local.langQuote4);
 				break;
 		}
 	}
@@ -108,7 +108,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		// The rect is clamped before it is drawn and stored back after the drag. Window id 0 is
 		// also used by the level success screen, so only one of these screens should be enabled at
 		// a time.
-		guiCreditsWindowRect = GUI.Window (0, DoWindowOffscreenCheck(guiCreditsWindowRect), id => GuiCreditsWindow(), StringMgr.Get(Local.LANGSEL), "window");
+		guiCreditsWindowRect = GUI.Window (0, DoWindowOffscreenCheck(guiCreditsWindowRect), id => GuiCreditsWindow(), StringMgr.Get(Local.optionsLanguage), "window");
 
 		// A second call saves the dragged rect to the shared manager, so the next screen opens at
 		// the same place. Its clamped return value is dropped, and the next frame clamps again.
@@ -137,7 +137,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.Space(1);
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(StringMgr.Get(Local.LANG_ENGLISH))) {
+		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang0))) {
 			StartCoroutine(SetLangAndDoSplash(0));
 		}
 		GUILayout.FlexibleSpace();
@@ -156,7 +156,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.Space(1);
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(StringMgr.Get(Local.LANG_FRENCH))) {
+		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang1))) {
 			StartCoroutine(SetLangAndDoSplash(1));
 		}
 		GUILayout.FlexibleSpace();
@@ -174,7 +174,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.Space(1);
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(StringMgr.Get(Local.LANG_GERMAN))) {
+		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang2))) {
 			StartCoroutine(SetLangAndDoSplash(2));
 		}
 		GUILayout.FlexibleSpace();
@@ -193,7 +193,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.Space(1);
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(StringMgr.Get(Local.LANG_SPANISH))) {
+		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang3))) {
 			StartCoroutine(SetLangAndDoSplash(3));
 		}
 		GUILayout.FlexibleSpace();
@@ -212,7 +212,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.Space(1);
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button(StringMgr.Get(Local.LANG_ITALIAN))) {
+		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang4))) {
 			StartCoroutine(SetLangAndDoSplash(4));
 		}
 		GUILayout.FlexibleSpace();

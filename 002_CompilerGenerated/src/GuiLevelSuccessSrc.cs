@@ -90,22 +90,22 @@ public class GuiLevelSuccessSrc : MonoBehaviour {
 		// time the screen was enabled, or null the first time.
 		if (currentPathInt == 0) {
 			// path 0
-			currentPathStr = StringMgr.Get(Local.YOU_ARE_ON_PATH0);
+			currentPathStr = StringMgr.Get(Local.levelPath0);
 			currentPathStrStyle = guiSkin.GetStyle("label_path0");
 		}
 		else if (currentPathInt == 1) {
 			// path 1
-			currentPathStr = StringMgr.Get(Local.YOU_ARE_ON_PATH1);
+			currentPathStr = StringMgr.Get(Local.levelPath1);
 			currentPathStrStyle = guiSkin.GetStyle("label_path1");
 		}
 		else if (currentPathInt == 2) {
 			// path 2
-			currentPathStr = StringMgr.Get(Local.YOU_ARE_ON_PATH2);
+			currentPathStr = StringMgr.Get(Local.levelPath2);
 			currentPathStrStyle = guiSkin.GetStyle("label_path2");
 		}
 		else if (currentPathInt == 3) {
 			// path 3
-			currentPathStr = StringMgr.Get(Local.YOU_ARE_ON_PATH3);
+			currentPathStr = StringMgr.Get(Local.levelPath3);
 			currentPathStrStyle = guiSkin.GetStyle("label_path3");
 		}
 	}
@@ -125,7 +125,7 @@ public class GuiLevelSuccessSrc : MonoBehaviour {
 		
 		// Shares window id 0 and the saved window rect with the other screens. The title appends
 		// the level name read in OnEnable.
-		guiLevelSuccessWindowRect = GUI.Window (0, DoWindowOffscreenCheck(guiLevelSuccessWindowRect), id => GuiLevelSuccessWindow(), StringMgr.Get(Local.LEVEL_PASSED) + " - " + completedLevelGoalName, "window");
+		guiLevelSuccessWindowRect = GUI.Window (0, DoWindowOffscreenCheck(guiLevelSuccessWindowRect), id => GuiLevelSuccessWindow(), StringMgr.Get(Local.levelSuccess) + " - " + completedLevelGoalName, "window");
 
 		DoWindowOffscreenCheck(guiLevelSuccessWindowRect);
 	}
@@ -149,31 +149,31 @@ public class GuiLevelSuccessSrc : MonoBehaviour {
 		// bouncy stuff
 		GUI.Label(iconBouncyRect, "", "icon_bouncy");
 		GUI.Label(iconBouncyInverseRect, "", "icon_bouncy_flip_horizontal");
-		GUI.Label(youHaveMadeRect, StringMgr.Get(Local.YOU_HAVE_MADE), "levelsuccess_label_small");
+		GUI.Label(youHaveMadeRect, StringMgr.Get(Local.youHaveMade), "levelsuccess_label_small");
 		
 		
 		
-		GUI.Label(bouncyBouncyRect, StringMgr.Get(Local.BOUNCY) + " " + StringMgr.Get(Local.BOUNCY), "levelsuccess_papyrus_black");
+		GUI.Label(bouncyBouncyRect, StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncy), "levelsuccess_papyrus_black");
 		GUI.Label(bouncyBouncyAmountRect, "   " + Globals.scoreMgr.GetMaxBounceCountSession().ToString("f0"), "levelsuccess_papyrus_black");
 
 		// Mode 0 shows the free play text in place of the multiplier and bonus numbers. Every
 		// other mode shows real values.
 		if (Globals.instance.GetCurrentGameModePref() != 0) {
-			GUI.Label(multiplierRect, StringMgr.Get(Local.MULTIPLIER), "levelsuccess_papyrus_black");
+			GUI.Label(multiplierRect, StringMgr.Get(Local.multiplier), "levelsuccess_papyrus_black");
 			GUI.Label(multiplierAmountRect, "x " + Globals.scoreMgr.GetConsecutiveMultiplier().ToString("f0"), "levelsuccess_papyrus_black");
 
-			GUI.Label(bonusBouncyRect, StringMgr.Get(Local.BONUS) + " " + StringMgr.Get(Local.BOUNCY), "levelsuccess_papyrus_black");
+			GUI.Label(bonusBouncyRect, StringMgr.Get(Local.bonus) + " " + StringMgr.Get(Local.bouncy), "levelsuccess_papyrus_black");
 			GUI.Label(bonusBouncyAmountRect, "   " + Globals.scoreMgr.GetBonusBounceCountSession().ToString("f0"), "levelsuccess_papyrus_black");	
 		}
 		else {
-			GUI.Label(multiplierRect, StringMgr.Get(Local.MULTIPLIER), "levelsuccess_papyrus_black");
-			GUI.Label(multiplierAmountRect, "   " + StringMgr.Get(Local.BONUS_FREEPLAY), "levelsuccess_papyrus_black");
+			GUI.Label(multiplierRect, StringMgr.Get(Local.multiplier), "levelsuccess_papyrus_black");
+			GUI.Label(multiplierAmountRect, "   " + StringMgr.Get(Local.notApplicable), "levelsuccess_papyrus_black");
 
-			GUI.Label(bonusBouncyRect, StringMgr.Get(Local.BONUS) + " " + StringMgr.Get(Local.BOUNCY), "levelsuccess_papyrus_black");
-			GUI.Label(bonusBouncyAmountRect, "   " + StringMgr.Get(Local.BONUS_FREEPLAY), "levelsuccess_papyrus_black");	
+			GUI.Label(bonusBouncyRect, StringMgr.Get(Local.bonus) + " " + StringMgr.Get(Local.bouncy), "levelsuccess_papyrus_black");
+			GUI.Label(bonusBouncyAmountRect, "   " + StringMgr.Get(Local.notApplicable), "levelsuccess_papyrus_black");	
 		}
 		
-		GUI.Label(yourBouncyTotalRect, StringMgr.Get(Local.FOR_A_TOTAL_OF), "levelsuccess_label_small");
+		GUI.Label(yourBouncyTotalRect, StringMgr.Get(Local.inTheLevel), "levelsuccess_label_small");
 		
 		string savedstr = null;
 		
@@ -181,22 +181,22 @@ public class GuiLevelSuccessSrc : MonoBehaviour {
 		// wording is used only when the score is exactly 1.
 		if (Globals.scoreMgr.GetLevelSessionScore() == 0) savedstr = " :(";
 		else savedstr = " !";
-		if (Globals.scoreMgr.GetLevelSessionScore() == 1) GUI.Label(bouncySessionTotalRect, Globals.scoreMgr.GetLevelSessionScore().ToString("f0") + " " + StringMgr.Get(Local.BOUNCY) + " " + StringMgr.Get(Local.BOUNCY) + savedstr, "levelsuccess_arial_black");
-		else GUI.Label(bouncySessionTotalRect, Globals.scoreMgr.GetLevelSessionScore().ToString("f0") + " " + StringMgr.Get(Local.BOUNCY) + " " + StringMgr.Get(Local.BOUNCIES) + savedstr, "levelsuccess_arial_black");
+		if (Globals.scoreMgr.GetLevelSessionScore() == 1) GUI.Label(bouncySessionTotalRect, Globals.scoreMgr.GetLevelSessionScore().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncy) + savedstr, "levelsuccess_arial_black");
+		else GUI.Label(bouncySessionTotalRect, Globals.scoreMgr.GetLevelSessionScore().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncys) + savedstr, "levelsuccess_arial_black");
 		
 		GUI.Label(iconDividerSmallRect, "", "icon_decor_mid");
-		GUI.Label(bringsYouToRect, StringMgr.Get(Local.TOTAL_SCORE), "levelsuccess_label_small");
-		GUI.Label(grandTotalRect, StringMgr.Get(Local.TOTAL), "levelsuccess_label_big");
+		GUI.Label(bringsYouToRect, StringMgr.Get(Local.thatBringsYouTo), "levelsuccess_label_small");
+		GUI.Label(grandTotalRect, StringMgr.Get(Local.grandTotal), "levelsuccess_label_big");
 		// Shows the overall best bounce count stored in prefs, not this session's score. Only 1
 		// uses the singular wording.
-		if (Globals.instance.GetMaxBounceCountOverallPref() == 1) GUI.Label(grandTotalAmountRect, Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.BOUNCY) + " " + StringMgr.Get(Local.BOUNCY) + " !!", "levelsuccess_arial_black");
-		else GUI.Label(grandTotalAmountRect, Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.BOUNCY) + " " + StringMgr.Get(Local.BOUNCIES) + " !!", "levelsuccess_arial_black");
+		if (Globals.instance.GetMaxBounceCountOverallPref() == 1) GUI.Label(grandTotalAmountRect, Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncy) + " !!", "levelsuccess_arial_black");
+		else GUI.Label(grandTotalAmountRect, Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncys) + " !!", "levelsuccess_arial_black");
 		
 		GUI.Label(iconDividerBigRect, "", "icon_decor_bottom");
 		GUI.Label(pathNameRect, currentPathStr, currentPathStrStyle);
 		
 		// No style is given, so this label uses the skin's default label style.
-		if (Globals.scoreMgr.GetIsHighScore()) GUI.Label(newHighScoreRect, StringMgr.Get(Local.NEW_HIGH_SCORE));
+		if (Globals.scoreMgr.GetIsHighScore()) GUI.Label(newHighScoreRect, StringMgr.Get(Local.newHighScore));
 
 	}
 	

@@ -142,7 +142,7 @@ public class GuiOptionsSrc : MonoBehaviour
 		// The window rect is clamped before drawing, and the rect returned after any drag is
 		// clamped again so the stored position stays on screen. The second call's return value is
 		// unused; it runs for the SetGuiWindowRect it performs.
-		this.guiOptionsWindowRect = GUI.Window(0, this.DoWindowOffscreenCheck(this.guiOptionsWindowRect), new GUI.WindowFunction(id => this.GuiOptionsWindow()), StringMgr.Get(Local.SYS_OPTIONS_HEADER), "window");
+		this.guiOptionsWindowRect = GUI.Window(0, this.DoWindowOffscreenCheck(this.guiOptionsWindowRect), new GUI.WindowFunction(id => this.GuiOptionsWindow()), StringMgr.Get(Local.optionsTitle), "window");
 		this.DoWindowOffscreenCheck(this.guiOptionsWindowRect);
 	}
 
@@ -150,7 +150,7 @@ public class GuiOptionsSrc : MonoBehaviour
 	{
 		GUILayout.BeginVertical(new GUILayoutOption[0]);
 		GUILayout.Space((float)3);
-		GUILayout.Label(StringMgr.Get(Local.WD_HEADER), "papyrus_black", new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.optionsQuote0), "papyrus_black", new GUILayoutOption[0]);
 		GUILayout.Space((float)5);
 		GUILayout.EndVertical();
 		GUILayout.Space((float)6);
@@ -160,7 +160,7 @@ public class GuiOptionsSrc : MonoBehaviour
 			GUILayout.Width(this.guiOptionsWindowRect.width * 0.42f)
 		});
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.Label(StringMgr.Get(Local.SYS_OPTIONS_VOLUME_EFFECTS), new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.optionsEffectsVolume), new GUILayoutOption[0]);
 		GUILayout.Label(this.GetRelativeValue(this.guiEffectsVolume, 0f, 1f), "arial_small_left_black", new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -179,7 +179,7 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.EndHorizontal();
 		GUILayout.Space((float)8);
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.Label(StringMgr.Get(Local.SYS_OPTIONS_VOLUME_MUSIC), new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.optionsMusicVolume), new GUILayoutOption[0]);
 		GUILayout.Label(this.GetRelativeValue(this.guiMusicVolume, 0f, 1f), "arial_small_left_black", new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -198,12 +198,12 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.FlexibleSpace();
 		if (Globals.instance.GetLicensePref() == 0)
 		{
-			GUILayout.Label(StringMgr.Get(Local.SYS_LICENSE_INDIE), new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.licenseDemo), new GUILayoutOption[0]);
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
 		GUILayout.FlexibleSpace();
-		GUILayout.Label(StringMgr.Get(Local.SYS_LANG_HEADER), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.optionsLanguage), "arial_small_left_black", new GUILayoutOption[0]);
 		GUILayout.BeginVertical("box", new GUILayoutOption[0]);
 		this.scrollPositionLanguage = GUILayout.BeginScrollView(this.scrollPositionLanguage, new GUILayoutOption[0]);
 		int num5 = 0;
@@ -229,7 +229,7 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();
 		bool flag = this.guiCompanionCubeBool;
-		this.guiCompanionCubeBool = GUILayout.Toggle(this.guiCompanionCubeBool, StringMgr.Get(Local.SYS_OPT_COMPANION) + " <3", new GUILayoutOption[0]);
+		this.guiCompanionCubeBool = GUILayout.Toggle(this.guiCompanionCubeBool, StringMgr.Get(Local.optionsEnableCompanion) + " <3", new GUILayoutOption[0]);
 		bool flag2 = this.guiCompanionCubeBool;
 		if (flag2 != flag)
 		{
@@ -247,7 +247,7 @@ public class GuiOptionsSrc : MonoBehaviour
 			GUILayout.Width(this.guiOptionsWindowRect.width * 0.48f)
 		});
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.Label(StringMgr.Get(Local.SYS_OPT_INPUT_SENSITIVITY), new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.optionsMouseStrength), new GUILayoutOption[0]);
 		GUILayout.Label(this.GetRelativeValue(this.guiMouseStrength, 0.25f, 1.5f), "arial_small_left_black", new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -266,7 +266,7 @@ public class GuiOptionsSrc : MonoBehaviour
 		if (!Globals.instance.GetIsWebPlayer())
 		{
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(Local.SYS_OPT_SCREEN_RESOLUTION), new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.optionsScreenSize), new GUILayoutOption[0]);
 			GUILayout.Label(this.GetResolutionValue(this.guiScreenResIndex), "arial_small_left_black", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
@@ -293,8 +293,8 @@ public class GuiOptionsSrc : MonoBehaviour
 		else
 		{
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(Local.SYS_OPT_SCREEN_RESOLUTION), new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(Local.SYS_NOT_AVAILABLE), "arial_small_left_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.optionsScreenSize), new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.notApplicable), "arial_small_left_black", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
@@ -305,7 +305,7 @@ public class GuiOptionsSrc : MonoBehaviour
 			GUILayout.EndHorizontal();
 		}
 		GUILayout.Space((float)2);
-		GUILayout.Label(StringMgr.Get(Local.SYS_OPT_GRAPHIC_QUALITY), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.optionsQuality), "arial_small_left_black", new GUILayoutOption[0]);
 		GUILayout.BeginVertical("box", new GUILayoutOption[0]);
 		this.scrollPositionQuality = GUILayout.BeginScrollView(this.scrollPositionQuality, new GUILayoutOption[0]);
 		num5 = 0;
@@ -330,7 +330,7 @@ public class GuiOptionsSrc : MonoBehaviour
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			this.guiFullScreenBoolPre = this.guiFullScreenBool;
-			this.guiFullScreenBool = GUILayout.Toggle(this.guiFullScreenBool, StringMgr.Get(Local.SYS_OPT_FULLSCREEN), new GUILayoutOption[0]);
+			this.guiFullScreenBool = GUILayout.Toggle(this.guiFullScreenBool, StringMgr.Get(Local.optionsFullScreen), new GUILayoutOption[0]);
 			this.guiFullScreenBoolPost = this.guiFullScreenBool;
 			// This mirrors the resolution check. A toggle change turns on Apply, and Apply is
 			// cleared once both settings match the applied state again.
@@ -349,7 +349,7 @@ public class GuiOptionsSrc : MonoBehaviour
 		{
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get(Local.SYS_OPT_FULLSCREEN) + " " + StringMgr.Get(Local.SYS_NOT_AVAILABLE), new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.optionsFullScreen) + " " + StringMgr.Get(Local.notApplicable), new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 		}
@@ -360,13 +360,13 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.FlexibleSpace();
 		// The button is drawn only while Apply is pending, so resolution and fullscreen never
 		// change without an explicit click.
-		if (this.isApply && GUILayout.Button(StringMgr.Get(Local.SYS_APPLY), new GUILayoutOption[0]))
+		if (this.isApply && GUILayout.Button(StringMgr.Get(Local.apply), new GUILayoutOption[0]))
 		{
 			this.StartCoroutine_Auto(this.DoApply());
 		}
 		// userOK lets confirming input from outside the window close it the same way the button
 		// does. It is cleared at once so it fires a single time.
-		if (GUILayout.Button(StringMgr.Get(Local.SYS_CLOSE), new GUILayoutOption[0]) || this.userOK)
+		if (GUILayout.Button(StringMgr.Get(Local.back), new GUILayoutOption[0]) || this.userOK)
 		{
 			this.userOK = false;
 			// The GUI state returned to depends on whether gameplay is paused. In both cases the
@@ -494,23 +494,23 @@ public class GuiOptionsSrc : MonoBehaviour
 		string result = null;
 		if (baseValue < (maxValue - minValue) * 0.01f)
 		{
-			result = StringMgr.Get(Local.SYS_OPT_MIN);
+			result = StringMgr.Get(Local.optionsLevelOff);
 		}
 		else if (baseValue < (maxValue - minValue) * 0.44f)
 		{
-			result = StringMgr.Get(Local.SYS_OPT_LOW);
+			result = StringMgr.Get(Local.optionsLevelLow);
 		}
 		else if (baseValue < (maxValue - minValue) * 0.77f)
 		{
-			result = StringMgr.Get(Local.SYS_OPT_MEDIUM);
+			result = StringMgr.Get(Local.optionsLevelMed);
 		}
 		else if (baseValue < maxValue * 0.99f)
 		{
-			result = StringMgr.Get(Local.SYS_OPT_HIGH);
+			result = StringMgr.Get(Local.optionsLevelHigh);
 		}
 		else if (baseValue > maxValue * 0.99f)
 		{
-			result = StringMgr.Get(Local.SYS_OPT_MAX);
+			result = StringMgr.Get(Local.optionsLevelMax);
 		}
 		return result;
 	}
@@ -529,7 +529,7 @@ public class GuiOptionsSrc : MonoBehaviour
 		}
 		else
 		{
-			result = StringMgr.Get(Local.SYS_NOT_AVAILABLE);
+			result = StringMgr.Get(Local.notApplicable);
 		}
 		return result;
 	}
@@ -586,12 +586,12 @@ public class GuiOptionsSrc : MonoBehaviour
 	public void UpdateQualityStrs()
 	{
 		this.guiQualitiesStr.Clear();
-		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_PERFORMANCE));
-		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_SPEEDY));
-		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_BALANCED));
-		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_GOOD));
-		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_BEAUTIFUL));
-		this.guiQualitiesStr.Add(StringMgr.Get(Local.SYS_QUALITY_FANTASTIC));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.optionsQualityFastest));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.optionsQualityFast));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.optionsQualitySimple));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.optionsQualityGood));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.optionsQualityBeautiful));
+		this.guiQualitiesStr.Add(StringMgr.Get(Local.optionsQualityFantastic));
 	}
 
 	public void SetGuiVisible(bool state)

@@ -118,7 +118,7 @@ public class GuiPathSelectSrc : MonoBehaviour {
         GUI.skin = guiSkin;
         // The window rect is clamped to the screen before drawing, and the clamp call also writes
         // the rect back to guiMgr so the position persists across menus.
-        guiPathSelectWindowRect = GUI.Window(0, DoWindowOffscreenCheck(guiPathSelectWindowRect), id => GuiPathSelectWindow(), StringMgr.Get(Local.tease_selectCapE), "window");
+        guiPathSelectWindowRect = GUI.Window(0, DoWindowOffscreenCheck(guiPathSelectWindowRect), id => GuiPathSelectWindow(), StringMgr.Get(Local.levelSelectTitle), "window");
         DoWindowOffscreenCheck(guiPathSelectWindowRect);
         if(showPrevWindow == true) {
             // The preview window follows the mouse and is brought to the front so it is not hidden
@@ -150,7 +150,7 @@ public class GuiPathSelectSrc : MonoBehaviour {
         bool btnState = true;
         GUILayout.BeginVertical();
         GUILayout.Space(1);
-        GUILayout.Label(StringMgr.Get(Local.levelSelect_header), "papyrus_black");
+        GUILayout.Label(StringMgr.Get(Local.levelSelectQuote0), "papyrus_black");
         GUILayout.Space(5);
         GUILayout.EndVertical();
         // The preview backdrop style is swapped to the hovered level's texture before any widget
@@ -160,43 +160,43 @@ public class GuiPathSelectSrc : MonoBehaviour {
         // loading until its download is done, the path button, or the level grid once that path is
         // active. Paths 0-3 check download indices 2-5.
         if(!Globals.netMgr.IsLevelDownloaded(2)) {
-            GUI.Label(buttonRectA, (StringMgr.Get(Local.gameLoading)+"..."), "levelselect_button0");
+            GUI.Label(buttonRectA, (StringMgr.Get(Local.loading)+"..."), "levelselect_button0");
         } else if(!button0) {
-            if(GUI.Button(buttonRectA, StringMgr.Get(Local.levelSelect_subheader0), "levelselect_button0")) SetActiveButton(0);
+            if(GUI.Button(buttonRectA, StringMgr.Get(Local.levelPath0), "levelselect_button0")) SetActiveButton(0);
         } else if(button0) {
             PopulateGroup(0);
         }
         if(Globals.instance.GetLicensePref() == 0) {
-            GUI.Label(buttonRectB, (StringMgr.Get(Local.levelSelect_subheader1)+"\n"+StringMgr.Get(Local.contentLockedL1)), "levelselect_label1");
+            GUI.Label(buttonRectB, (StringMgr.Get(Local.levelPath1)+"\n"+StringMgr.Get(Local.demoLocked)), "levelselect_label1");
         } else if(!Globals.netMgr.IsLevelDownloaded(3)) {
-            GUI.Label(buttonRectB, (StringMgr.Get(Local.gameLoading)+"..."), "levelselect_label1");
+            GUI.Label(buttonRectB, (StringMgr.Get(Local.loading)+"..."), "levelselect_label1");
         } else if(!button1) {
-            if(GUI.Button(buttonRectB, StringMgr.Get(Local.levelSelect_subheader1), "levelselect_button1")) SetActiveButton(1);
+            if(GUI.Button(buttonRectB, StringMgr.Get(Local.levelPath1), "levelselect_button1")) SetActiveButton(1);
         } else if(button1) {
             PopulateGroup(1);
         }
         if(Globals.instance.GetLicensePref() == 0) {
-            GUI.Label(buttonRectC, (StringMgr.Get(Local.levelSelect_subheader2)+"\n"+StringMgr.Get(Local.contentLockedL1)), "levelselect_label2");
+            GUI.Label(buttonRectC, (StringMgr.Get(Local.levelPath2)+"\n"+StringMgr.Get(Local.demoLocked)), "levelselect_label2");
         } else if(!Globals.netMgr.IsLevelDownloaded(4)) {
-            GUI.Label(buttonRectC, (StringMgr.Get(Local.gameLoading)+"..."), "levelselect_label2");
+            GUI.Label(buttonRectC, (StringMgr.Get(Local.loading)+"..."), "levelselect_label2");
         } else if(!button2) {
-            if(GUI.Button(buttonRectC, StringMgr.Get(Local.levelSelect_subheader2), "levelselect_button2")) SetActiveButton(2);
+            if(GUI.Button(buttonRectC, StringMgr.Get(Local.levelPath2), "levelselect_button2")) SetActiveButton(2);
         } else if(button2) {
             PopulateGroup(2);
         }
         if(Globals.instance.GetLicensePref() == 0) {
-            GUI.Label(buttonRectD, (StringMgr.Get(Local.levelSelect_subheader3)+"\n"+StringMgr.Get(Local.contentLockedL1)), "levelselect_label3");
+            GUI.Label(buttonRectD, (StringMgr.Get(Local.levelPath3)+"\n"+StringMgr.Get(Local.demoLocked)), "levelselect_label3");
         } else if(!Globals.netMgr.IsLevelDownloaded(5)) {
-            GUI.Label(buttonRectD, (StringMgr.Get(Local.gameLoading)+"..."), "levelselect_label3");
+            GUI.Label(buttonRectD, (StringMgr.Get(Local.loading)+"..."), "levelselect_label3");
         } else if(!button3) {
-            if(GUI.Button(buttonRectD, StringMgr.Get(Local.levelSelect_subheader3), "levelselect_button3")) SetActiveButton(3);
+            if(GUI.Button(buttonRectD, StringMgr.Get(Local.levelPath3), "levelselect_button3")) SetActiveButton(3);
         } else if(button3) {
             PopulateGroup(3);
         }
         GUILayout.FlexibleSpace();
         GUILayout.BeginVertical();
         GUILayout.BeginHorizontal();
-        GUI.Label(easyModeLabelRect, StringMgr.Get(Local.levelLoad_buttonEasyMode), "arial_small_right_black");
+        GUI.Label(easyModeLabelRect, StringMgr.Get(Local.levelSelectMode), "arial_small_right_black");
         // The toggle result is saved every GUI event, not only when it changes, so a coroutine
         // starts on each OnGUI pass.
         easyModeBool = GUI.Toggle(easyModeBoolRect, easyModeBool, string.Empty);
@@ -209,7 +209,7 @@ public class GuiPathSelectSrc : MonoBehaviour {
                 GUILayout.BeginHorizontal();
                 GUILayout.FlexibleSpace();
                     if(Globals.netMgr.IsLevelDownloaded(4)) {
-                        if(GUILayout.Button(StringMgr.Get(Local.loadLastDailyLevelPlayed))) {
+                        if(GUILayout.Button(StringMgr.Get(Local.levelSelectRandomLevel))) {
                             int pathIndex = 0;
                             int levelIndex = 0;
                             // The day index packs day of month, hour and minute as ddHHmm; for
@@ -230,11 +230,11 @@ public class GuiPathSelectSrc : MonoBehaviour {
                             StartCoroutine(DoGuiLevelPathSelected(pathIndex, levelIndex, true));
                         }
                     } else {
-                        GUILayout.Label(StringMgr.Get(Local.gameLoading), "label_small");
+                        GUILayout.Label(StringMgr.Get(Local.loading), "label_small");
                     }
                     // userOK lets an outside UserInput(true) trigger Back as if it were pressed,
                     // and it is cleared at once so it fires only once.
-                    if(GUILayout.Button(StringMgr.Get(Local.uiGeneric_back)) || userOK) {
+                    if(GUILayout.Button(StringMgr.Get(Local.back)) || userOK) {
                         userOK = false;
                         // Back returns to GUI state 4 when gameplay is paused and to 2 otherwise.
                         if(SceneMgr.gameplaySrc.GetIsPaused()) Globals.guiMgr.SetGuiState(4);

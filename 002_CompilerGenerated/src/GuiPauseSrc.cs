@@ -141,7 +141,7 @@ public class GuiPauseSrc
                 GUIMgr.guiGameplaySrc.SetGuiVisible(false);
                 SceneMgr.gameplaySrc.StartCoroutine(SceneMgr.gameplaySrc.QuitGameplay(true));
                 Globals.trackingMgr.SetCurrentGameplayLevel(0);
-                Globals.sceneMgr.SetSceneState(SceneState.MENU);
+                Globals.sceneMgr.SetSceneState((int)Scenes.MainMenu);
             }
             GUILayout.Space(16.0f);
             GUILayout.EndHorizontal();
@@ -152,7 +152,7 @@ public class GuiPauseSrc
         GUILayout.Space(32.0f);
         if(GUILayout.Button(StringMgr.Get((Local)171), "button_big"))
         {
-            Globals.guiMgr.SetGuiState(GuiState.STATS);
+            Globals.guiMgr.SetGuiState((int)GuiStates.ScoresGUI);
         }
         GUILayout.Space(32.0f);
         GUILayout.EndHorizontal();
@@ -161,7 +161,7 @@ public class GuiPauseSrc
         GUILayout.Space(32.0f);
         if(GUILayout.Button(StringMgr.Get((Local)189), "button_big"))
         {
-            Globals.guiMgr.SetGuiState(GuiState.HELPSCREEN);
+            Globals.guiMgr.SetGuiState((int)GuiStates.OptionsGUI);
         }
         GUILayout.Space(32.0f);
         GUILayout.EndHorizontal();
@@ -171,7 +171,7 @@ public class GuiPauseSrc
         GUILayout.Space(32.0f);
         if(GUILayout.Button(StringMgr.Get((Local)78), "button_big"))
         {
-            Globals.guiMgr.SetGuiState(GuiState.SOURCECODE);
+            Globals.guiMgr.SetGuiState((int)GuiStates.PathSelectGUI);
         }
         GUILayout.Space(32.0f);
         GUILayout.EndHorizontal();

@@ -29,8 +29,8 @@ public class GuiScoresSrc : MonoBehaviour
 
 	private string[] toolbarStrings = new string[]
 	{
-		StringMgr.Get(173),
-		StringMgr.Get(174)
+		StringMgr.Get((Local)173),
+		StringMgr.Get((Local)174)
 	};
 
 	private string userNickname;
@@ -99,19 +99,19 @@ public class GuiScoresSrc : MonoBehaviour
 		// preference is 0; both can apply.
 		if (Globals.instance.GetLicensePref() == 0 && SceneMgr.gameplaySrc.GetNextLevel() == -1)
 		{
-			scoresWindowTitle = StringMgr.Get(171) + " - " + StringMgr.Get(58) + " - " + StringMgr.Get(50);
+			scoresWindowTitle = StringMgr.Get((Local)171) + " - " + StringMgr.Get((Local)58) + " - " + StringMgr.Get((Local)50);
 		}
 		else if (Globals.instance.GetLicensePref() != 0 && SceneMgr.gameplaySrc.GetNextLevel() == -1)
 		{
-			scoresWindowTitle = StringMgr.Get(171) + " - " + StringMgr.Get(58);
+			scoresWindowTitle = StringMgr.Get((Local)171) + " - " + StringMgr.Get((Local)58);
 		}
 		else if (Globals.instance.GetLicensePref() == 0 && SceneMgr.gameplaySrc.GetNextLevel() != -1)
 		{
-			scoresWindowTitle = StringMgr.Get(171) + " - " + StringMgr.Get(50);
+			scoresWindowTitle = StringMgr.Get((Local)171) + " - " + StringMgr.Get((Local)50);
 		}
 		else
 		{
-			scoresWindowTitle = StringMgr.Get(171);
+			scoresWindowTitle = StringMgr.Get((Local)171);
 		}
 		guiScoresWindowRect = Globals.guiMgr.GetGuiWindowRect();
 		// Alpha restarts at zero so the window fades in on every open.
@@ -125,7 +125,7 @@ public class GuiScoresSrc : MonoBehaviour
 		// player does not edit it.
 		if (userNicknamePref == string.Empty)
 		{
-			userNickname = StringMgr.Get(177);
+			userNickname = StringMgr.Get((Local)177);
 		}
 		else
 		{
@@ -139,8 +139,8 @@ public class GuiScoresSrc : MonoBehaviour
 		}
 		responseString = string.Empty;
 		// Toolbar labels are fetched again on each enable so they follow the current language.
-		toolbarStrings[0] = StringMgr.Get(173);
-		toolbarStrings[1] = StringMgr.Get(174);
+		toolbarStrings[0] = StringMgr.Get((Local)173);
+		toolbarStrings[1] = StringMgr.Get((Local)174);
 	}
 
 	public void OnDisable()
@@ -177,7 +177,7 @@ public class GuiScoresSrc : MonoBehaviour
 		{
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
 			GUILayout.Space(3f);
-			GUILayout.Label(StringMgr.Get(172), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)172), "papyrus_black", new GUILayoutOption[0]);
 			GUILayout.Space(5f);
 			GUILayout.EndVertical();
 		}
@@ -188,9 +188,9 @@ public class GuiScoresSrc : MonoBehaviour
 			if (Globals.instance.GetLicensePref() == 0)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				GUILayout.Label(StringMgr.Get(172), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)172), "papyrus_black", new GUILayoutOption[0]);
 				GUILayout.FlexibleSpace();
-				if (GUILayout.Button(StringMgr.Get(95), "buy_button_small", new GUILayoutOption[0]))
+				if (GUILayout.Button(StringMgr.Get((Local)95), "buy_button_small", new GUILayoutOption[0]))
 				{
 					bool isWebPlayer = Globals.instance.GetIsWebPlayer();
 					if (!isWebPlayer)
@@ -214,7 +214,7 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			else
 			{
-				GUILayout.Label(StringMgr.Get(53), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)53), "papyrus_black", new GUILayoutOption[0]);
 			}
 			GUILayout.Space(5f);
 			GUILayout.EndVertical();
@@ -234,7 +234,7 @@ public class GuiScoresSrc : MonoBehaviour
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				GUILayout.FlexibleSpace();
-				GUILayout.Label(StringMgr.Get(184), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)184), "papyrus_black", new GUILayoutOption[0]);
 				GUILayout.FlexibleSpace();
 				GUILayout.EndHorizontal();
 				GUILayout.Space(8f);
@@ -248,7 +248,7 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get(181) + " - " + userNickname, "arialblack", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)181) + " - " + userNickname, "arialblack", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
@@ -258,12 +258,12 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get(66), "levelsuccess_label_small", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)66), "levelsuccess_label_small", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get(69), "levelsuccess_label_big", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)69), "levelsuccess_label_big", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
@@ -272,11 +272,11 @@ public class GuiScoresSrc : MonoBehaviour
 			// singular wording.
 			if (Globals.instance.GetMaxBounceCountOverallPref() == 1)
 			{
-				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(12) + " " + StringMgr.Get(12) + " !!", "levelsuccess_arial_black", new GUILayoutOption[0]);
+				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)12) + " !!", "levelsuccess_arial_black", new GUILayoutOption[0]);
 			}
 			else
 			{
-				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(12) + " " + StringMgr.Get(13) + " !!", "levelsuccess_arial_black", new GUILayoutOption[0]);
+				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)13) + " !!", "levelsuccess_arial_black", new GUILayoutOption[0]);
 			}
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
@@ -291,7 +291,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(74), "arialblack", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)74), "arialblack", new GUILayoutOption[0]);
 			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
@@ -304,7 +304,7 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(183), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black", new GUILayoutOption[0]);
 			for (int j = 0; j < path0Length; j = checked(j + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
@@ -315,7 +315,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(180), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
 			for (int k = 0; k < path0Length; k = checked(k + 1))
 			{
 				// Scores are clamped to 0 through 2048 before display, so a stored value of 3000
@@ -329,7 +329,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(75), "arialblack", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)75), "arialblack", new GUILayoutOption[0]);
 			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
@@ -342,7 +342,7 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(183), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black", new GUILayoutOption[0]);
 			for (int m = 0; m < path1Length; m = checked(m + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
@@ -353,7 +353,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(180), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
 			for (int n = 0; n < path1Length; n = checked(n + 1))
 			{
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(1, n), 0, 2048);
@@ -365,7 +365,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(76), "arialblack", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)76), "arialblack", new GUILayoutOption[0]);
 			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
@@ -378,7 +378,7 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(183), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black", new GUILayoutOption[0]);
 			for (int num3 = 0; num3 < path2Length; num3 = checked(num3 + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
@@ -389,7 +389,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(180), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
 			for (int num4 = 0; num4 < path2Length; num4 = checked(num4 + 1))
 			{
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(2, num4), 0, 2048);
@@ -401,7 +401,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(77), "arialblack", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)77), "arialblack", new GUILayoutOption[0]);
 			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
@@ -414,7 +414,7 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(183), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black", new GUILayoutOption[0]);
 			for (int num6 = 0; num6 < path3Length; num6 = checked(num6 + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
@@ -425,7 +425,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(180), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
 			for (int num7 = 0; num7 < path3Length; num7 = checked(num7 + 1))
 			{
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(3, num7), 0, 2048);
@@ -444,7 +444,7 @@ public class GuiScoresSrc : MonoBehaviour
 			scrollPositionScoresOnline = GUILayout.BeginScrollView(scrollPositionScoresOnline, new GUILayoutOption[0]);
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get(181) + " - " + StringMgr.Get(174), "arialblack", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)181) + " - " + StringMgr.Get((Local)174), "arialblack", new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
@@ -460,7 +460,7 @@ public class GuiScoresSrc : MonoBehaviour
 				}
 				GUILayout.EndVertical();
 				GUILayout.BeginVertical(new GUILayoutOption[0]);
-				GUILayout.Label(StringMgr.Get(176), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)176), "papyrus_black", new GUILayoutOption[0]);
 				for (int num9 = 0; num9 < checked(onlineScoresArr.length - 1); num9 = checked(num9 + 1))
 				{
 					// Column 0 of each entry is the nickname and column 1 is the score, as the
@@ -470,7 +470,7 @@ public class GuiScoresSrc : MonoBehaviour
 				GUILayout.EndVertical();
 				GUILayout.FlexibleSpace();
 				GUILayout.BeginVertical(new GUILayoutOption[0]);
-				GUILayout.Label(StringMgr.Get(180), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
 				for (int num10 = 0; num10 < checked(onlineScoresArr.length - 1); num10 = checked(num10 + 1))
 				{
 					PopulateBox2D(onlineScoresArr, num10, 1);
@@ -479,13 +479,13 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			else if (!(SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining() < 0f) && !SceneMgr.scoresSrc.GetIsWWWError())
 			{
-				GUILayout.Label(StringMgr.Get(179), new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)179), new GUILayoutOption[0]);
 				// Blank lines pad the box so its height stays close to that of a filled list.
 				GUILayout.Label("\n\n\n\n\n\n\n\n\n", new GUILayoutOption[0]);
 			}
 			else
 			{
-				GUILayout.Label(StringMgr.Get(114), new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)114), new GUILayoutOption[0]);
 				GUILayout.Label("\n\n\n\n\n\n\n\n\n", new GUILayoutOption[0]);
 			}
 			GUILayout.EndHorizontal();
@@ -508,7 +508,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			// userOK lets a key or other input confirm the window; it is cleared at once so one
 			// press acts only once.
-			if (GUILayout.Button(StringMgr.Get(2), new GUILayoutOption[0]) || userOK)
+			if (GUILayout.Button(StringMgr.Get((Local)2), new GUILayoutOption[0]) || userOK)
 			{
 				userOK = false;
 				if (SceneMgr.gameplaySrc.GetIsPaused())
@@ -532,7 +532,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get(176), "arial_small_left_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)176), "arial_small_left_black", new GUILayoutOption[0]);
 			// The nickname is limited to 16 characters.
 			userNickname = GUILayout.TextField(userNickname, 16, new GUILayoutOption[]
 			{
@@ -555,11 +555,11 @@ public class GuiScoresSrc : MonoBehaviour
 					// error text.
 					if (!(SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining() < 0f) && !SceneMgr.scoresSrc.GetIsWWWError())
 					{
-						responseString = StringMgr.Get(185) + " " + SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining().ToString("f0");
+						responseString = StringMgr.Get((Local)185) + " " + SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining().ToString("f0");
 					}
 					else
 					{
-						responseString = StringMgr.Get(116);
+						responseString = StringMgr.Get((Local)116);
 					}
 					GUILayout.Label(responseString, responseStyle, new GUILayoutOption[0]);
 				}
@@ -572,12 +572,12 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			GUILayout.FlexibleSpace();
 			// In the online tab userOK submits the score rather than closing the window.
-			if (GUILayout.Button(StringMgr.Get(178), new GUILayoutOption[0]) || userOK)
+			if (GUILayout.Button(StringMgr.Get((Local)178), new GUILayoutOption[0]) || userOK)
 			{
 				userOK = false;
 				DoOnlineScoresUpdate();
 			}
-			if (GUILayout.Button(StringMgr.Get(2), new GUILayoutOption[0]))
+			if (GUILayout.Button(StringMgr.Get((Local)2), new GUILayoutOption[0]))
 			{
 				if (SceneMgr.gameplaySrc.GetIsPaused())
 				{
@@ -637,11 +637,11 @@ public class GuiScoresSrc : MonoBehaviour
 			// reflect the previous request rather than this one.
 			if (!SceneMgr.scoresSrc.GetIsWWWError())
 			{
-				StartCoroutine_Auto(SetReplyString(StringMgr.Get(186), "arial_small_center_green", true, true));
+				StartCoroutine_Auto(SetReplyString(StringMgr.Get((Local)186), "arial_small_center_green", true, true));
 			}
 			else
 			{
-				StartCoroutine_Auto(SetReplyString(StringMgr.Get(116), "arial_small_center_red", true, true));
+				StartCoroutine_Auto(SetReplyString(StringMgr.Get((Local)116), "arial_small_center_red", true, true));
 			}
 			// Resets the online fetch timer so the countdown restarts after a submit.
 			SceneMgr.scoresSrc.SetPrevGetOnlineScoresTimeToCurrent();
@@ -649,7 +649,7 @@ public class GuiScoresSrc : MonoBehaviour
 		else
 		{
 			counterInterrupted = true;
-			StartCoroutine_Auto(SetReplyString(StringMgr.Get(188), "arial_small_center_red", true, true));
+			StartCoroutine_Auto(SetReplyString(StringMgr.Get((Local)188), "arial_small_center_red", true, true));
 		}
 	}
 

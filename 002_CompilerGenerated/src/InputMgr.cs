@@ -46,7 +46,7 @@ public class InputMgr : MonoBehaviour
 	{
 		switch( state )
 		{
-			case (int)Scenes.Null:
+			case (int)Scenes.DoNothing:
 				break;
 			case (int)Scenes.Splash:
 				SplashInput();
@@ -59,22 +59,22 @@ public class InputMgr : MonoBehaviour
                 // without stalling the frame.
                 StartCoroutine( GameplayInput() );
 				break;
-			case (int)Scenes.Options:
+			case (int)Scenes.OptionsMenu:
 				OptionsInput();
 				break;
 			case (int)Scenes.LevelSuccess:
 				LevelSuccessInput();
 				break;
-			case (int)Scenes.Demo:
+			case (int)Scenes.DemoMenu:
 				DemoInput();
 				break;
-			case (int)Scenes.LangSelect:
+			case (int)Scenes.LangSelectMenu:
 				LangSelectInput();
 				break;
-			case (int)Scenes.Unlock:
+			case (int)Scenes.UnlockMenu:
 				UnlockInput();
 				break;
-			case (int)Scenes.Credits:
+			case (int)Scenes.CreditsMenu:
 				CreditsInput();
 				break;
 			case (int)Scenes.PathSelect:
@@ -90,7 +90,7 @@ public class InputMgr : MonoBehaviour
 	{
 		switch( state )
 		{
-			case (int)Scenes.Null:
+			case (int)Scenes.DoNothing:
 				break;
 			case (int)Scenes.Gameplay:
 				UpdateMouseStrength();
@@ -102,7 +102,7 @@ public class InputMgr : MonoBehaviour
 	{
 		switch( prevState )
 		{
-			case (int)Scenes.Null:
+			case (int)Scenes.DoNothing:
 				break;
 		}
 	}

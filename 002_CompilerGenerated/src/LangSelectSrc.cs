@@ -10,7 +10,7 @@ public class LangSelectSrc : MonoBehaviour
 	/// menu.
 	/// </summary>
 	public void  Start (){
-		Globals.guiMgr.SetGuiState((int)GUIState.GUI_LangSelectMenu);            
+		Globals.guiMgr.SetGuiState((int)GuiStates.LangSelectGUI);            
 		GUIMgr.guiLangSelectSrc.SetGuiVisible(true);
 	}
 	public void  Main (){}

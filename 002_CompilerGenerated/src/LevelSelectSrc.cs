@@ -9,7 +9,7 @@ public class LevelSelectSrc : MonoBehaviour
 	/// Switches GUI state to path selection, then makes the path menu visible.
 	/// </summary>
 	public void  Start (){
-		Globals.guiMgr.SetGuiState((int)GUIState.GUI_PathSelectMenu);
+		Globals.guiMgr.SetGuiState((int)GuiStates.PathSelectGUI);
 		GUIMgr.guiPathSelectSrc.SetGuiVisible(true);
 	}
 	public void  Main (){}

@@ -198,7 +198,7 @@ public class MainMenuSrc : MonoBehaviour
 	}
 	
 	public IEnumerator  DoFaux (){
-		Globals.guiMgr.SetGuiState((int)GUIState.GUI_MainMenu);
+		Globals.guiMgr.SetGuiState((int)GuiStates.MainMenuGUI);
 		GUIMgr.guiMainMenuSrc.SetGuiVisible(true);
 		// Only from here does a key press in UserInput call TransitionOut.
 		this.done = true;
@@ -334,10 +334,10 @@ public class MainMenuSrc : MonoBehaviour
 		this.showIntro = false;
 		Globals.mainCam.backgroundColor = Color.white;
 		if (Globals.instance.GetLicensePref() == 1){
-			Globals.guiMgr.SetGuiState((int)GUIState.GUI_PathSelectMenu);
+			Globals.guiMgr.SetGuiState((int)GuiStates.PathSelectGUI);
 		} else 
 		if (Globals.instance.GetLicensePref() == 0){
-			Globals.guiMgr.SetGuiState((int)GUIState.GUI_License);
+			Globals.guiMgr.SetGuiState((int)GuiStates.DemoGUI);
 		} else {}
 	}
 	public void  SetCompanionMREnabled (bool state){

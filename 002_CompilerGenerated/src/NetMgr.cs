@@ -30,14 +30,14 @@ public class NetMgr : MonoBehaviour
 	
 	public void Start()
 	{
-		// Local has no case here, so the base stays empty and content paths resolve without a host
-		// prefix.
+		// Local and Intranet point at machines of the local network; sources without a case leave
+		// the base empty, so content paths resolve without a host prefix.
 		switch( streamingSource )
 		{
-			case StreamingSource.Jalvanex:
+			case StreamingSource.Local:
 				baseStreamingURL = "http://192.168.0.6/~Jalvanex/";
 				break;
-			case StreamingSource.LocalMLP:
+			case StreamingSource.Intranet:
 				baseStreamingURL = "http://192.168.0.2/Jalvanex/Public/game_content/streaming/";
 				break;
 			case StreamingSource.ZenraVel:
@@ -48,10 +48,10 @@ public class NetMgr : MonoBehaviour
 		// Sources without a case leave the transaction base empty.
 		switch( transactionSource )
 		{
-			case TransactionSource.Jalvanex:
+			case TransactionSource.Local:
 				baseTransactionURL = "http://192.168.0.6/~Jalvanex/";
 				break;
-			case TransactionSource.LocalMLP:
+			case TransactionSource.Intranet:
 				baseTransactionURL = "http://192.168.0.2/Jalvanex/Public/mbb/";
 				break;
 			case TransactionSource.ZenraVel:
@@ -66,7 +66,7 @@ public class NetMgr : MonoBehaviour
 				buyNowURL = "http://www.studio.example/mbb/index.html#BuyNow"; // Note: only for use when nh.html is uploaded to linker path (not supported yet)
 					// Note: If we do a direct link to download page: Android and IPhone OSs need URLs and only official Apps can remain on those platforms.
 				break;
-			case BuyNowSource.LocalMLP:
+			case BuyNowSource.Intranet:
 				buyNowURL = "http://192.168.2.2/~Jalvanex/RW_Working/mbb/index.html#BuyNow";
 				break;
 		}

@@ -9,7 +9,7 @@ public class OptionsSrc : MonoBehaviour
 	/// Sets the options GUI state, then shows its menu.
 	/// </summary>
 	public void  Start (){
-		Globals.guiMgr.SetGuiState((int)GUIState.GUI_OptionsMenu);
+		Globals.guiMgr.SetGuiState((int)GuiStates.OptionsGUI);
 		GUIMgr.guiOptionsSrc.SetGuiVisible(true);
 	}
 	public void  Main (){}

@@ -9,7 +9,7 @@ public class PauseSrc : MonoBehaviour
 	/// Sets the pause GUI state, then shows the pause menu.
 	/// </summary>
 	public void  Start (){
-		Globals.guiMgr.SetGuiState((int)GUIState.GUI_PauseMenu);
+		Globals.guiMgr.SetGuiState((int)GuiStates.PauseGUI);
 		GUIMgr.guiPauseSrc.SetGuiVisible(true);
 	}
 	public void  Main (){}

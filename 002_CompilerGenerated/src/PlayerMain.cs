@@ -97,7 +97,7 @@ public class PlayerMain : MonoBehaviour {
 		//Check for penetration into other objects with player sphere enabled
 		if(playerSphereEnabled) {
 			//Checks for nearby objects within the player sphere radius
-			penetratingObjects = new Array(Physics.OverlapSphere(transform.position, 3, 11)); //Penetratable layer
+			penetratingObjects = new Array(Physics.OverlapSphere(transform.position, 3, 1 << 11)); //Penetratable layer (layer 11, as a mask)
 			
 			// A new start time is taken each frame an overlap is found only while no close-up is
 			// running, so the exit check below measures the cutoff from the last frame something

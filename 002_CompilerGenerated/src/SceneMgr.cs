@@ -60,7 +60,7 @@ public class SceneMgr : MonoBehaviour
 		if( overrideStart ) { SetSceneState( (int)startSceneOverrideState ); }
 		else if( Globals.instance.GetShowLangSelectPref() == 1 )
 		{
-			SetSceneState( (int)Scenes.LangSelect );
+			SetSceneState( (int)Scenes.LangSelectMenu );
 		}
 		else { SetSceneState( (int)Scenes.Splash ); }
 	}
@@ -102,7 +102,7 @@ public class SceneMgr : MonoBehaviour
 	{
 		switch( prevState )
 		{
-			case (int)Scenes.Null:
+			case (int)Scenes.DoNothing:
 				break;
 			case (int)Scenes.Splash:
 				splashObj.SetActiveRecursively(false);
@@ -116,25 +116,25 @@ public class SceneMgr : MonoBehaviour
 				if(Globals.playerTr) { Globals.player.SetActiveRecursively(false); }
 				gameplayObj.SetActiveRecursively(false);
 				break;
-			case (int)Scenes.Pause:
+			case (int)Scenes.PauseMenu:
 				pauseObj.SetActiveRecursively(false);
 				break;
-			case (int)Scenes.Options:
+			case (int)Scenes.OptionsMenu:
 				optionsObj.SetActiveRecursively(false);
 				Globals.camMgr.SetCamScreenFX( "blur", false );
 				break;
 			case (int)Scenes.LevelSuccess:
 				break;
-			case (int)Scenes.Demo:
+			case (int)Scenes.DemoMenu:
 				Globals.camMgr.SetCamScreenFX( "noise", false );
 				break;
-			case (int)Scenes.LangSelect:
+			case (int)Scenes.LangSelectMenu:
 				langSelectObj.SetActiveRecursively(false);
 				break;
-			case (int)Scenes.Unlock:
+			case (int)Scenes.UnlockMenu:
 				unlockObj.SetActiveRecursively(false);
 				break;
-			case (int)Scenes.Credits:
+			case (int)Scenes.CreditsMenu:
 				creditsObj.SetActiveRecursively(false);
 				break;
 			case (int)Scenes.PathSelect:
@@ -152,7 +152,7 @@ public class SceneMgr : MonoBehaviour
 		
 		switch( state )
 		{
-			case (int)Scenes.Null:
+			case (int)Scenes.DoNothing:
 				break;
 			case (int)Scenes.Splash:
 				splashObj.SetActiveRecursively(true);
@@ -164,31 +164,31 @@ public class SceneMgr : MonoBehaviour
 				gameplayObj.SetActiveRecursively(true);
 				Globals.camMgr.SetCamState(4); // frontSpying
 				break;
-			case (int)Scenes.Pause:
+			case (int)Scenes.PauseMenu:
 				pauseObj.SetActiveRecursively(true);
 				break;
-			case (int)Scenes.Options:
+			case (int)Scenes.OptionsMenu:
 				optionsObj.SetActiveRecursively(true);
                 Globals.camMgr.SetCamScreenFX( "blur", true );
 				break;
 			case (int)Scenes.LevelSuccess:
 				Globals.guiMgr.SetGuiState( (int)Scenes.LevelSuccess );
 				break;
-			case (int)Scenes.Demo:
+			case (int)Scenes.DemoMenu:
 				demoObj.SetActiveRecursively(true);
-				Globals.guiMgr.SetGuiState( (int)Scenes.Demo );
+				Globals.guiMgr.SetGuiState( (int)Scenes.DemoMenu );
 				Globals.camMgr.SetCamScreenFX( "blur", true );
 				break;
-			case (int)Scenes.LangSelect:
+			case (int)Scenes.LangSelectMenu:
 				langSelectObj.SetActiveRecursively(true);
 				Globals.camMgr.SetCamScreenFX( "noise", true );
 				break;
-			case (int)Scenes.Unlock:
+			case (int)Scenes.UnlockMenu:
 				unlockObj.SetActiveRecursively(true);
-				Globals.guiMgr.SetGuiState( (int)Scenes.Unlock );
+				Globals.guiMgr.SetGuiState( (int)Scenes.UnlockMenu );
 				Globals.camMgr.SetCamScreenFX( "blur", true );
 				break;
-			case (int)Scenes.Credits:
+			case (int)Scenes.CreditsMenu:
 				creditsObj.SetActiveRecursively(true);
 				Globals.camMgr.SetCamScreenFX( "blur", true );
 				break;

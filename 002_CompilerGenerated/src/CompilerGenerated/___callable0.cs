@@ -1,0 +1,7 @@
+namespace CompilerGenerated
+{
+    /// <summary>
+    /// A parameterless callable, as CallableWindowFunctionAdapter adapts to a window function.
+    /// </summary>
+    public delegate void ___callable0();
+}

@@ -1,0 +1,102 @@
+// Stand-in for the engine's WWW and WWWForm (UnityEngine): real HTTP requests made in the
+// background. When the Launcher's --server setting is given, every request goes to that address,
+// keeping its path and query, so no run reaches a host or fixed address that the code names.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWWForm
+	{
+		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
+	}
+
+	public class WWW
+	{
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+		readonly object gate = new object();
+		readonly MemoryStream received = new MemoryStream();
+		long expected = -1;
+		volatile bool finished;
+		string errorText;
+		AudioClip clip;
+		public readonly string url;
+
+		public WWW(string url) : this(url, null) { }
+		public WWW(string url, WWWForm form)
+		{
+			this.url = url;
+			Task.Run(() => Fetch(form));
+		}
+
+		/// <summary>The address the request really goes to.</summary>
+		internal static string Target(string url)
+		{
+			if (string.IsNullOrEmpty(EngineHost.ServerUrl)) return url;
+			string pathAndQuery = Uri.TryCreate(url, UriKind.Absolute, out var u) ? u.PathAndQuery : "/" + url.TrimStart('/');
+			return EngineHost.ServerUrl.TrimEnd('/') + pathAndQuery;
+		}
+
+		async Task Fetch(WWWForm form)
+		{
+			var target = Target(url);
+			try
+			{
+				using var request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, target);
+				if (form != null) request.Content = new FormUrlEncodedContent(form.fields);
+				using var response = await client.SendAsync(request, HttpCompletionOption.ResponseHeadersRead);
+				if (!response.IsSuccessStatusCode) throw new HttpRequestException((int)response.StatusCode + " " + response.ReasonPhrase);
+				expected = response.Content.Headers.ContentLength ?? -1;
+				using var stream = await response.Content.ReadAsStreamAsync();
+				var buffer = new byte[8192];
+				int n;
+				while ((n = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0)
+					lock (gate) received.Write(buffer, 0, n);
+			}
+			catch (HttpRequestException ex) when (ex.InnerException is SocketException s && s.SocketErrorCode == SocketError.HostNotFound)
+			{
+				errorText = "Couldn't resolve host '" + new Uri(target).Host + "'";
+			}
+			catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException || ex is UriFormatException || ex is InvalidOperationException)
+			{
+				errorText = ex.InnerException?.Message ?? ex.Message;
+			}
+			finished = true;
+		}
+
+		public bool isDone => finished;
+		public string error => finished ? errorText : null;
+		public float progress
+		{
+			get
+			{
+				if (finished) return 1;
+				lock (gate) return expected > 0 ? (float)received.Length / expected : 0;
+			}
+		}
+		public byte[] bytes { get { lock (gate) return received.ToArray(); } }
+		public string data => finished ? Encoding.UTF8.GetString(bytes) : string.Empty;
+
+		/// <summary>A clip that is ready once part of it has arrived; its length is a placeholder.</summary>
+		public AudioClip audioClip
+		{
+			get
+			{
+				if (clip == null)
+				{
+					clip = new AudioClip(Path.GetFileNameWithoutExtension(url), 60f);
+					clip.ready = () => progress > 0;
+				}
+				return clip;
+			}
+		}
+
+		public static string EscapeURL(string s) => Uri.EscapeDataString(s);
+	}
+}

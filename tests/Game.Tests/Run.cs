@@ -1,0 +1,51 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+/// <summary>Runs the Launcher the way a user does: typed commands in, printed screens out.</summary>
+public class Run
+{
+	public readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+	public string Output { get; private set; } = "";
+
+	static readonly string Launcher = Path.Combine(AppContext.BaseDirectory, "Launcher.dll");
+
+	public Run(bool languageChosen = true)
+	{
+		Directory.CreateDirectory(Data);
+		if (languageChosen) Pref("mbb1PrefShowLangSelect", "int", "0");
+	}
+
+	/// <summary>Writes a pref into the prefs file, as a previous run would have.</summary>
+	public Run Pref(string key, string type, string value)
+	{
+		File.AppendAllText(Path.Combine(Data, "PlayerPrefs.txt"), key + "\t" + type + "\t" + value + "\n");
+		return this;
+	}
+
+	public string Prefs => File.ReadAllText(Path.Combine(Data, "PlayerPrefs.txt"));
+
+	/// <summary>Starts the game with these commands and returns what it printed.</summary>
+	public string Play(string commands, params string[] options)
+	{
+		var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false };
+		foreach (var a in new[] { Launcher, "--data", Data }.Concat(options)) info.ArgumentList.Add(a);
+		using var p = Process.Start(info);
+		var reading = p.StandardOutput.ReadToEndAsync();
+		p.StandardInput.Write(commands + "\n");
+		p.StandardInput.Close();
+		if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(commands); }
+		Output = reading.Result;
+		return Output;
+	}
+
+	/// <summary>The screens printed, each as its lines.</summary>
+	public string[][] Screens => Output.Split("---\n").Skip(1).Select(s => s.Split('\n')).ToArray();
+
+	/// <summary>The last screen printed that holds a line starting with this text.</summary>
+	public string[] LastScreenWith(string line) => Screens.LastOrDefault(s => s.Any(l => l.StartsWith(line)));
+
+	/// <summary>From a launch with the language chosen: the splash, then the intro skipped.</summary>
+	public const string ToMainMenu = "wait 10\nkey Return\nwait 5\nkey Return\nwait 0.5";
+}
