@@ -272,18 +272,18 @@ public class TrackingMgr : MonoBehaviour
 			{
 				return;
 			}
-			if ( Globals.instance.GetLicensePref() == 1 )
+		}
+		if ( Globals.instance.GetLicensePref() == 1 )
+		{
+			if ( Globals.instance.GetUserRegHashPref()==string.Empty || Globals.instance.GetUserRegCodePref()==string.Empty || Globals.instance.GetUserEmailPref()==string.Empty )
 			{
-				if ( Globals.instance.GetUserRegHashPref()==string.Empty || Globals.instance.GetUserRegCodePref()==string.Empty || Globals.instance.GetUserEmailPref()==string.Empty )
+				Globals.instance.StartCoroutine( Globals.instance.SetLicensePref( 0 ) );
+			}
+			else
+			{
+				if ( SmokeHashAllNightLong( false ) != Globals.instance.GetUserRegHashPref() )
 				{
 					Globals.instance.StartCoroutine( Globals.instance.SetLicensePref( 0 ) );
-				}
-				else
-				{
-					if ( SmokeHashAllNightLong( false ) != Globals.instance.GetUserRegHashPref() )
-					{
-						Globals.instance.StartCoroutine( Globals.instance.SetLicensePref( 0 ) );
-					}
 				}
 			}
 		}
