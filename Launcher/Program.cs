@@ -109,6 +109,10 @@ public class Runner
 				Frames(1);
 				if (GUI.ClickPending) { GUI.QueueClick(null); output.WriteLine("no control: " + arg); }
 				break;
+			case "hover":
+				GUI.SetHover(arg.Length > 0 ? arg : null);
+				Frames(1);
+				break;
 			case "type":
 			case "slide":
 				var np = arg.Split(' ', 2);

@@ -253,10 +253,10 @@ public class GuiPathSelectSrc : MonoBehaviour {
             if(toolTip.Length > 0) {
                 if(toolTip != string.Empty) {
                     string toolTipStr = toolTip;
-                    // Splitting on '-' relies on the tooltip being built as "pathName-levelName";
-                    // index 1 must exist, so a tooltip with no '-' would fail here, and a level
-                    // name containing '-' loses everything after its first dash.
-                    Array toolTipStrArray = ((Array)toolTipStr.Split("-"[0]));
+                    // Splitting on the first '-' relies on the tooltip being built as
+                    // "pathName-levelName"; index 1 must exist, so a tooltip with no '-' would fail
+                    // here. A level name that holds '-' keeps it.
+                    Array toolTipStrArray = ((Array)toolTipStr.Split(new char[] {"-"[0]}, 2));
                     toolTip0 = ((String)toolTipStrArray[0]);
                     toolTip1 = ((String)toolTipStrArray[1]);
                     showPrevWindow = true;

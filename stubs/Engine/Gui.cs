@@ -104,6 +104,7 @@ namespace UnityEngine
 
 		static bool Clicked(string name, string tip = null)
 		{
+			name = name.Trim();
 			if (tip != null && hover != null && hover == name) tooltip = tip;
 			if (click == null || click != name) return false;
 			click = null;
