@@ -777,7 +777,7 @@ public class GameplaySrc : MonoBehaviour
 	public void RegisterProgress()
 	{
 		GameplaySrc gameplaySrc = this;
-		Globals.scoreMgr.SetBonusBounceCountSession(0);
+		Globals.scoreMgr.ResetBonusBounceCountSession();
 		// A high score of 0 means the level has never been reached. It is marked -1 so the level
 		// counts as visited before any score exists.
 		if (Globals.scoreMgr.GetHighScore(gameplaySrc.GetCurrentPath(), gameplaySrc.GetCurrentGameLevel()) == 0)

@@ -388,8 +388,8 @@ public class Globals : MonoBehaviour {
         }
 
         /// <summary>
-        /// Session totals are folded into the stored totals at quit; the hash step below also adds
-        /// the level session score to the max count.
+        /// Session totals are folded into the stored totals at quit. The max count is not: each
+        /// finished level has already added its score to it (ScoreMgr.DoEndOfLevelScoring).
         /// </summary>
         public IEnumerator SavePrefsOnQuit() {
                 if(!isWebPlayer) {
@@ -406,10 +406,6 @@ public class Globals : MonoBehaviour {
                         else PlayerPrefsx.SetFloat(gameAcronym + "PrefDemoTimeOverall", GetDemoTimeOverallPref());
                         PlayerPrefsx.SetInt(gameAcronym + "PrefBounceCountOverall", (int)GetBounceCountOverallPref());
                 }
-
-                // Each call adds the current level session score again, so calling this twice per
-                // session counts it twice.
-                StartCoroutine(SetMaxBounceCountOverallHashPref());
         }
 
         //GETS&SETS ok!

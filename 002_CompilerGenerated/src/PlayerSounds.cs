@@ -345,19 +345,19 @@ public class PlayerSounds : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// This scales the current volume, so calls compound. With effects volume 0.8, dimming and then
-	/// undimming turns 1.0 into 0.4 and then 0.64. Only at 1.0 does it return to the start.
+	/// This scales the current volume: dimming halves it and undimming doubles it back. The effects
+	/// volume is already in the loop's volume (LoopClip), so it is not applied again.
 	/// </summary>
 	public void DoDimFullSizeClipVol ( bool dimming )
 	{
 		float curVolume = fullSizeAudioSrc.volume;
 		if( dimming )
 		{
-			fullSizeAudioSrc.volume = curVolume * Globals.instance.GetCurrentEffectsVolumePref() * 0.5f;
+			fullSizeAudioSrc.volume = curVolume * 0.5f;
 		}
 		else
 		{
-			fullSizeAudioSrc.volume = curVolume * Globals.instance.GetCurrentEffectsVolumePref() * 2;
+			fullSizeAudioSrc.volume = curVolume * 2;
 		}
 	}
 	

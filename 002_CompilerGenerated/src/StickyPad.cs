@@ -153,9 +153,10 @@ public class StickyPad : MonoBehaviour
 			)))
 		{
 			Vector3 current;
-			current = Vector3.Lerp(initialAnchor, finalAnchor, (time / totalTime));
+			current = Vector3.Lerp(finalAnchor, initialAnchor, (time / totalTime));
 			joint.anchor = current;
 			yield return null;
+			time -= Time.deltaTime;
 		}
 		if ((bool)joint)
 		{
