@@ -348,6 +348,12 @@ public static class Scenes
 	static readonly float[] PadPositions = { 6, 10.4f, 16.2f, 22.7f, 29.8f, 37.3f };
 	const float StagePosition = 46;
 
+	/// <summary>
+	/// Each level is a straight run: a start, the floor, pads one after the other, the exit and its
+	/// stage. A ball that keeps Move Forward held bounces from pad to pad onto the stage. On path 0,
+	/// level B has an exit condition, C a sticky pad, D a save pad over the void, and Joker's Wild
+	/// the other kinds of pads and the decor the level code recolours and moves.
+	/// </summary>
 	static void Levels(int path)
 	{
 		var root = Obj("LevelsRoot" + path, null, default, "LevelsRoot" + path);
@@ -364,15 +370,96 @@ public static class Scenes
 			info.playMusic = false;
 			info.jumpPadMat1 = info.jumpPadMat2 = info.floorMat1 = info.floorMat2 = info.exitStageMat = mat;
 			info.startPos1 = Obj("startPos1", level.transform, new Vector3(0, 0.5f, 0)).transform;
-			Box<BoxCollider>("Floor", level.transform, new Vector3(0, -0.5f, 40), new Vector3(30, 1, 100), "Floor");
-			foreach (var z in PadPositions)
-				Box<BoxCollider>("JumpPad", level.transform, new Vector3(0, 0.05f, z), new Vector3(4, 0.1f, 3), "JumpPad").gameObject.layer = 11;
+			string special = path == 0 && i >= 1 && i <= 4 ? "BCDE".Substring(i - 1, 1) : "";
+			if (special == "D") Box<BoxCollider>("Floor", level.transform, new Vector3(0, -0.5f, 2.25f), new Vector3(6, 1, 10.5f), "Floor");
+			else Box<BoxCollider>("Floor", level.transform, new Vector3(0, -0.5f, 40), new Vector3(30, 1, 100), "Floor");
+			if (special == "B") info.exitCondition = 1;
+			var pads = special == "E" ? JokersWild(level.transform) : PadPositions.Select(z => Pad("JumpPad", level.transform, z)).ToArray();
+			if (special == "C") Sticky(pads[5]);
+			if (special == "D") Save(pads[0]);
 			var stage = Box<BoxCollider>("ExitStage", level.transform, new Vector3(0, 0.05f, StagePosition), new Vector3(6, 0.1f, 6), "ExitStage");
 			Add<ExitInfo>(stage.gameObject).isStage = true;
-			var exit = Add<ExitInfo>(Obj("Exit_frame", level.transform, new Vector3(0, 3, 45)));
+			var exit = Add<ExitInfo>(Obj("Exit_frame", level.transform, new Vector3(0, 3, StagePosition + 3)));
 			exit.stage = stage.transform;
 			exit.nextLevel = i + 1 < count ? i + 1 : -1;
+			if (special == "E") Mesh("ExitParticles", exit.transform).tag = "ExitParticles";
 			level.SetActiveRecursively(false);
 		}
+	}
+
+	static GameObject Pad(string name, Transform parent, float z, string tag = "JumpPad")
+	{
+		var pad = Box<BoxCollider>(name, parent, new Vector3(0, 0.05f, z), new Vector3(4, 0.1f, 3), tag).gameObject;
+		pad.layer = 11;
+		return pad;
+	}
+
+	static void Sticky(GameObject pad)
+	{
+		pad.name = "JumpPad_Sticky";
+		pad.tag = "Untagged";
+		// The pad sits at the origin of its own root, as its joint anchors are taken from its local position.
+		var root = Obj("StickyPadRoot", pad.transform.parent, pad.transform.localPosition);
+		pad.transform.parent = root.transform;
+		Add<Rigidbody>(pad).isKinematic = true;
+		var sticky = Add<StickyPad>(pad);
+		sticky.stickyParticles = Add<ParticleEmitter>(Obj("StickyParticles", pad.transform));
+		var plane = Obj("ColliderPlane", root.transform, new Vector3(0, 0.1f, 0));
+		plane.transform.localScale = new Vector3(4, 0.05f, 3);
+		sticky.colliderPlane = Add<BoxCollider>(plane);
+		sticky.colliderPlane.isTrigger = true;
+	}
+
+	static void Save(GameObject pad)
+	{
+		pad.name = "SavePad";
+		var save = Add<SavePad>(pad);
+		save.prefabDummy = Obj("SafetyCubeDummy", pad.transform.parent, pad.transform.localPosition + new Vector3(0, 1, 0)).transform;
+		var cube = Box<BoxCollider>("SafetyCube", null, default, Vector3.one, "SavePadRestore").gameObject;
+		Add<TransformPingPong>(cube).enabled = false;
+		save.prefab = EngineHost.Prefab(cube).transform;
+	}
+
+	/// <summary>One pad of each other kind, on the run, and decor beside it.</summary>
+	static GameObject[] JokersWild(Transform level)
+	{
+		var pads = new[] { 6, 12.5f, 18.5f, 25.2f, 32.4f, 40 }.Select(z => Pad("JumpPad", level, z)).ToArray();
+		pads[0].name = "JumpPad_Dbl";
+		pads[0].tag = "DblJumpPad";
+		var turn = Obj("AnglePadPivot", level, pads[1].transform.localPosition);
+		pads[1].transform.parent = turn.transform;
+		pads[1].name = "JumpPad_Angle_collider";
+		var angle = Add<AnglePad>(pads[1]);
+		angle.rotateOnContact = true;
+		pads[2].name = "JumpPad_Moving";
+		var pingPong = Add<TransformPingPong>(pads[2]);
+		pingPong.direction = Directions.X;
+		pingPong.distance = new Vector3(0.5f, 0, 0);
+		pads[3].name = "JumpPad2_Moving";
+		var pingPongFixed = Add<TransformPingPongFixed>(pads[3]);
+		pingPongFixed.distance = new Vector3(0.5f, 0, 0);
+		pads[4].name = "JumpPad_Sink";
+		Add<SinkPad>(pads[4]);
+		var goalText = Add<ChangeGoalTextOnCollision>(pads[5]);
+		goalText.newGoalText = "tutorialL";
+		Add<SetDoPitchChange>(Obj("PitchChange", level));
+
+		var decor = Obj("Decor", level, new Vector3(12, 1, 20));
+		Add<RotateSimple>(Mesh("CrumpleSphere", decor.transform).gameObject).speed = new Vector3(0, 45, 0);
+		Add<FX_CrumpleMesh>(decor.transform.Find("CrumpleSphere").gameObject);
+		var tumbler = Mesh("TumblerObject", decor.transform, new Vector3(0, 0, 4));
+		tumbler.tag = "Tumbler";
+		Add<RotateSin>(tumbler.gameObject);
+		var balls = Obj("Bouncing_Ball", decor.transform, new Vector3(0, 0, 8));
+		for (int k = 0; k < 3; k++) Mesh("Ball" + k, balls.transform, new Vector3(k, 0, 0));
+		var iterate = Add<IterateMaterialOnCollection>(balls);
+		iterate.useChildren = true;
+		iterate.mat = new Material("decor");
+		var flash = Mesh("Flash", decor.transform, new Vector3(0, 0, 12));
+		Add<FadeOutDestroy>(flash.gameObject);
+		var swap = Add<SetMeshOnEnable>(Mesh("MeshSwap", decor.transform, new Vector3(0, 0, 16)).gameObject);
+		swap.meshToSet = new UnityEngine.Mesh { name = "swapped" };
+		swap.matToSet = new Material("swapped");
+		return pads;
 	}
 }

@@ -21,6 +21,7 @@ public class PlayerMove : MonoBehaviour {
 	public float fallDistance = 20.0f; //How far below the start the player may fall before being restored
 	public float levelSuccessTime = 5.0f; //Seconds the level success screen shows before the next level
 	public float stickyTime = 2.0f; //Seconds the player stays stuck on a sticky pad
+	public int restoreUses = 3; //Falls that a safety cube catches before it is used up
 	//Private Variables
 	private Vector3 moveDir = Vector3.forward;
 	private Vector3 targetDir = Vector3.forward;
@@ -37,6 +38,8 @@ public class PlayerMove : MonoBehaviour {
 	private bool isExiting = false;
 	private bool doPitchChange = false;
 	private StickyPad currentStickyPad;
+	private SavePad currentSavePad;
+	private int restoreUsesLeft = 0;
 	private Transform restoreTR;
 	private Rigidbody body;
 	
@@ -132,6 +135,14 @@ public class PlayerMove : MonoBehaviour {
 		ContactPoint contact = col.contacts[0];
 		bool isNewPad = pad.GetInstanceID() != lastCollisionID;
 		lastCollisionID = pad.GetInstanceID();
+		SavePad savePad = (SavePad)pad.GetComponent(typeof(SavePad));
+		if(savePad && savePad != currentSavePad) { //A save pad creates the safety cube the player falls back to
+			currentSavePad = savePad;
+			restoreUsesLeft = restoreUses;
+			restoreTR = savePad.prefabDummy;
+			savePad.StartCoroutine(savePad.SetDoIt(true));
+			StartCoroutine(ShowGoalText("restorePointActive", 5));
+		}
 		
 		float height = bounceHeight * transform.localScale.x * (isDblJumpPad ? dblBounceMultiplier : 1);
 		body.velocity = new Vector3(body.velocity.x, Mathf.Sqrt(2 * height * Physics.gravity.y * -1), body.velocity.z);
@@ -244,6 +255,7 @@ public class PlayerMove : MonoBehaviour {
 		forceFieldHitActive = false;
 	}
 	
+	//Falling off the level: back to the safety cube while it lasts, else to the start of the level
 	public IEnumerator DoFallRestore () {
 		isEnabled = false;
 		Globals.soundMgr.GetPlayerSounds().PlaySound("falling");
@@ -251,10 +263,32 @@ public class PlayerMove : MonoBehaviour {
 		StartCoroutine(DoResetBuildup());
 		yield return StartCoroutine(DoDeflateScale(false));
 		Globals.gameUtils.MatchTransform(transform, restoreTR);
+		if(currentSavePad && restoreUsesLeft > 0) {
+			restoreUsesLeft--;
+			transform.position = transform.position + Vector3.up * 3; //Drops onto the cube
+			Globals.gameUtils.StartCoroutine(Globals.gameUtils.ReduceBrightness(Globals.guiMgr.GetGui3DSavePadCore().renderer, .25f, .5f));
+			if(restoreUsesLeft == 2) StartCoroutine(ShowGoalText("restorePointUsed0", 5));
+			else if(restoreUsesLeft == 1) StartCoroutine(ShowGoalText("restorePointUsed1", 5));
+			else { //Used up: the cube goes and the level start is the restore point again
+				StartCoroutine(ShowGoalText("restorePointInActive", 5));
+				Transform cube = currentSavePad.transform.Find(currentSavePad.prefab.name + "(Clone)");
+				if(cube) Destroy(cube.gameObject);
+				Globals.guiMgr.StartCoroutine(Globals.guiMgr.SetGui3DSavePadActive(false));
+				restoreTR = SceneMgr.gameplaySrc.GetActiveLevelStartTransform();
+			}
+		}
 		moveDir = targetDir = restoreTR.forward;
 		body.velocity = Vector3.zero;
 		Globals.soundMgr.GetPlayerSounds().PlaySound("fallDown");
 		isEnabled = true;
+	}
+	
+	//Shows a text in place of the level's goal for a while
+	public IEnumerator ShowGoalText (string goalTextKey, float duration) {
+		GUIMgr.guiGameplaySrc.SetGuiGoalNewText(goalTextKey);
+		yield return new WaitForSeconds(duration);
+		if(GUIMgr.guiGameplaySrc.GetGuiGoalTextRef() == goalTextKey)
+			GUIMgr.guiGameplaySrc.SetGuiGoalNewText(SceneMgr.gameplaySrc.GetActiveLevelInfo().GetGoalText());
 	}
 	
 	//End of the level: scoring, the level success screen, then the next level
@@ -284,6 +318,7 @@ public class PlayerMove : MonoBehaviour {
 		if(state) {
 			targetDir = moveDir;
 			restoreTR = SceneMgr.gameplaySrc.GetActiveLevelStartTransform();
+			currentSavePad = null;
 			lastCollisionID = 0;
 			transform.localScale = Vector3.one * startScale;
 			Globals.guiMgr.StartCoroutine(Globals.guiMgr.SetGui3DPlayerActive(true));
@@ -311,7 +346,7 @@ public class PlayerMove : MonoBehaviour {
 		stickyPad.StartCoroutine(stickyPad.DestroyFixedJoint(0));
 		yield return null;
 		Globals.soundMgr.GetPlayerSounds().PlaySound("stuckReverse");
-		body.velocity = new Vector3(moveDir.x * moveSpeed, Mathf.Sqrt(2 * bounceHeight * Physics.gravity.y * -1), moveDir.z * moveSpeed);
+		body.velocity = new Vector3(moveDir.x * moveSpeed, Mathf.Sqrt(2 * bounceHeight * transform.localScale.x * Physics.gravity.y * -1), moveDir.z * moveSpeed);
 		currentStickyPad = null;
 	}
 	

@@ -167,9 +167,8 @@ public class SinkPad : MonoBehaviour
 			}
 			Globals.soundMgr.GetPlayerSounds().PlaySound("sink");
 			float startY = ((Component)this).transform.localPosition.y;
-			// Each exit sinks a further sinkMax from wherever the pad now is; sinkIncrement is not
-			// used here.
-			float endY = startY + sinkMax;
+			// Each exit sinks the pad a further sinkIncrement, down to sinkMax below its rest position.
+			float endY = Mathf.Max(startY + sinkIncrement, startPos.y + sinkMax);
 			float t = 0;
 			while (t < duration)
 			{
