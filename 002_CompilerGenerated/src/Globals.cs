@@ -195,7 +195,7 @@ public class Globals : MonoBehaviour {
                                 prefSentScore = PlayerPrefs.GetInt(gameAcronym + "PrefSentScore", 0);
                                 prefVolumeEffects = PlayerPrefs.GetFloat(gameAcronym + "PrefVolumeEffects", 0.5f);
                                 prefVolumeMusic = PlayerPrefs.GetFloat(gameAcronym + "PrefVolumeMusic", 0.5f);
-                                prefLang = PlayerPrefs.GetInt(gameAcronym + "PrefLang", 0); //0=english 1=french 2=german 3=italian 4=spanish
+                                prefLang = PlayerPrefs.GetInt(gameAcronym + "PrefLang", 0); //0=english 1=french 2=german 3=spanish 4=italian
                                 prefGraphics = PlayerPrefs.GetInt(gameAcronym + "PrefGraphics", 3);
                                 prefScreenResIndex = PlayerPrefs.GetInt(gameAcronym + "PrefScreenResIndex", 1);
                                 prefFullScreen = PlayerPrefs.GetInt(gameAcronym + "PrefFullScreen", 0);
@@ -263,7 +263,7 @@ public class Globals : MonoBehaviour {
                         prefSentScore = PlayerPrefsx.GetInt(gameAcronym + "PrefSentScore", 0);
                         prefVolumeEffects = PlayerPrefsx.GetFloat(gameAcronym + "PrefVolumeEffects", 0.5f);
                         prefVolumeMusic = PlayerPrefsx.GetFloat(gameAcronym + "PrefVolumeMusic", 0.5f);
-                        prefLang = PlayerPrefsx.GetInt(gameAcronym + "PrefLang", 0); //0=english 1=french 2=german 3=italian 4=spanish
+                        prefLang = PlayerPrefsx.GetInt(gameAcronym + "PrefLang", 0); //0=english 1=french 2=german 3=spanish 4=italian
                         StartCoroutine(SetLangPref(prefLang));
                         prefGraphics = PlayerPrefsx.GetInt(gameAcronym + "PrefGraphics", 3);
                         StartCoroutine(SetQualityLevelPref(prefGraphics));
@@ -302,7 +302,7 @@ public class Globals : MonoBehaviour {
                         prefSentScore = PlayerPrefsx.GetInt(gameAcronym + "PrefSentScore", 0);
                         prefVolumeEffects = PlayerPrefsx.GetFloat(gameAcronym + "PrefVolumeEffects", 0.5f);
                         prefVolumeMusic = PlayerPrefsx.GetFloat(gameAcronym + "PrefVolumeMusic", 0.5f);
-                        prefLang = PlayerPrefsx.GetInt(gameAcronym + "PrefLang", 0); //0=english 1=french 2=german 3=italian 4=spanish
+                        prefLang = PlayerPrefsx.GetInt(gameAcronym + "PrefLang", 0); //0=english 1=french 2=german 3=spanish 4=italian
                         StartCoroutine(SetLangPref(prefLang));
                         prefGraphics = PlayerPrefsx.GetInt(gameAcronym + "PrefGraphics", 3);
                         StartCoroutine(SetQualityLevelPref(prefGraphics));
@@ -500,7 +500,7 @@ public class Globals : MonoBehaviour {
                 /// Values outside 0..4 leave the active language unchanged but are still stored as
                 /// prefLang.
                 /// </summary>
-                public IEnumerator SetLangPref(int newLangPref) { //0=english 1=french 2=german 3=italian 4=spanish
+                public IEnumerator SetLangPref(int newLangPref) { //0=english 1=french 2=german 3=spanish 4=italian
                         int myLang = newLangPref;
                         switch (myLang) {
                                 case 0:
@@ -510,9 +510,9 @@ public class Globals : MonoBehaviour {
                                 case 2:
                                         StringMgr.activeLanguage = Language.German; break;
                                 case 3:
-                                        StringMgr.activeLanguage = Language.Italian; break;
-                                case 4:
                                         StringMgr.activeLanguage = Language.Spanish; break;
+                                case 4:
+                                        StringMgr.activeLanguage = Language.Italian; break;
                                 default:
                                         break;
                         }

@@ -86,10 +86,9 @@ public class GuiOptionsSrc : MonoBehaviour
 		this.isApply = false;
 		this.guiOptionsWindowRect = Globals.guiMgr.GetGuiWindowRect();
 		this.guiLanguageSelected = (int)Globals.instance.GetCurrentLangPref();
-		// The quality list runs in the opposite order to the quality level pref, so row = 5 -
-		// level. For example, pref 5 is row 0 and pref 0 is row 5. UpdateBoxValue writes back with
-		// the same 5 - row mapping.
-		this.guiQualitySelected = 5 - Globals.instance.GetCurrentQualityLevelPref();
+		// The quality list runs lowest first, as the quality levels do, so the row is the level.
+		// UpdateBoxValue writes back with the same mapping.
+		this.guiQualitySelected = Globals.instance.GetCurrentQualityLevelPref();
 		this.guiEffectsVolume = Globals.instance.GetCurrentEffectsVolumePref();
 		this.guiMusicVolume = Globals.instance.GetCurrentMusicVolumePref();
 		// Any value other than 0 or 1 leaves the toggle as it was.
@@ -397,7 +396,8 @@ public class GuiOptionsSrc : MonoBehaviour
 	public bool PopulateBox(Array arrayStr, Array arrayValue, int arrayIndex)
 	{
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		if (RuntimeServices.EqualityOperator(arrayStr[arrayIndex], this.guiLanguageSelected))
+		// The ticked row is highlighted.
+		if (RuntimeServices.ToBool(arrayValue[arrayIndex]))
 		{
 			UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 			{
@@ -450,7 +450,7 @@ public class GuiOptionsSrc : MonoBehaviour
 					}
 					this.guiQualitySelected = selected;
 					this.guiQualitiesBool[selected] = true;
-					Globals.instance.StartCoroutine_Auto(Globals.instance.SetQualityLevelPref(5 - this.guiQualitySelected));
+					Globals.instance.StartCoroutine_Auto(Globals.instance.SetQualityLevelPref(this.guiQualitySelected));
 				}
 			}
 			else if (this.guiLanguageSelected != selected)
