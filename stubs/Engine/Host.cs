@@ -100,6 +100,7 @@ namespace UnityEngine
 		{
 			Time.BeginFrame();
 			Input.BeginFrame();
+			WWW.UpdateAll();
 			foreach (var b in behaviours.ToList())
 				if (Runs(b) && !b.started) { b.started = true; b.Call("Start"); }
 

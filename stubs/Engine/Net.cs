@@ -1,12 +1,16 @@
-// Stand-in for the engine's WWW and WWWForm (UnityEngine): real HTTP requests made in the
-// background. When the Launcher's --server setting is given, every request goes to that address,
-// keeping its path and query, so no run reaches a host or fixed address that the code names.
+// Stand-in for the engine's WWW and WWWForm (UnityEngine): real HTTP requests, made in the
+// background and handed to the game after a fixed latency and at a fixed rate of bytes per frame,
+// so that a run is repeatable whatever the speed of the machine. When the Launcher's --server setting is given, every request
+// goes to that address, keeping its path and query, so no run reaches a host or fixed address that
+// the code names.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -19,12 +23,17 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+		/// <summary>Frames before the first bytes, and bytes handed to the game per frame after them.</summary>
+		public const int LatencyFrames = 6, BytesPerFrame = 32 * 1024;
+		static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { ConnectTimeout = TimeSpan.FromSeconds(5) }) { Timeout = TimeSpan.FromSeconds(20) };
+		static readonly List<WWW> pending = new List<WWW>();
 		readonly object gate = new object();
 		readonly MemoryStream received = new MemoryStream();
 		long expected = -1;
 		volatile bool finished;
 		string errorText;
+		int shown, age;
+		bool done;
 		AudioClip clip;
 		public readonly string url;
 
@@ -32,6 +41,7 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;
+			lock (pending) pending.Add(this);
 			Task.Run(() => Fetch(form));
 		}
 
@@ -63,25 +73,39 @@ namespace UnityEngine
 			{
 				errorText = "Couldn't resolve host '" + new Uri(target).Host + "'";
 			}
-			catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException || ex is UriFormatException || ex is InvalidOperationException)
+			catch (Exception ex)
 			{
 				errorText = ex.InnerException?.Message ?? ex.Message;
 			}
 			finished = true;
 		}
 
-		public bool isDone => finished;
-		public string error => finished ? errorText : null;
-		public float progress
+		/// <summary>At each frame, hands the game the next bytes of every request, waiting for them to arrive.</summary>
+		internal static void UpdateAll()
 		{
-			get
+			List<WWW> list;
+			lock (pending) list = new List<WWW>(pending);
+			foreach (var w in list)
 			{
-				if (finished) return 1;
-				lock (gate) return expected > 0 ? (float)received.Length / expected : 0;
+				if (++w.age <= LatencyFrames) continue;
+				var clock = Stopwatch.StartNew();
+				while (!w.finished && w.Received < w.shown + BytesPerFrame && clock.Elapsed.TotalSeconds < 30) Thread.Sleep(1);
+				w.shown = (int)Math.Min(w.Received, w.shown + BytesPerFrame);
+				if (w.finished && w.shown == w.Received)
+				{
+					w.done = true;
+					lock (pending) pending.Remove(w);
+				}
 			}
 		}
+
+		long Received { get { lock (gate) return received.Length; } }
+
+		public bool isDone => done;
+		public string error => done ? errorText : null;
+		public float progress => done ? 1 : expected > 0 ? (float)shown / expected : 0;
 		public byte[] bytes { get { lock (gate) return received.ToArray(); } }
-		public string data => finished ? Encoding.UTF8.GetString(bytes) : string.Empty;
+		public string data => done ? Encoding.UTF8.GetString(bytes) : string.Empty;
 
 		/// <summary>A clip that is ready once part of it has arrived; its length is a placeholder.</summary>
 		public AudioClip audioClip
@@ -91,7 +115,7 @@ namespace UnityEngine
 				if (clip == null)
 				{
 					clip = new AudioClip(Path.GetFileNameWithoutExtension(url), 60f);
-					clip.ready = () => progress > 0;
+					clip.ready = () => shown > 0;
 				}
 				return clip;
 			}
