@@ -575,7 +575,7 @@ public class GuiScoresSrc : MonoBehaviour
 			if (GUILayout.Button(StringMgr.Get((Local)178), new GUILayoutOption[0]) || userOK)
 			{
 				userOK = false;
-				DoOnlineScoresUpdate();
+				StartCoroutine_Auto(DoOnlineScoresUpdate());
 			}
 			if (GUILayout.Button(StringMgr.Get((Local)2), new GUILayoutOption[0]))
 			{
@@ -622,7 +622,7 @@ public class GuiScoresSrc : MonoBehaviour
 		onlineScoresArr = arr2dim;
 	}
 
-	public void DoOnlineScoresUpdate()
+	public IEnumerator DoOnlineScoresUpdate()
 	{
 		Globals.instance.StartCoroutine_Auto(Globals.instance.SetUserNicknamePref(userNickname));
 		// A score is posted only when the best bounce count differs from the last one sent;
@@ -632,9 +632,8 @@ public class GuiScoresSrc : MonoBehaviour
 			Globals.instance.StartCoroutine_Auto(Globals.instance.SetSentScorePref(Globals.instance.GetMaxBounceCountOverallPref()));
 			// Set before the post starts so the countdown line stops overwriting the reply text.
 			counterInterrupted = true;
-			SceneMgr.scoresSrc.StartCoroutine_Auto(SceneMgr.scoresSrc.PostScoreOnline(userNickname, Globals.instance.GetMaxBounceCountOverallPref().ToString("f0")));
-			// The error flag is read right after the post coroutine starts, so it may still
-			// reflect the previous request rather than this one.
+			yield return SceneMgr.scoresSrc.StartCoroutine_Auto(SceneMgr.scoresSrc.PostScoreOnline(userNickname, Globals.instance.GetMaxBounceCountOverallPref().ToString("f0")));
+			// The error flag is read once the post has finished, so it reports this request.
 			if (!SceneMgr.scoresSrc.GetIsWWWError())
 			{
 				StartCoroutine_Auto(SetReplyString(StringMgr.Get((Local)186), "arial_small_center_green", true, true));

@@ -24,6 +24,14 @@ public class Run
 		return this;
 	}
 
+	/// <summary>Writes a best total into the prefs, with the hash the game checks it against.</summary>
+	public Run Best(int best)
+	{
+		var salt = new TrackingMgr().dearMrCrackerHackerGuy;
+		return Pref("mbb1PrefMaxBounceCountOverall", "int", best.ToString())
+			.Pref("mbb1PrefMaxBounceCountOverallHash", "string", EncryptorDecryptor.Md5Sum((best * (salt.Length * 0.25f)).ToString() + salt));
+	}
+
 	public string Prefs => File.ReadAllText(Path.Combine(Data, "PlayerPrefs.txt"));
 
 	/// <summary>Starts the game with these commands and returns what it printed.</summary>

@@ -35,11 +35,7 @@ public class StartTests
 	[Fact]
 	public void MainMenuShowsAfterTheIntroIsSkipped()
 	{
-		var run = new Run();
-		int best = 12;
-		var salt = new TrackingMgr().dearMrCrackerHackerGuy;
-		run.Pref("mbb1PrefMaxBounceCountOverall", "int", best.ToString())
-			.Pref("mbb1PrefMaxBounceCountOverallHash", "string", EncryptorDecryptor.Md5Sum((best * (salt.Length * 0.25f)).ToString() + salt));
+		var run = new Run().Best(12);
 		Assert.DoesNotContain("button: Press To Begin", run.Play("wait 16"));
 		run.Play(Run.ToMainMenu);
 		var menu = run.LastScreenWith("label: .: v.");
