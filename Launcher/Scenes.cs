@@ -114,7 +114,7 @@ public static class Scenes
 		soundMgr.jumpASnd = Clip("jumpA");
 		soundMgr.jumpBSnd = Clip("jumpB");
 		soundMgr.whistleSnd = Clip("whistle");
-		soundMgr.preloadedMusicClips = new AudioClip[0];
+		soundMgr.preloadedMusicClips = new[] { Clip(PreloadedTrack, 60) };
 
 		// screen roots (SceneMgr)
 		var screens = Obj("Screens");
@@ -344,6 +344,8 @@ public static class Scenes
 	/// Each level is a straight run: a start, the floor, pads one after the other, the exit and its
 	/// stage. A ball that keeps Move Forward held bounces from pad to pad onto the stage.
 	/// </summary>
+	const string PreloadedTrack = "mbb_theme";
+
 	// Where a ball that keeps Move Forward held lands after each bounce, growing on the way.
 	static readonly float[] PadPositions = { 6, 10.4f, 16.2f, 22.7f, 29.8f, 37.3f };
 	const float StagePosition = 46;
@@ -367,7 +369,9 @@ public static class Scenes
 			info.levelIndex = i;
 			info.levelName = "path" + path + "LevelName" + i;
 			info.goalText = "path" + path + "GoalText" + i;
-			info.playMusic = false;
+			// Path 0's Firenze plays a track the scene holds; Granny Apple streams one.
+			info.levelMusicName = path == 0 && i == 5 ? PreloadedTrack : path == 0 && i == 6 ? "mbb track 2" : null;
+			info.playMusic = info.levelMusicName != null;
 			info.jumpPadMat1 = info.jumpPadMat2 = info.floorMat1 = info.floorMat2 = info.exitStageMat = mat;
 			info.startPos1 = Obj("startPos1", level.transform, new Vector3(0, 0.5f, 0)).transform;
 			string special = path == 0 && i >= 1 && i <= 4 ? "BCDE".Substring(i - 1, 1) : "";

@@ -84,7 +84,7 @@ public class GuiGameplaySrc : UnityEngine.MonoBehaviour
 				// or more it switches to the now-playing text.
 				if (Globals.soundMgr.GetMusicDownloadProgress() > 0.0f && Globals.instance.GetCurrentMusicVolumePref() > 0.01f) {
 					if (Globals.soundMgr.GetMusicDownloadProgress() < 1.0f)
-						txt = track + " '" + Globals.soundMgr.GetMusicName() + "' " + downloading + ": " + Globals.soundMgr.GetMusicDownloadProgress().ToString("f2") + "%";
+						txt = track + " '" + Globals.soundMgr.GetMusicName() + "' " + downloading + ": " + (Globals.soundMgr.GetMusicDownloadProgress() * 100).ToString("f2") + "%";
 					else
 						txt = currentlyPlaying + " '" + Globals.soundMgr.GetMusicName() + "'";
 					if (txt != null)

@@ -155,7 +155,7 @@ public class MainMenuSrc : MonoBehaviour
 		yield return new WaitForSeconds(1.5f);
 		// Gravity stays off until now, so the body does not fall during the scripted part.
 		this.SetTargetGravityEnabled(true);
-		Globals.soundMgr.PlayClipAtPointCustom(this.jumpSndA, Globals.mainCam.gameObject, 0.5f * Globals.instance.GetCurrentEffectsVolumePref(), true);
+		Globals.soundMgr.PlayClipAtPointCustom(this.jumpSndA, Globals.mainCam.gameObject, 0.5f, true);
 		this.DoBounce(0.4f, 0f, 1f);
 		this.StartCoroutine(this.DoFauxSoftbody(this.guiGameLogo, 1f * 0.5f, 0, 5));
 		yield return new WaitForSeconds(0.5f);
@@ -163,7 +163,7 @@ public class MainMenuSrc : MonoBehaviour
 		yield return new WaitForSeconds(0.4f);
 		Globals.gameUtils.StartCoroutine(Globals.gameUtils.RotateLerp(this.squashTarget, this.dummyLookAt0, this.dummyLookAt1, 0.3f));
 		yield return new WaitForSeconds(1.2f);
-		Globals.soundMgr.PlayClipAtPointCustom(this.jumpSndA, Globals.mainCam.gameObject, 0.5f * Globals.instance.GetCurrentEffectsVolumePref(), true);
+		Globals.soundMgr.PlayClipAtPointCustom(this.jumpSndA, Globals.mainCam.gameObject, 0.5f, true);
 		this.DoBounce(0.4f, 0f, 1f);
 		this.StartCoroutine(this.DoFauxSoftbody(this.guiGameLogo, 1f * 0.5f, 0, 5));
 		yield return new WaitForSeconds(0.5f);
@@ -171,7 +171,7 @@ public class MainMenuSrc : MonoBehaviour
 		yield return new WaitForSeconds(0.4f);
 		yield return new WaitForSeconds(1f);
 		yield return new WaitForSeconds(0.1f);
-		Globals.soundMgr.PlayClipAtPointCustom(this.jumpSndB, Globals.mainCam.gameObject, 0.75f * Globals.instance.GetCurrentEffectsVolumePref(), true);
+		Globals.soundMgr.PlayClipAtPointCustom(this.jumpSndB, Globals.mainCam.gameObject, 0.75f, true);
 		this.DoBounce(0.8f, 0f, 0.75f);
 		this.StartCoroutine(this.DoFauxSoftbody(this.guiGameLogo, 1 * 1, 0, 5));
 		yield return new WaitForSeconds(0.8f);
@@ -182,7 +182,7 @@ public class MainMenuSrc : MonoBehaviour
 		Globals.gameUtils.StartCoroutine(Globals.gameUtils.RotateLerp(this.squashTarget, this.dummyLookAt1, this.dummyLookAt2, 0.1f));
 		yield return new WaitForSeconds(1.2f);
 		yield return new WaitForSeconds(0.1f);
-		Globals.soundMgr.PlayClipAtPointCustom(this.jumpSndC, Globals.mainCam.gameObject, 1f * Globals.instance.GetCurrentEffectsVolumePref(), true);
+		Globals.soundMgr.PlayClipAtPointCustom(this.jumpSndC, Globals.mainCam.gameObject, 1f, true);
 		this.DoBounce(1.6f, 0f, 0.5f);
 		this.StartCoroutine(this.DoFauxSoftbody(this.guiGameLogo, 1 * 2, 0, 5));
 		yield return new WaitForSeconds(1.1f);

@@ -179,11 +179,11 @@ public class SoundMgr : MonoBehaviour
 		}
 		else if ( switchOnExpressionResult == 2 )
 		{
-			while ( currentMusicURL.progress < musicPreload )
+			while ( !( musicPlayer.clip.isReadyToPlay && currentMusicURL.progress > musicPreload ) && !currentMusicURL.isDone )
 			{
 				yield return null;
 			}
-			if ( musicPlayer.clip.isReadyToPlay && currentMusicURL.progress > musicPreload )
+			if ( musicPlayer.clip.isReadyToPlay )
 			{
 				StartCoroutine( DoMusicPlay() );
 			}

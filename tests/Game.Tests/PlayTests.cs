@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using Xunit;
 
 public class PlayTests
@@ -18,7 +16,7 @@ public class PlayTests
 		Assert.Equal("label: 4 Bouncy Bouncys !!", success[success.IndexOf("label: a Grand Total of") + 1]);
 		Assert.Contains("label: New High Score!", success);
 		Assert.Contains("label: Warming Up - B", run.Screens.Last());
-		Assert.Equal(4, Scores(run).highScores0[0]);
+		Assert.Equal(4, run.Scores.highScores0[0]);
 
 		run.Play("quit\nwait 0.5\nclick Quit");
 		run.Play(Run.ToMainMenu);
@@ -52,11 +50,10 @@ public class PlayTests
 		var run = new Run();
 		var best = new ScoreDataSerializer();
 		best.highScores0[0] = 10;
-		using (var file = File.Create(Path.Combine(run.Data, "mbbData")))
-			new XmlSerializer(typeof(ScoreDataSerializer)).Serialize(file, best);
+		run.Scores = best;
 		run.Play(Run.ToFirstLevel + "\ndown space\nwait 10\nup space\nwait 1");
 		Assert.DoesNotContain("label: New High Score!", run.LastScreenWith("window: Success!"));
-		Assert.Equal(10, Scores(run).highScores0[0]);
+		Assert.Equal(10, run.Scores.highScores0[0]);
 	}
 
 	[Fact]
@@ -85,11 +82,5 @@ public class PlayTests
 		Assert.Equal(5, score.GetConsecutiveMultiplier());
 		score.SetConsecutiveMaxBounceCountSession(-10);
 		Assert.Equal(1, score.GetConsecutiveMultiplier());
-	}
-
-	static ScoreDataSerializer Scores(Run run)
-	{
-		using var file = File.OpenRead(Path.Combine(run.Data, "mbbData"));
-		return (ScoreDataSerializer)new XmlSerializer(typeof(ScoreDataSerializer)).Deserialize(file);
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 
 /// <summary>Runs the Launcher the way a user does: typed commands in, printed screens out.</summary>
 public class Run
@@ -30,6 +31,13 @@ public class Run
 		var salt = new TrackingMgr().dearMrCrackerHackerGuy;
 		return Pref("mbb1PrefMaxBounceCountOverall", "int", best.ToString())
 			.Pref("mbb1PrefMaxBounceCountOverallHash", "string", EncryptorDecryptor.Md5Sum((best * (salt.Length * 0.25f)).ToString() + salt));
+	}
+
+	/// <summary>The score file in the data folder.</summary>
+	public ScoreDataSerializer Scores
+	{
+		get { using var file = File.OpenRead(Path.Combine(Data, "mbbData")); return (ScoreDataSerializer)new XmlSerializer(typeof(ScoreDataSerializer)).Deserialize(file); }
+		set { using var file = File.Create(Path.Combine(Data, "mbbData")); new XmlSerializer(typeof(ScoreDataSerializer)).Serialize(file, value); }
 	}
 
 	public string Prefs => File.ReadAllText(Path.Combine(Data, "PlayerPrefs.txt"));

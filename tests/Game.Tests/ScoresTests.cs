@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using Xunit;
 
 public class ScoresTests
@@ -13,8 +11,7 @@ public class ScoresTests
 		var run = new Run();
 		var scores = new ScoreDataSerializer();
 		scores.highScores0[2] = 9;
-		using (var file = File.Create(Path.Combine(run.Data, "mbbData")))
-			new XmlSerializer(typeof(ScoreDataSerializer)).Serialize(file, scores);
+		run.Scores = scores;
 		run.Play(Run.ToMainMenu + "\nclick Scores\nwait 1\nshow\nkey Return\nwait 1");
 		var progress = run.LastScreenWith("toolbar: [Progress] | Online").ToList();
 		Assert.Contains("label: Saving your scores is available in the non-demo version! Buy your copy today!", progress);
