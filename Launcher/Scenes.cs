@@ -168,6 +168,24 @@ public static class Scenes
 		guiMgr.gui3DBouncyLerpParticles = Add<ParticleEmitter>(Obj("LerpParticles", guiMgr.gui3DBouncyRoot));
 		Deactivate(guiMgr.gui3DPlayerRoot.gameObject, guiMgr.gui3DSavePadRoot.gameObject, guiMgr.gui3DBouncyRoot.gameObject);
 
+		// the developers' debug keys and displays, allowed with --debug
+		var debugObj = Obj("Debug");
+		roots.Add(debugObj);
+		var debug = Add<DebugMgr>(debugObj);
+		debug.fpsGUI = Obj("FPS", debugObj.transform, new Vector3(0, 1, 0));
+		Add<GUIText>(debug.fpsGUI);
+		Add<DspVarFPS>(debug.fpsGUI);
+		debug.netGUI = Obj("Network", debugObj.transform, new Vector3(0, 0.9f, 0));
+		Add<GUIText>(debug.netGUI);
+		Add<DspNetworkActivity>(debug.netGUI);
+		Deactivate(debug.fpsGUI, debug.netGUI);
+		if (options.ContainsKey("debug"))
+		{
+			foreach (var f in typeof(DebugMgr).GetFields().Where(f => f.Name.StartsWith("allowDebug")))
+				f.SetValue(debug, true);
+			Add<DetectLeaks>(Obj("DetectLeaks", debugObj.transform));
+		}
+
 		globals.startDontDestroyObjs = roots.ToArray();
 	}
 
