@@ -70,6 +70,11 @@ public static class Scenes
 		var globalsObj = Obj("Globals");
 		roots.Add(globalsObj);
 		var globals = Add<Globals>(globalsObj);
+		if (options.TryGetValue("platform", out var platform))
+		{
+			globals.overrideCurrentPlatform = true;
+			globals.currentPlatformOverride = Enum.Parse<RuntimePlatform>(platform);
+		}
 		var inputMgr = Add<InputMgr>(globalsObj);
 		var guiMgr = Add<GUIMgr>(globalsObj);
 		var sceneMgr = Add<SceneMgr>(globalsObj);
