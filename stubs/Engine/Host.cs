@@ -353,10 +353,8 @@ namespace UnityEngine
 
 		public static bool GetKey(string name) => held.Contains(KeyName(name));
 		public static bool GetKeyUp(string name) => released.Contains(KeyName(name));
-		public static bool GetKeyDown(string name) => pressed.Contains(KeyName(name));
 		public static bool GetKey(KeyCode key) => held.Contains(codeNames[key]);
 		public static bool GetKeyUp(KeyCode key) => released.Contains(codeNames[key]);
-		public static bool GetKeyDown(KeyCode key) => pressed.Contains(codeNames[key]);
 		public static bool GetMouseButtonUp(int button) => released.Contains("mouse " + button);
 
 		static (string[] pos, string[] neg) Axis(string name) =>

@@ -13,13 +13,12 @@ public class MusicTests
 		return run;
 	}
 
-	static string Level(int button) => Run.ToMainMenu + "\nclick Press To Begin\nwait 0.5\nclick Later\nwait 0.5\nclick Nervous\nwait 0.2\nclick " + button + "\nwait 6";
 
 	[Fact]
 	public void APreloadedTrackPlaysAtOnceStopsAtVolumeZeroAndComesBack()
 	{
 		var run = Reached();
-		var output = run.Play(Level(6) + "\nkey p\nwait 0.5\nclick Options\nwait 0.5\nslide 2 0\nclick Back\nwait 0.5\nkey p\nwait 2\n" +
+		var output = run.Play(Run.ToLevel(6) + "\nkey p\nwait 0.5\nclick Options\nwait 0.5\nslide 2 0\nclick Back\nwait 0.5\nkey p\nwait 2\n" +
 			"show\nkey p\nwait 0.5\nclick Options\nwait 0.5\nslide 2 0.6\nclick Back\nwait 0.5\nkey p\nwait 1");
 		var lines = output.Split('\n').ToList();
 		Assert.Contains("label: Playing: 'mbb_theme'", lines);
@@ -34,7 +33,7 @@ public class MusicTests
 	{
 		using var server = new Server();
 		var run = Reached();
-		var output = run.Play(Level(7), "--server", server.Url);
+		var output = run.Play(Run.ToLevel(7), "--server", server.Url);
 		var lines = output.Split('\n').ToList();
 		int downloading = lines.IndexOf("label: Track 'mbb track 2' downloading: 20.00%");
 		Assert.True(downloading >= 0);

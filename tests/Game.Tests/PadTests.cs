@@ -3,13 +3,12 @@ using Xunit;
 
 public class PadTests
 {
-	static string Level(int button) => Run.ToMainMenu + "\nclick Press To Begin\nwait 0.5\nclick Later\nwait 0.5\nclick Nervous\nwait 0.2\nclick " + button + "\nwait 6";
 
 	[Fact]
 	public void ASafetyCubeCatchesThreeFallsThenIsGone()
 	{
 		var run = new Run();
-		run.Play(Level(4) + "\ndown space\nwait 1\ndown right\nwait 12");
+		run.Play(Run.ToLevel(4) + "\ndown space\nwait 1\ndown right\nwait 12");
 		var goals = run.Output.Split('\n').Where(l => l.StartsWith("label: Safety Cube") || l.StartsWith("label: Last use!")).Distinct().ToList();
 		Assert.Equal(new[] { "label: Safety Cube Created!", "label: Safety Cube Weakened! 2 more uses available!",
 			"label: Safety Cube Weakened Further! 1 more use remaining!", "label: Last use! Safety Cube Destroyed!" }, goals);
@@ -20,7 +19,7 @@ public class PadTests
 	public void MeetingTheExitConditionOpensTheExitAndABonusTime()
 	{
 		var run = new Run();
-		run.Play(Level(2) + "\ndown space\nwait 12\nup space\nwait 1");
+		run.Play(Run.ToLevel(2) + "\ndown space\nwait 12\nup space\nwait 1");
 		Assert.Contains("text: x0/1", run.Output);
 		Assert.Contains("label: Bonus Time: 10.00", run.Output);
 		var success = run.LastScreenWith("window: Success! - Warming Up - B").ToList();
@@ -32,7 +31,7 @@ public class PadTests
 	public void AStickyPadHoldsThePlayerThenLetsItGo()
 	{
 		var run = new Run();
-		run.Play(Level(3) + "\ndown space\nwait 12\nup space\nwait 1");
+		run.Play(Run.ToLevel(3) + "\ndown space\nwait 12\nup space\nwait 1");
 		var events = run.Output.Split('\n').Where(l => l == "text: Oooh Sticky!" || l == "play: stuckReverse" || l == "play: exitLevel2").Distinct().ToList();
 		Assert.Equal(new[] { "text: Oooh Sticky!", "play: stuckReverse", "play: exitLevel2" }, events);
 	}

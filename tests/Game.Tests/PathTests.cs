@@ -3,13 +3,11 @@ using Xunit;
 
 public class PathTests
 {
-	const string ToPathSelect = Run.ToMainMenu + "\nclick Press To Begin\nwait 0.5\nclick Later\nwait 0.5";
-
 	[Fact]
 	public void FirstLevelOfPathZeroStartsFromThePathSelect()
 	{
 		var run = new Run();
-		run.Play(ToPathSelect + "\nclick Nervous\nwait 0.2\nhover 1\nwait 0.2\nclick 1\nwait 6");
+		run.Play(Run.ToPathSelect + "\nclick Nervous\nwait 0.2\nhover 1\nwait 0.2\nclick 1\nwait 6");
 		var preview = run.LastScreenWith("window: Nervous-Warming Up - A");
 		Assert.Contains("label: .: Warming Up - A :.", preview);
 		var hud = run.Screens.Last();
@@ -21,7 +19,7 @@ public class PathTests
 	public void LockedPathsAndLevelsDoNotStart()
 	{
 		var run = new Run();
-		var output = run.Play(ToPathSelect + "\nclick Curious\nclick Nervous\nwait 0.2\nclick 5\nwait 6");
+		var output = run.Play(Run.ToPathSelect + "\nclick Curious\nclick Nervous\nwait 0.2\nclick 5\nwait 6");
 		Assert.Contains("no control: Curious", output);
 		Assert.Contains("label: 5", run.Screens.Last());
 		Assert.Contains("no control: 5", output);

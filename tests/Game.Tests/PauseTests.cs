@@ -7,7 +7,7 @@ public class PauseTests
 	public void PauseStopsTheLevelAndResumeBringsItBack()
 	{
 		var run = new Run();
-		run.Play(Run.ToFirstLevel + "\ndown space\nwait 1\nkey p\nwait 2\nshow\nclick Resume Game\nwait 1\nkey p\nwait 1\nkey p\nwait 1");
+		run.Play(Run.ToLevel(1) + "\ndown space\nwait 1\nkey p\nwait 2\nshow\nclick Resume Game\nwait 1\nkey p\nwait 1\nkey p\nwait 1");
 		var screens = run.Screens.Select(s => string.Join("\n", s)).ToList();
 		int paused = screens.FindIndex(s => s.Contains("window: Pause - Demo"));
 		Assert.Contains("button: Quit to Menu", screens[paused]);
@@ -23,7 +23,7 @@ public class PauseTests
 	public void QuitToMenuLeavesTheLevel()
 	{
 		var run = new Run();
-		run.Play(Run.ToFirstLevel + "\nkey p\nwait 1\nclick Quit to Menu\nwait 4");
+		run.Play(Run.ToLevel(1) + "\nkey p\nwait 1\nclick Quit to Menu\nwait 4");
 		Assert.Contains("button: Press To Begin", run.Screens.Last());
 		Assert.DoesNotContain(run.Screens.Last(), l => l.StartsWith("text: x"));
 	}

@@ -9,7 +9,7 @@ public class PlayTests
 	public void PlayingALevelScoresItAndMovesOn()
 	{
 		var run = new Run();
-		run.Play(Run.ToFirstLevel + "\ndown space\nwait 10\nup space\nwait 9");
+		run.Play(Run.ToLevel(1) + "\ndown space\nwait 10\nup space\nwait 9");
 		var success = run.LastScreenWith("window: Success! - Warming Up - A").ToList();
 		Assert.Equal("label:    4", success[success.IndexOf("label: Bouncy Bouncy") + 1]);
 		Assert.Contains("label: 4 Bouncy Bouncys !", success);
@@ -27,7 +27,7 @@ public class PlayTests
 	public void NewPadsGrowTheBallAndTheFloorShrinksIt()
 	{
 		var run = new Run();
-		run.Play(Run.ToFirstLevel + "\ndown space\nwait 2\nup space\nwait 3");
+		run.Play(Run.ToLevel(1) + "\ndown space\nwait 2\nup space\nwait 3");
 		var texts = Texts(run).ToList();
 		Assert.True(texts.IndexOf("text: Growing!") < texts.IndexOf("text: Bouncy!"));
 		Assert.True(texts.IndexOf("text: Bouncy!") < texts.IndexOf("text: Shrinking!"));
@@ -39,7 +39,7 @@ public class PlayTests
 	{
 		var run = new Run();
 		// Turned around after the last pad, the ball falls back on the pads it has counted.
-		run.Play(Run.ToFirstLevel + "\ndown space\nwait 7.6\nkey down\nwait 3");
+		run.Play(Run.ToLevel(1) + "\ndown space\nwait 7.6\nkey down\nwait 3");
 		var counts = Texts(run).Where(t => t.StartsWith("text: x")).ToList();
 		Assert.Equal(new[] { "text: x0", "text: x2", "text: x4", "text: x5" }, counts.Take(4));
 	}
@@ -51,7 +51,7 @@ public class PlayTests
 		var best = new ScoreDataSerializer();
 		best.highScores0[0] = 10;
 		run.Scores = best;
-		run.Play(Run.ToFirstLevel + "\ndown space\nwait 10\nup space\nwait 1");
+		run.Play(Run.ToLevel(1) + "\ndown space\nwait 10\nup space\nwait 1");
 		Assert.DoesNotContain("label: New High Score!", run.LastScreenWith("window: Success!"));
 		Assert.Equal(10, run.Scores.highScores0[0]);
 	}
@@ -60,7 +60,7 @@ public class PlayTests
 	public void TheEndOfThePathPausesOnTheDemoScreenInTrial()
 	{
 		var run = new Run();
-		run.Play(Run.ToFirstLevel + "\ndown space\nwait 140");
+		run.Play(Run.ToLevel(1) + "\ndown space\nwait 140");
 		Assert.NotNull(run.LastScreenWith("window: Success! - Granny Apple"));
 		Assert.Contains("window: Make Bouncy Bouncy - Demo", run.Screens.Last());
 	}

@@ -62,8 +62,11 @@ public class Run
 	/// <summary>The last screen printed that holds a line starting with this text.</summary>
 	public string[] LastScreenWith(string line) => Screens.LastOrDefault(s => s.Any(l => l.StartsWith(line)));
 
-	/// <summary>From a launch with the language chosen: path 0's first level, ready to play.</summary>
-	public const string ToFirstLevel = ToMainMenu + "\nclick Press To Begin\nwait 0.5\nclick Later\nwait 0.5\nclick Nervous\nwait 0.2\nclick 1\nwait 6";
+	/// <summary>From a launch with the language chosen: the path select, through the demo screen.</summary>
+	public const string ToPathSelect = ToMainMenu + "\nclick Press To Begin\nwait 0.5\nclick Later\nwait 0.5";
+
+	/// <summary>From a launch with the language chosen: a level of path 0 by its button, ready to play.</summary>
+	public static string ToLevel(int button) => ToPathSelect + "\nclick Nervous\nwait 0.2\nclick " + button + "\nwait 6";
 
 	/// <summary>From a launch with the language chosen: the splash, then the intro skipped.</summary>
 	public const string ToMainMenu = "wait 10\nkey Return\nwait 5\nkey Return\nwait 0.5";
