@@ -116,6 +116,10 @@ public class PlayerMove : MonoBehaviour {
 		}
 		else if(go.tag == "Floor" || !fromAbove) { //Hitting the floor or the walls resets the size
 			lastCollisionID = go.GetInstanceID();
+			if(!fromAbove && go.tag != "Floor" && !parentTR) { //A wall sends the player rolling back
+				Globals.playerMain.StartCoroutine(Globals.playerMain.SetRolling(.5f));
+				Globals.playerMain.StartCoroutine(Globals.playerMain.SetBounceTextEnabled(StringMgr.Get(Local.bounceRolling), 1));
+			}
 			if(consecutiveJumpPads > 1) {
 				StartCoroutine(DoResetBuildup());
 				StartCoroutine(DoDeflateScale(true));
