@@ -104,8 +104,7 @@ namespace UnityEngine
 		public bool isDone => done;
 		public string error => done ? errorText : null;
 		public float progress => done ? 1 : expected > 0 ? (float)shown / expected : 0;
-		public byte[] bytes { get { lock (gate) return received.ToArray(); } }
-		public string data => done ? Encoding.UTF8.GetString(bytes) : string.Empty;
+		public string data { get { lock (gate) return done ? Encoding.UTF8.GetString(received.ToArray()) : string.Empty; } }
 
 		/// <summary>A clip that is ready once part of it has arrived; its length is a placeholder.</summary>
 		public AudioClip audioClip

@@ -46,15 +46,13 @@ namespace UnityEngine
 			if (go) go.transform.Root().gameObject.keep = true;
 		}
 
-		public static Object Instantiate(Object original) => Instantiate(original, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate(original, (Vector3?)position, rotation);
-		static Object Instantiate(Object original, Vector3? position, Quaternion rotation = default)
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			if (original is Material m) return m.Copy();
 			var go = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
 			var clone = go.CloneTree(map, null);
-			if (position.HasValue) { clone.transform.position = position.Value; clone.transform.rotation = rotation; }
+			clone.transform.position = position;
+			clone.transform.rotation = rotation;
 			clone.FixReferences(map);
 			clone.name = go.name + "(Clone)";
 			clone.ActivateTree();
@@ -82,7 +80,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
