@@ -153,17 +153,11 @@ namespace UnityEngine
 				if (m == null) continue;
 				received = true;
 				var ps = m.GetParameters();
-				var result = EngineHost.Guard(() => m.Invoke(b, ps.Length == 0 ? null : new[] { RuntimeCoerce(value, ps[0].ParameterType) }));
+				var result = EngineHost.Guard(() => m.Invoke(b, ps.Length == 0 ? null : new[] { Boo.Lang.Runtime.RuntimeServices.Coerce(value, ps[0].ParameterType) }));
 				if (result is IEnumerator e) b.StartCoroutine(e);
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		internal static object RuntimeCoerce(object v, Type t)
-		{
-			if (v == null || t.IsInstanceOfType(v)) return v;
-			return Convert.ChangeType(v, t);
 		}
 
 		public Renderer renderer => GetComponent<Renderer>();
@@ -388,7 +382,7 @@ namespace UnityEngine
 		{
 			var m = Method(methodName);
 			var ps = m.GetParameters();
-			var e = (IEnumerator)m.Invoke(this, ps.Length == 0 ? null : new[] { GameObject.RuntimeCoerce(value, ps[0].ParameterType) });
+			var e = (IEnumerator)m.Invoke(this, ps.Length == 0 ? null : new[] { Boo.Lang.Runtime.RuntimeServices.Coerce(value, ps[0].ParameterType) });
 			return Start(e, methodName);
 		}
 

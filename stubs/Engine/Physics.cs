@@ -118,14 +118,15 @@ namespace UnityEngine
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1) =>
-			Colliders().Where(c => ((1 << c.gameObject.layer) & layerMask) != 0 && Penetration(position, radius, c, out _, out _) >= 0).ToArray();
+			Colliders(EngineHost.AllObjects()).Where(c => ((1 << c.gameObject.layer) & layerMask) != 0 && Penetration(position, radius, c, out _, out _) >= 0).ToArray();
 
-		static List<Collider> Colliders() => EngineHost.AllObjects().OfType<Collider>().Where(c => c.Live).ToList();
+		static List<Collider> Colliders(IEnumerable<Object> all) => all.OfType<Collider>().Where(c => c.Live).ToList();
 
 		internal static void Step(float dt)
 		{
-			var colliders = Colliders();
-			var bodies = EngineHost.AllObjects().OfType<Rigidbody>().Where(b => b.gameObject.active).ToList();
+			var all = EngineHost.AllObjects();
+			var colliders = Colliders(all);
+			var bodies = all.OfType<Rigidbody>().Where(b => b.gameObject.active).ToList();
 			foreach (var b in bodies.Where(b => !b.isKinematic))
 			{
 				if (b.useGravity) b.velocity += gravity * dt;
@@ -134,7 +135,7 @@ namespace UnityEngine
 				b.transform.position += b.velocity * dt;
 			}
 			foreach (var b in bodies) b.force = Vector3.zero;
-			foreach (var j in EngineHost.AllObjects().OfType<Joint>().ToList()) j.Hold();
+			foreach (var j in all.OfType<Joint>().ToList()) j.Hold();
 
 			var nowTouching = new HashSet<(Collider, Collider)>();
 			var nowTriggering = new HashSet<(Collider, Collider)>();
