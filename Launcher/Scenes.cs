@@ -292,7 +292,8 @@ public static class Scenes
 		var gameplay = Add<GameplaySrc>(root);
 		var field = EngineHost.Prefab(Obj("ForceField"));
 		Add<ForceField>(field);
-		Add<BoxCollider>(field).size = new Vector3(4, 6, 4);
+		// Wider than the exit stage (6 x 6), so that no edge of the stage lies outside the field.
+		Add<BoxCollider>(field).size = new Vector3(8, 6, 8);
 		gameplay.prefabForceField = field.transform;
 		foreach (var f in typeof(GameplaySrc).GetFields().Where(f => f.FieldType == typeof(Material)))
 			f.SetValue(gameplay, new Material(f.Name));
@@ -363,11 +364,7 @@ public static class Scenes
 
 	// ---------------------------------------------------------------- scenes 2 to 5
 
-	/// <summary>
-	/// Each level is a straight run: a start, the floor, pads one after the other, the exit and its
-	/// stage. A ball that keeps Move Forward held bounces from pad to pad onto the stage.
-	/// </summary>
-	const string PreloadedTrack = "mbb_theme";
+	const string PreloadedTrack = "theme";
 
 	// Where a ball that keeps Move Forward held lands after each bounce, growing on the way.
 	static readonly float[] PadPositions = { 6, 10.4f, 16.2f, 22.7f, 29.8f, 37.3f };
@@ -392,9 +389,8 @@ public static class Scenes
 			info.levelIndex = i;
 			info.levelName = "path" + path + "LevelName" + i;
 			info.goalText = "path" + path + "GoalText" + i;
-			// Path 0's Firenze plays a track the scene holds; Granny Apple streams one.
-			info.levelMusicName = path == 0 && i == 5 ? PreloadedTrack : path == 0 && i == 6 ? "mbb track 2" : null;
-			info.playMusic = info.levelMusicName != null;
+			// Every level plays the track the scene holds, but path 0's Granny Apple, which streams one.
+			info.levelMusicName = path == 0 && i == 6 ? "track 2" : PreloadedTrack;
 			info.jumpPadMat1 = info.jumpPadMat2 = info.floorMat1 = info.floorMat2 = info.exitStageMat = mat;
 			info.startPos1 = Obj("startPos1", level.transform, new Vector3(0, 0.5f, 0)).transform;
 			string special = path == 0 && i >= 1 && i <= 4 ? "BCDE".Substring(i - 1, 1) : "";
@@ -440,8 +436,12 @@ public static class Scenes
 	static void Save(GameObject pad)
 	{
 		pad.name = "SavePad";
+		// The pad's size is its collider's, not its scale, so that the cube made under it keeps its own.
+		pad.GetComponent<BoxCollider>().size = pad.transform.localScale;
+		pad.transform.localScale = Vector3.one;
 		var save = Add<SavePad>(pad);
-		save.prefabDummy = Obj("SafetyCubeDummy", pad.transform.parent, pad.transform.localPosition + new Vector3(0, 1, 0)).transform;
+		// The cube stands beside the run, clear of the bounces.
+		save.prefabDummy = Obj("SafetyCubeDummy", pad.transform, new Vector3(-5, 1, 0)).transform;
 		var cube = Box<BoxCollider>("SafetyCube", null, default, Vector3.one, "SavePadRestore").gameObject;
 		Add<TransformPingPong>(cube).enabled = false;
 		save.prefab = EngineHost.Prefab(cube).transform;

@@ -99,7 +99,9 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
+		AudioClip sourceClip;
+		/// <summary>A source whose clip is changed stops playing.</summary>
+		public AudioClip clip { get => sourceClip; set { if (value != sourceClip) Stop(); sourceClip = value; } }
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;

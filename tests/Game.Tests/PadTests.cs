@@ -3,16 +3,21 @@ using Xunit;
 
 public class PadTests
 {
-
 	[Fact]
-	public void ASafetyCubeCatchesThreeFallsThenIsGone()
+	public void ASafetyCubeStandsClearOfTheRunAndCatchesThreeFallsThenIsGone()
 	{
 		var run = new Run();
-		run.Play(Run.ToLevel(4) + "\ndown space\nwait 1\ndown right\nwait 12");
-		var goals = run.Output.Split('\n').Where(l => l.StartsWith("label: Safety Cube") || l.StartsWith("label: Last use!")).Distinct().ToList();
+		run.Play(Run.ToLevel(4) + "\ndown space\nwait 12\nup space\nwait 1");
+		Assert.DoesNotContain("label: Safety Cube Weakened!", run.Output);
+		var success = run.LastScreenWith("window: Success! - Warming Up - D").ToList();
+		Assert.Equal("label:    4", success[success.IndexOf("label: Bouncy Bouncy") + 1]);
+
+		run = new Run();
+		var lines = run.Play(Run.ToLevel(4) + "\ndown space\nwait 1\ndown right\nwait 12").Split('\n');
+		var goals = lines.Where(l => l.StartsWith("label: Safety Cube") || l.StartsWith("label: Last use!")).Distinct().ToList();
 		Assert.Equal(new[] { "label: Safety Cube Created!", "label: Safety Cube Weakened! 2 more uses available!",
 			"label: Safety Cube Weakened Further! 1 more use remaining!", "label: Last use! Safety Cube Destroyed!" }, goals);
-		Assert.Equal(4, run.Output.Split('\n').Count(l => l == "play: falling"));
+		Assert.Equal(3, lines.TakeWhile(l => l != "label: Last use! Safety Cube Destroyed!").Count(l => l == "play: falling"));
 	}
 
 	[Fact]
@@ -25,6 +30,16 @@ public class PadTests
 		var success = run.LastScreenWith("window: Success! - Warming Up - B").ToList();
 		Assert.Equal("label:    2", success[success.IndexOf("label: Bonus Bouncy") + 1]);
 		Assert.Contains("label: 6 Bouncy Bouncys !", success);
+	}
+
+	[Fact]
+	public void TheExitStaysShutUntilItsConditionIsMet()
+	{
+		var run = new Run();
+		// Rolled onto the near edge of the exit stage, the ball meets the force field over it.
+		run.Play(Run.ToLevel(2) + "\ndown space\nwait 3.7\nup space\nwait 1.5\ndown space\nwait 8");
+		Assert.Contains("play: stuck", run.Output);
+		Assert.DoesNotContain("window: Success!", run.Output);
 	}
 
 	[Fact]
