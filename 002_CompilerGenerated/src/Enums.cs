@@ -77,6 +77,7 @@ public enum StreamingSource
     Local,
     Intranet,
     ZenraVel,
+    Jalvanex,
 }
 [Serializable()]
 public enum TransactionSource
@@ -84,6 +85,7 @@ public enum TransactionSource
     Local,
     Intranet,
     ZenraVel,
+    Jalvanex,
 }
 /// <summary>
 /// Column order of the StringMgr table.

@@ -205,6 +205,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 			// demo timeout, exit out
 			if (!Globals.instance.GetIsWebPlayer()) {
 				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)3), "button")) {					// DEMO Exit
+					Globals.instance.SetAllowQuitting(true);
 					UnityEngine.Application.Quit();
 				}
 			} else {

@@ -610,9 +610,6 @@ public class GuiUnlockSrc : MonoBehaviour
 			else if(result == 3) errorMessage = StringMgr.Get((Local)115);
 			
 			StartCoroutine(SetReplyString(errorMessage, "arial_small_center_red", true, true));
-			// The fields go back to their examples once the reply has been shown.
-			StartCoroutine(RestoreEmailFieldToDefault());
-			StartCoroutine(RestoreRegCodeFieldToDefault());
 		}
 	}
 	

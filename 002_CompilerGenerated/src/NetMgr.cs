@@ -30,11 +30,11 @@ public class NetMgr : MonoBehaviour
 	
 	public void Start()
 	{
-		// Local and Intranet point at machines of the local network; sources without a case leave
-		// the base empty, so content paths resolve without a host prefix.
+		// Local has no case here, so the base stays empty and content paths resolve without a host
+		// prefix.
 		switch( streamingSource )
 		{
-			case StreamingSource.Local:
+			case StreamingSource.Jalvanex:
 				baseStreamingURL = "http://192.168.0.6/~Jalvanex/";
 				break;
 			case StreamingSource.Intranet:
@@ -48,7 +48,7 @@ public class NetMgr : MonoBehaviour
 		// Sources without a case leave the transaction base empty.
 		switch( transactionSource )
 		{
-			case TransactionSource.Local:
+			case TransactionSource.Jalvanex:
 				baseTransactionURL = "http://192.168.0.6/~Jalvanex/";
 				break;
 			case TransactionSource.Intranet:

@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// The player's movement controller: it rolls the ball forward while Move Forward is held, steers
 /// it, turns it around, bounces it on the pads, grows it with each bounce on a new pad, counts the
-/// Bouncy Bouncys once it is fully grown, shrinks it back on the floor and the walls, and runs the
+/// max bounces once it is fully grown, shrinks it back on the floor and the walls, and runs the
 /// end of the level on the exit stage.
 /// </summary>
 [System.Serializable]
@@ -17,7 +17,7 @@ public class PlayerMove : MonoBehaviour {
 	public float dblBounceMultiplier = 2.0f; //Double bounce pads send the player this much higher
 	public float startScale = 1.0f;
 	public float scaleStep = 0.25f; //Scale added per growth step
-	public int maxBuildup = 4; //Growth steps (new pads in a row) until the player is fully grown: Bouncy Bouncy!
+	public int maxBuildup = 4; //Growth steps (new pads in a row) until the player is fully grown and max bounces count
 	public float fallDistance = 20.0f; //How far below the start the player may fall before being restored
 	public float levelSuccessTime = 5.0f; //Seconds the level success screen shows before the next level
 	public float stickyTime = 2.0f; //Seconds the player stays stuck on a sticky pad
@@ -133,7 +133,7 @@ public class PlayerMove : MonoBehaviour {
 			StartCoroutine(DoForceFieldHit());
 	}
 	
-	//Bounce on a pad: a pad the player had not just bounced on grows it, or counts a Bouncy Bouncy once fully grown
+	//Bounce on a pad: a pad the player had not just bounced on grows it, or counts a max bounce once fully grown
 	public void DoBounce (Collision col, bool isDblJumpPad) {
 		GameObject pad = col.collider.gameObject;
 		ContactPoint contact = col.contacts[0];
@@ -167,7 +167,7 @@ public class PlayerMove : MonoBehaviour {
 			Globals.gameUtils.StartCoroutine(Globals.gameUtils.ScaleLerpLocal(transform, transform.localScale, Vector3.one * (startScale + step * scaleStep), .25f));
 			if(step >= maxBuildup) SetMaxScaleActive(true);
 		}
-		else { //Fully grown: Bouncy Bouncy!
+		else { //Fully grown: a max bounce
 			consecutiveJumpPads++;
 			consecutiveMaxBounces++;
 			DoMaxBounce(pad);
@@ -184,7 +184,7 @@ public class PlayerMove : MonoBehaviour {
 		Globals.playerMain.StartCoroutine(Globals.playerMain.SetBounceTextEnabled(bounceText, 1));
 	}
 	
-	//Counts a Bouncy Bouncy: 2 for a red pad not yet counted in this level, 1 for a pad already counted (turned green)
+	//Counts a max bounce: 2 for a red pad not yet counted in this level, 1 for a pad already counted (turned green)
 	public void DoMaxBounce (GameObject pad) {
 		int amount = 2;
 		if(pad.renderer) {
@@ -240,7 +240,7 @@ public class PlayerMove : MonoBehaviour {
 		yield return Globals.gameUtils.StartCoroutine(Globals.gameUtils.ScaleLerpLocal(transform, transform.localScale, Vector3.one * startScale, .25f));
 	}
 	
-	//The growth steps and the run of Bouncy Bouncys start again
+	//The growth steps and the run of max bounces start again
 	public IEnumerator DoResetBuildup () {
 		consecutiveJumpPads = 1;
 		consecutiveMaxBounces = 0;
@@ -325,6 +325,8 @@ public class PlayerMove : MonoBehaviour {
 			currentSavePad = null;
 			lastCollisionID = 0;
 			transform.localScale = Vector3.one * startScale;
+			Globals.scoreMgr.ResetMaxBounceCountSession(); //A level's play starts its counts from zero
+			Globals.scoreMgr.ResetBonusBounceCountSession();
 			Globals.guiMgr.StartCoroutine(Globals.guiMgr.SetGui3DPlayerActive(true));
 			Globals.guiMgr.StartCoroutine(Globals.guiMgr.SetGui3DBouncyRootActive(true));
 			Globals.guiMgr.StartCoroutine(Globals.guiMgr.SetGui3DBouncyCountSession(0));

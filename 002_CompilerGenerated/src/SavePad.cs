@@ -167,8 +167,8 @@ public class SinkPad : MonoBehaviour
 			}
 			Globals.soundMgr.GetPlayerSounds().PlaySound("sink");
 			float startY = ((Component)this).transform.localPosition.y;
-			// Each exit sinks the pad a further sinkIncrement, down to sinkMax below its rest position.
-			float endY = Mathf.Max(startY + sinkIncrement, startPos.y + sinkMax);
+			// Each exit sinks the pad a further sinkIncrement from wherever it now is.
+			float endY = startY + sinkIncrement;
 			float t = 0;
 			while (t < duration)
 			{

@@ -164,7 +164,6 @@ namespace UnityEngine
 		public bool emit;
 		public float minEnergy, maxEnergy, minSize, maxSize;
 		public Particle[] particles = new Particle[0];
-		public int particleCount => particles.Length;
 		public void Emit(int count) { }
 		public void ClearParticles() => particles = new Particle[0];
 	}

@@ -448,7 +448,6 @@ namespace UnityEngine
 		internal Transform Root() => parentT == null ? this : parentT.Root();
 		internal IEnumerable<Transform> Tree() => new[] { this }.Concat(children.ToList().SelectMany(c => c.Tree()));
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-		public int childCount => children.Count;
 
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 

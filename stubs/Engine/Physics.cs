@@ -77,7 +77,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Rigidbody rigidbody;
-		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
@@ -182,8 +181,8 @@ namespace UnityEngine
 				var key = (a, c);
 				nowTouching.Add(key);
 				string msg = touching.Contains(key) || touching.Contains((c, a)) ? "OnCollisionStay" : "OnCollisionEnter";
-				var forA = new Collision { collider = c, rigidbody = rc, relativeVelocity = relative, contacts = new[] { new ContactPoint { point = point, normal = normal } } };
-				var forC = new Collision { collider = a, rigidbody = ra, relativeVelocity = relative, contacts = new[] { new ContactPoint { point = point, normal = normal * -1 } } };
+				var forA = new Collision { collider = c, rigidbody = rc, contacts = new[] { new ContactPoint { point = point, normal = normal } } };
+				var forC = new Collision { collider = a, rigidbody = ra, contacts = new[] { new ContactPoint { point = point, normal = normal * -1 } } };
 				events.Add(() => { Send(a, msg, forA); Send(c, msg, forC); });
 			}
 			foreach (var (a, c) in touching.Where(p => !nowTouching.Contains(p) && !nowTouching.Contains((p.Item2, p.Item1))).ToList())

@@ -10,7 +10,7 @@ public class PadTests
 		run.Play(Run.ToLevel(4) + "\ndown space\nwait 12\nup space\nwait 1");
 		Assert.DoesNotContain("label: Safety Cube Weakened!", run.Output);
 		var success = run.LastScreenWith("window: Success! - Warming Up - D").ToList();
-		Assert.Equal("label:    4", success[success.IndexOf("label: Bouncy Bouncy") + 1]);
+		Assert.Equal("label:    4", success[success.IndexOf("label: " + Run.One) + 1]);
 
 		run = new Run();
 		var lines = run.Play(Run.ToLevel(4) + "\ndown space\nwait 1\ndown right\nwait 12").Split('\n');
@@ -29,7 +29,7 @@ public class PadTests
 		Assert.Contains("label: Bonus Time: 10.00", run.Output);
 		var success = run.LastScreenWith("window: Success! - Warming Up - B").ToList();
 		Assert.Equal("label:    2", success[success.IndexOf("label: Bonus Bouncy") + 1]);
-		Assert.Contains("label: 6 Bouncy Bouncys !", success);
+		Assert.Contains("label: 6 " + Run.Many + " !", success);
 	}
 
 	[Fact]

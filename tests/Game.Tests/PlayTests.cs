@@ -11,16 +11,28 @@ public class PlayTests
 		var run = new Run();
 		run.Play(Run.ToLevel(1) + "\ndown space\nwait 10\nup space\nwait 9");
 		var success = run.LastScreenWith("window: Success! - Warming Up - A").ToList();
-		Assert.Equal("label:    4", success[success.IndexOf("label: Bouncy Bouncy") + 1]);
-		Assert.Contains("label: 4 Bouncy Bouncys !", success);
-		Assert.Equal("label: 4 Bouncy Bouncys !!", success[success.IndexOf("label: a Grand Total of") + 1]);
+		Assert.Equal("label:    4", success[success.IndexOf("label: " + Run.One) + 1]);
+		Assert.Contains("label: 4 " + Run.Many + " !", success);
+		Assert.Equal("label: 4 " + Run.Many + " !!", success[success.IndexOf("label: a Grand Total of") + 1]);
 		Assert.Contains("label: New High Score!", success);
 		Assert.Contains("label: Warming Up - B", run.Screens.Last());
 		Assert.Equal(4, run.Scores.highScores0[0]);
 
 		run.Play("quit\nwait 0.5\nclick Quit");
 		run.Play(Run.ToMainMenu);
-		Assert.Contains("label: 4 Bouncy Bouncys !!", run.LastScreenWith("label: .: v."));
+		Assert.Contains("label: 4 " + Run.Many + " !!", run.LastScreenWith("label: .: v."));
+	}
+
+	[Fact]
+	public void AReplayAfterQuitToMenuCountsFromZero()
+	{
+		var run = new Run();
+		run.Play(Run.ToLevel(1) + "\ndown space\nwait 7\nup space\nkey p\nwait 0.5\nclick Quit to Menu\nwait 3" +
+			Run.ToLevel(1, fromMainMenu: true) + "\ndown space\nwait 10\nup space\nwait 1");
+		Assert.Contains("text: x2", run.Output);
+		var success = run.LastScreenWith("window: Success! - Warming Up - A").ToList();
+		Assert.Equal("label:    4", success[success.IndexOf("label: " + Run.One) + 1]);
+		Assert.Equal(4, run.Scores.highScores0[0]);
 	}
 
 	[Fact]
@@ -62,7 +74,8 @@ public class PlayTests
 		var run = new Run();
 		run.Play(Run.ToLevel(1) + "\ndown space\nwait 140");
 		Assert.NotNull(run.LastScreenWith("window: Success! - Granny Apple"));
-		Assert.Contains("window: Make Bouncy Bouncy - Demo", run.Screens.Last());
+		Assert.Contains(run.Screens.Last(), l => l.StartsWith("window: ") && l.EndsWith(" - Demo"));
+		Assert.Contains("button: Later", run.Screens.Last());
 	}
 
 	[Fact]

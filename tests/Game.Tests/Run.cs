@@ -33,11 +33,11 @@ public class Run
 			.Pref("mbb1PrefMaxBounceCountOverallHash", "string", EncryptorDecryptor.Md5Sum((best * (salt.Length * 0.25f)).ToString() + salt));
 	}
 
-	/// <summary>The score file in the data folder.</summary>
+	/// <summary>The score file in the data folder, by the name the game gives it.</summary>
 	public ScoreDataSerializer Scores
 	{
-		get { using var file = File.OpenRead(Path.Combine(Data, "mbbData")); return (ScoreDataSerializer)new XmlSerializer(typeof(ScoreDataSerializer)).Deserialize(file); }
-		set { using var file = File.Create(Path.Combine(Data, "mbbData")); new XmlSerializer(typeof(ScoreDataSerializer)).Serialize(file, value); }
+		get { using var file = File.OpenRead(Path.Combine(Data, new ScoreMgr().scoresFilename)); return (ScoreDataSerializer)new XmlSerializer(typeof(ScoreDataSerializer)).Deserialize(file); }
+		set { using var file = File.Create(Path.Combine(Data, new ScoreMgr().scoresFilename)); new XmlSerializer(typeof(ScoreDataSerializer)).Serialize(file, value); }
 	}
 
 	public string Prefs => File.ReadAllText(Path.Combine(Data, "PlayerPrefs.txt"));
@@ -63,10 +63,15 @@ public class Run
 	public string[] LastScreenWith(string line) => Screens.LastOrDefault(s => s.Any(l => l.StartsWith(line)));
 
 	/// <summary>From a launch with the language chosen: the path select, through the demo screen.</summary>
-	public const string ToPathSelect = ToMainMenu + "\nclick Press To Begin\nwait 0.5\nclick Later\nwait 0.5";
+	public const string ToPathSelect = ToMainMenu + MenuToPathSelect;
+	const string MenuToPathSelect = "\nclick Press To Begin\nwait 0.5\nclick Later\nwait 0.5";
 
-	/// <summary>From a launch with the language chosen: a level of path 0 by its button, ready to play.</summary>
-	public static string ToLevel(int button) => ToPathSelect + "\nclick Nervous\nwait 0.2\nclick " + button + "\nwait 6";
+	/// <summary>From a launch with the language chosen, or from the main menu: a level of path 0 by its button, ready to play.</summary>
+	public static string ToLevel(int button, bool fromMainMenu = false) =>
+		(fromMainMenu ? MenuToPathSelect : ToPathSelect) + "\nclick Nervous\nwait 0.2\nclick " + button + "\nwait 6";
+
+	/// <summary>The score's unit as the game's string table gives it, for one and for several.</summary>
+	public static readonly string One = StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncy), Many = StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncys);
 
 	/// <summary>From a launch with the language chosen: the splash, then the intro skipped.</summary>
 	public const string ToMainMenu = "wait 10\nkey Return\nwait 5\nkey Return\nwait 0.5";

@@ -7,7 +7,7 @@ public class StartTests
 	public void FirstLaunchPicksTheLanguageAndTheNextOpensInIt()
 	{
 		var run = new Run(languageChosen: false);
-		var first = run.Play("wait 0.5\nclick Jouez Make Bouncy Bouncy en Français\n" + Run.ToMainMenu);
+		var first = run.Play("wait 0.5\nclick icon_fr\n" + Run.ToMainMenu);
 		Assert.Contains("button: icon_fr", first);
 		Assert.Contains("mbb1PrefShowLangSelect\tint\t0", run.Prefs);
 		Assert.Contains("mbb1PrefLang\tint\t1", run.Prefs);
@@ -40,7 +40,7 @@ public class StartTests
 		run.Play(Run.ToMainMenu);
 		var menu = run.LastScreenWith("label: .: v.");
 		Assert.Contains(menu, l => l.StartsWith(".: t. 59."));
-		Assert.Contains("label: 12 Bouncy Bouncys !!", menu);
+		Assert.Contains("label: 12 " + Run.Many + " !!", menu);
 		foreach (var control in new[] { "button: Press To Begin", "toggle: [ ] Options", "toggle: [ ] Credits", "button: Scores", "button: Unlock Game", "button: Quit" })
 			Assert.Contains(control, menu);
 	}

@@ -3,7 +3,7 @@ using Xunit;
 public class UnlockTests
 {
 	const string ToUnlock = Run.ToMainMenu + "\nclick Press To Begin\nwait 0.5\nclick Activate\nwait 0.5";
-	const string SendLicence = ToUnlock + "\ntype 1 me@home.net\ntype 2 MBB1-1234-5678-9ABC\nclick Unlock\nwait 1\nshow\nwait 6";
+	const string SendLicence = ToUnlock + "\ntype 1 me@home.net\ntype 2 0000-1234-5678-9ABC\nclick Unlock\nwait 1\nshow\nwait 6";
 
 	[Fact]
 	public void TheServerRefusesTheLicenceAndTheGameStaysATrial()
@@ -14,8 +14,8 @@ public class UnlockTests
 		Assert.Contains("label: Connecting...", output);
 		Assert.Contains("label: License info not found! Verify your license details and try again.", output);
 		var last = run.Screens[run.Screens.Length - 1];
-		Assert.Contains("field 1: example: user@domain.com", last);
-		Assert.Contains("field 2: example: MBB1-XXXX-XXXX-XXXX", last);
+		Assert.Contains("field 1: me@home.net", last);
+		Assert.Contains("field 2: 0000-1234-5678-9ABC", last);
 		Assert.DoesNotContain("mbb1PrefLicense\tint\t1", run.Prefs);
 	}
 
