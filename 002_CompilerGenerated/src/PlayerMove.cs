@@ -127,6 +127,16 @@ public class PlayerMove : MonoBehaviour {
 		}
 	}
 	
+	//Used up: the cube goes once the player has left it, and the level start is the restore point again
+	public void OnCollisionExit (Collision col) {
+		ChangeGoalTextOnCollision cubeText = (ChangeGoalTextOnCollision)col.collider.GetComponent(typeof(ChangeGoalTextOnCollision));
+		if(!cubeText || cubeText.newGoalText != "restorePointInActive") return;
+		Destroy(col.collider.gameObject);
+		Globals.guiMgr.StartCoroutine(Globals.guiMgr.SetGui3DSavePadActive(false));
+		restoreTR = SceneMgr.gameplaySrc.GetActiveLevelStartTransform();
+		StartCoroutine(RestoreGoalText(cubeText.newGoalText, cubeText.momentaryTime)); //The cube's text goes back as it would have
+	}
+	
 	public void OnTriggerEnter (Collider other) {
 		if(!isEnabled || forceFieldHitActive) return;
 		if(other.GetComponent(typeof(ForceField)))
@@ -271,15 +281,11 @@ public class PlayerMove : MonoBehaviour {
 			restoreUsesLeft--;
 			transform.position = transform.position + Vector3.up * 3; //Drops onto the cube
 			Globals.gameUtils.StartCoroutine(Globals.gameUtils.ReduceBrightness(Globals.guiMgr.GetGui3DSavePadCore().renderer, .25f, .5f));
-			if(restoreUsesLeft == 2) StartCoroutine(ShowGoalText("restorePointUsed0", 5));
-			else if(restoreUsesLeft == 1) StartCoroutine(ShowGoalText("restorePointUsed1", 5));
-			else { //Used up: the cube goes and the level start is the restore point again
-				StartCoroutine(ShowGoalText("restorePointInActive", 5));
-				Transform cube = currentSavePad.transform.Find(currentSavePad.prefab.name + "(Clone)");
-				if(cube) Destroy(cube.gameObject);
-				Globals.guiMgr.StartCoroutine(Globals.guiMgr.SetGui3DSavePadActive(false));
-				restoreTR = SceneMgr.gameplaySrc.GetActiveLevelStartTransform();
-			}
+			//The cube shows this use when the player lands on it
+			ChangeGoalTextOnCollision cubeText = (ChangeGoalTextOnCollision)currentSavePad.transform.Find(currentSavePad.prefab.name + "(Clone)").GetComponent(typeof(ChangeGoalTextOnCollision));
+			if(restoreUsesLeft == 2) cubeText.UpdateNewGoalText("restorePointUsed0");
+			else if(restoreUsesLeft == 1) cubeText.UpdateNewGoalText("restorePointUsed1");
+			else cubeText.UpdateNewGoalText("restorePointInActive");
 		}
 		moveDir = targetDir = restoreTR.forward;
 		body.velocity = Vector3.zero;
@@ -290,6 +296,11 @@ public class PlayerMove : MonoBehaviour {
 	//Shows a text in place of the level's goal for a while
 	public IEnumerator ShowGoalText (string goalTextKey, float duration) {
 		GUIMgr.guiGameplaySrc.SetGuiGoalNewText(goalTextKey);
+		yield return StartCoroutine(RestoreGoalText(goalTextKey, duration));
+	}
+	
+	//The level's goal comes back after a while, unless another text has taken the place of this one
+	public IEnumerator RestoreGoalText (string goalTextKey, float duration) {
 		yield return new WaitForSeconds(duration);
 		if(GUIMgr.guiGameplaySrc.GetGuiGoalTextRef() == goalTextKey)
 			GUIMgr.guiGameplaySrc.SetGuiGoalNewText(SceneMgr.gameplaySrc.GetActiveLevelInfo().GetGoalText());

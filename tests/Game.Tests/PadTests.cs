@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -12,12 +13,18 @@ public class PadTests
 		var success = run.LastScreenWith("window: Success! - Warming Up - D").ToList();
 		Assert.Equal("label:    4", success[success.IndexOf("label: " + Run.One) + 1]);
 
+		// Four times off the side, from the pad's run: each landing on the cube shows its own use.
 		run = new Run();
-		var lines = run.Play(Run.ToLevel(4) + "\ndown space\nwait 1\ndown right\nwait 12").Split('\n');
-		var goals = lines.Where(l => l.StartsWith("label: Safety Cube") || l.StartsWith("label: Last use!")).Distinct().ToList();
+		var offTheSide = string.Concat(Enumerable.Repeat("\ndown space\ndown right\nwait 2\nup space\nup right\nwait 9", 4));
+		var lines = run.Play(Run.ToLevel(4) + "\ndown space\nwait 1.5\nup space" + offTheSide).Split('\n');
+		Func<string, bool> isCubeText = l => l.StartsWith("label: Safety Cube") || l.StartsWith("label: Last use!");
+		var shown = lines.Where(isCubeText).ToList();
 		Assert.Equal(new[] { "label: Safety Cube Created!", "label: Safety Cube Weakened! 2 more uses available!",
-			"label: Safety Cube Weakened Further! 1 more use remaining!", "label: Last use! Safety Cube Destroyed!" }, goals);
-		Assert.Equal(3, lines.TakeWhile(l => l != "label: Last use! Safety Cube Destroyed!").Count(l => l == "play: falling"));
+			"label: Safety Cube Weakened Further! 1 more use remaining!", "label: Last use! Safety Cube Destroyed!" }, shown.Where((l, i) => i == 0 || shown[i - 1] != l));
+		// One fall for each time off the side: the ball rests on the cube after each of the three landings.
+		var falls = lines.Select((l, i) => (l, i)).Where(f => f.l == "play: falling").Select(f => f.i).ToList();
+		Assert.Equal(4, falls.Count);
+		Assert.DoesNotContain(lines.Skip(falls[3]), l => isCubeText(l));
 	}
 
 	[Fact]
