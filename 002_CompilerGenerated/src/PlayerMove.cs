@@ -279,7 +279,7 @@ public class PlayerMove : MonoBehaviour {
 		Globals.gameUtils.MatchTransform(transform, restoreTR);
 		if(currentSavePad && restoreUsesLeft > 0) {
 			restoreUsesLeft--;
-			transform.position = transform.position + Vector3.up * 3; //Drops onto the cube
+			transform.position = transform.position + Vector3.up * 2.5f; //Rests on the cube's top
 			Globals.gameUtils.StartCoroutine(Globals.gameUtils.ReduceBrightness(Globals.guiMgr.GetGui3DSavePadCore().renderer, .25f, .5f));
 			//The cube shows this use when the player lands on it
 			ChangeGoalTextOnCollision cubeText = (ChangeGoalTextOnCollision)currentSavePad.transform.Find(currentSavePad.prefab.name + "(Clone)").GetComponent(typeof(ChangeGoalTextOnCollision));

@@ -13,18 +13,18 @@ public class PadTests
 		var success = run.LastScreenWith("window: Success! - Warming Up - D").ToList();
 		Assert.Equal("label:    4", success[success.IndexOf("label: " + Run.One) + 1]);
 
-		// Four times off the side, from the pad's run: each landing on the cube shows its own use.
+		// Move Forward held, and right as well, through the falls: each fall the cube catches is followed by its own use as the ball lands on it.
 		run = new Run();
-		var offTheSide = string.Concat(Enumerable.Repeat("\ndown space\ndown right\nwait 2\nup space\nup right\nwait 9", 4));
-		var lines = run.Play(Run.ToLevel(4) + "\ndown space\nwait 1.5\nup space" + offTheSide).Split('\n');
+		var lines = run.Play(Run.ToLevel(4) + "\ndown space\nwait 1\ndown right\nwait 14\nup right\nup space\nwait 3").Split('\n');
 		Func<string, bool> isCubeText = l => l.StartsWith("label: Safety Cube") || l.StartsWith("label: Last use!");
+		var uses = new[] { "label: Safety Cube Created!", "label: Safety Cube Weakened! 2 more uses available!",
+			"label: Safety Cube Weakened Further! 1 more use remaining!", "label: Last use! Safety Cube Destroyed!" };
 		var shown = lines.Where(isCubeText).ToList();
-		Assert.Equal(new[] { "label: Safety Cube Created!", "label: Safety Cube Weakened! 2 more uses available!",
-			"label: Safety Cube Weakened Further! 1 more use remaining!", "label: Last use! Safety Cube Destroyed!" }, shown.Where((l, i) => i == 0 || shown[i - 1] != l));
-		// One fall for each time off the side: the ball rests on the cube after each of the three landings.
-		var falls = lines.Select((l, i) => (l, i)).Where(f => f.l == "play: falling").Select(f => f.i).ToList();
-		Assert.Equal(4, falls.Count);
-		Assert.DoesNotContain(lines.Skip(falls[3]), l => isCubeText(l));
+		Assert.Equal(uses, shown.Where((l, i) => i == 0 || shown[i - 1] != l));
+		var falls = lines.Select((l, i) => (l, i)).Where(f => f.l == "play: falling").Select(f => f.i).Append(lines.Length).ToList();
+		for (int fall = 0; fall < 3; fall++)
+			Assert.Contains(uses[fall + 1], lines[falls[fall]..falls[fall + 1]]);
+		Assert.All(lines.Skip(falls[3]).Where(isCubeText), l => Assert.Equal(uses[3], l));
 	}
 
 	[Fact]
