@@ -9,8 +9,8 @@ using UnityEngine;
 public class CamMgr : MonoBehaviour 
 {
 	/// <summary>
-	/// The values are sparse (0, 1, 4, 5), but SetCamState and DebugInput wrap indices modulo 5, so
-	/// state 5 wraps to 0.
+	/// The values are sparse (0, 1, 4, 5). DebugInput wraps indices modulo 5, so it never reaches
+	/// state 5.
 	/// </summary>
 	public enum CamStates
 	{
@@ -95,9 +95,8 @@ public class CamMgr : MonoBehaviour
 	
 	public void SetCamState(int state)
 	{
-		// Normalises the index before the duplicate check: the initial -1 becomes 4, and 5 becomes
-		// 0.
-		currentState = (currentState + 5) % 5;
+		// Normalises the initial -1 to 4 before the duplicate check; states 0 to 5 stay as they are.
+		if(currentState < 0) currentState = (currentState + 5) % 5;
 		
 		if(currentState == state) return;
 		
@@ -387,6 +386,10 @@ public class CamMgr : MonoBehaviour
 					camNoise.grainIntensityMin = lerp2;
 					yield return null;
 				}
+				
+				camNoise.grainIntensityMax = startMin;
+				camNoise.scratchIntensityMax = startMin;
+				camNoise.grainIntensityMin = target;
 		        break;
 		
 		

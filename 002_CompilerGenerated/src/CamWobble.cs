@@ -94,7 +94,8 @@ public class CamWobble : MonoBehaviour{
 				}
 			}
 		}
-		this.transform.LookAt (target);
+		// The camera's own up keeps the tilt set above while it turns to the target.
+		this.transform.LookAt (target, this.transform.up);
 		// With numberOfWobbles at zero or below this disables on the first frame, because the
 		// decrement never reaches exactly zero.
 		if(this.autoDisable && this.wobbleNumber <= 0) this.enabled = false;		

@@ -71,9 +71,9 @@ public class FX_CrumpleMesh : MonoBehaviour
         {
             doIt = state;
         }
-        // Restores the original shape whenever turned off, even if already off; baseVertices is
-        // null until one active Update has run.
-        if (!state)
+        // Restores the original shape whenever turned off, even if already off; before one active
+        // Update has captured it, the mesh is still in that shape and is left alone.
+        if (!state && baseVertices != null)
         {
             mesh.vertices = baseVertices;
         }

@@ -437,22 +437,17 @@ public class GUIMgr : MonoBehaviour
 	
 	public IEnumerator DoGUI3DPlayerShellAlphaPingPong ( float startValue ,   float endValue ,   float duration  ){
 		
-		bool pingPongActive;
-		
 		while(Globals.playerMove.GetMaxScaleActive())
 		{
-			// The flag is read once per full ping-pong cycle, so the early exits inside the loops
-			// only fire if the state was already off when the cycle started; otherwise the loop
-			// condition ends it after the cycle.
-			pingPongActive = Globals.playerMove.GetMaxScaleActive();
-			
+			// The flag is read each frame, so the early exits inside the loops fire as soon as the
+			// state ends, partway through a cycle.
 			for (float t = 0f; t < duration; t += Time.deltaTime){
 				float value = Mathf.Lerp(startValue, endValue, t / duration);
 				Color fadeColor = gui3DPlayerShell.renderer.sharedMaterial.color;
 				fadeColor.a = value;
 				gui3DPlayerShell.renderer.sharedMaterial.color = fadeColor;
 				
-				if(!pingPongActive)
+				if(!Globals.playerMove.GetMaxScaleActive())
 				{
 					yield break; //skip processing below if move state ends prematurely
 				}
@@ -473,7 +468,7 @@ public class GUIMgr : MonoBehaviour
 				fadeColor.a = value;
 				gui3DPlayerShell.renderer.sharedMaterial.color = fadeColor;
 				
-				if(!pingPongActive)
+				if(!Globals.playerMove.GetMaxScaleActive())
 				{
 					yield break; //skip processing below if move state ends prematurely
 				}

@@ -12,6 +12,7 @@ public class GameTimeMgr : MonoBehaviour
 	
 	private float startupTime 			= 0;
 	private bool  isSlowTime 			= false;
+	private int   timeScaleFade 		= 0;
 	
 
 	private static bool gamePaused = false;
@@ -105,7 +106,7 @@ public class GameTimeMgr : MonoBehaviour
 			Time.fixedDeltaTime = 1;
 		
 		if(endScale <= 0.01f)
-			Time.fixedDeltaTime = 0;
+			Time.fixedDeltaTime = endScale;
 
 		
 		yield return null;
@@ -121,8 +122,10 @@ public class GameTimeMgr : MonoBehaviour
 	public IEnumerator TimeScale(float startScale, float endScale,  float scaleSpeed)
 	{
 		// Steps by real time so the fade still runs while timeScale is near zero; a scaled delta
-		// would stall the loop during a pause.
-		for(var i = 0.0f; i < scaleSpeed; i += GetRealDeltaTime())
+		// would stall the loop during a pause. A fade started later takes over, and this one
+		// stops where it is, so a quick pause and resume ends on the resume's scale.
+		int fade = ++timeScaleFade;
+		for(var i = 0.0f; i < scaleSpeed && fade == timeScaleFade; i += GetRealDeltaTime())
 	    {
 	        Time.timeScale = Mathf.Lerp(startScale, endScale, i / scaleSpeed);
 	        yield return null;
@@ -130,7 +133,7 @@ public class GameTimeMgr : MonoBehaviour
 
 
         // The loop stops short of a lerp factor of 1, so the end value is set exactly here.
-        Time.timeScale = endScale;
+        if(fade == timeScaleFade) Time.timeScale = endScale;
 
 
 		yield return null;

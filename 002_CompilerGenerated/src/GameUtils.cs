@@ -422,7 +422,8 @@ public class GameUtils : MonoBehaviour
 			float intensity = Mathf.Lerp(startIntensity, endIntensity, counter / duration);
 			if ((bool)target)
 			{
-				target.range = intensity;
+				target.intensity = intensity;
+				target.color = Color.Lerp(startColor, endColor, counter / duration);
 			}
 			yield return null;
 			counter += Time.deltaTime;

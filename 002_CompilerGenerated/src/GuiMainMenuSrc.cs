@@ -145,11 +145,11 @@ public class GuiMainMenuSrc : MonoBehaviour {
 		GUILayout.BeginVertical();
 		
 		// The toggle reads as on for the whole 0.25 s delay, so the press shows up before the
-		// screen changes; a click during that delay starts another coroutine.
-		if (GUILayout.Toggle(guiOptions, StringMgr.Get((Local)189), "radio"))
+		// screen changes; only the press that turns it on starts the coroutine.
+		if (GUILayout.Toggle(guiOptions, StringMgr.Get((Local)189), "radio") && !guiOptions)
 			StartCoroutine(DoOptionsMenu());
 		
-		if (GUILayout.Toggle(guiCredits, StringMgr.Get((Local)1), "radio"))
+		if (GUILayout.Toggle(guiCredits, StringMgr.Get((Local)1), "radio") && !guiCredits)
 			StartCoroutine(DoCreditsMenu());
 				
 		GUILayout.EndVertical();

@@ -553,10 +553,10 @@ public class GuiOptionsSrc : MonoBehaviour
 				Globals.instance.StartCoroutine_Auto(Globals.instance.SetFullScreenPref(!Screen.fullScreen));
 			}
 			this.isApply = false;
-			this.isApplying = false;
 			// Screen.fullScreen is read after a short wait so the start value reflects the switch
-			// rather than the old state.
+			// rather than the old state. The window stays centred and fixed until then.
 			yield return new WaitForSeconds(0.25f);
+			this.isApplying = false;
 			this.guiFullScreenBoolStart = Screen.fullScreen;
 		}
 		yield break;

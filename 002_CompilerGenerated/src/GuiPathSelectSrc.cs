@@ -209,7 +209,8 @@ public class GuiPathSelectSrc : MonoBehaviour {
                 GUILayout.BeginHorizontal();
                 GUILayout.FlexibleSpace();
                     if(Globals.netMgr.IsLevelDownloaded(4)) {
-                        if(GUILayout.Button(StringMgr.Get(Local.levelSelectRandomLevel))) {
+                        if(GUILayout.Button(StringMgr.Get(Local.levelSelectRandomLevel)) && allowInput) {
+                            allowInput = false;
                             int pathIndex = 0;
                             int levelIndex = 0;
                             // The day index packs day of month, hour and minute as ddHHmm; for
@@ -398,12 +399,14 @@ public class GuiPathSelectSrc : MonoBehaviour {
                 // 0..2, i.e. levels 5 to 7.
                 if(Globals.instance.GetIsWebPlayer() && pathIndex == 0 && i <= (Globals.instance.GetHighestLevelPath0()-4)) {
                     toolTipHeaderStr = TruncateString(StringMgr.GetFromStr("path" + pathIndex + "LevelName" + (i+4)), 24, "...");
-                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+4).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level"))) {
+                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+4).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level")) && allowInput) {
+                        allowInput = false;
                         StartCoroutine(DoGuiLevelPathSelected(pathIndex, (i+4), false));
                     }
                 } else if(Globals.scoreMgr.GetHighScore(pathIndex, (i+4)) > 0 || Globals.scoreMgr.GetHighScore(pathIndex, (i+4)) == -1) {
                     toolTipHeaderStr = TruncateString(StringMgr.GetFromStr("path" + pathIndex + "LevelName" + (i+4)), 24, "...");
-                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+4).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level"))) {
+                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+4).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level")) && allowInput) {
+                        allowInput = false;
                         StartCoroutine(DoGuiLevelPathSelected(pathIndex, (i+4), false));
                     }
                 } else {
@@ -421,12 +424,14 @@ public class GuiPathSelectSrc : MonoBehaviour {
                 buttonRect = new Rect (buttonXOrig, buttonRect.y, 28, 24);
                 if(Globals.instance.GetIsWebPlayer() && pathIndex == 0 && i <= (Globals.instance.GetHighestLevelPath0()-8)) {
                     toolTipHeaderStr = TruncateString(StringMgr.GetFromStr("path" + pathIndex + "LevelName" + (i+8)), 24, "...");
-                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+8).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level"))) {
+                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+8).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level")) && allowInput) {
+                        allowInput = false;
                         StartCoroutine(DoGuiLevelPathSelected(pathIndex, (i+8), false));
                     }
                 } else if(Globals.scoreMgr.GetHighScore(pathIndex, (i+8)) > 0 || Globals.scoreMgr.GetHighScore(pathIndex, (i+8)) == -1) {
                     toolTipHeaderStr = TruncateString(StringMgr.GetFromStr("path" + pathIndex + "LevelName" + (i+8)), 24, "...");
-                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+8).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level"))) {
+                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+8).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level")) && allowInput) {
+                        allowInput = false;
                         StartCoroutine(DoGuiLevelPathSelected(pathIndex, (i+8), false));
                     }
                 } else {
@@ -444,12 +449,14 @@ public class GuiPathSelectSrc : MonoBehaviour {
                 buttonRect = new Rect (buttonXOrig, buttonRect.y, 28, 24);
                 if(Globals.instance.GetIsWebPlayer() && pathIndex == 0 && i <= (Globals.instance.GetHighestLevelPath0()-12)) {
                     toolTipHeaderStr = TruncateString(StringMgr.GetFromStr("path" + pathIndex + "LevelName" + (i+12)), 24, "...");
-                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+12).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level"))) {
+                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+12).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level")) && allowInput) {
+                        allowInput = false;
                         StartCoroutine(DoGuiLevelPathSelected(pathIndex, (i+12), false));
                     }
                 } else if(Globals.scoreMgr.GetHighScore(pathIndex, (i+12)) > 0 || Globals.scoreMgr.GetHighScore(pathIndex, (i+12)) == -1) {
                     toolTipHeaderStr = TruncateString(StringMgr.GetFromStr("path" + pathIndex + "LevelName" + (i+12)), 24, "...");
-                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+12).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level"))) {
+                    if(GUI.Button(buttonRect, new GUIContent(((i+1)+12).ToString(), (StringMgr.GetFromStr("levelPath" + pathIndex) + "-" + toolTipHeaderStr)), ("button_path"+pathIndex+"_level")) && allowInput) {
+                        allowInput = false;
                         StartCoroutine(DoGuiLevelPathSelected(pathIndex, (i+12), false));
                     }
                 } else {

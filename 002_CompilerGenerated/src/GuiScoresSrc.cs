@@ -629,13 +629,14 @@ public class GuiScoresSrc : MonoBehaviour
 		// sending the same score again only shows a notice.
 		if (Globals.instance.GetSentScorePref() != Globals.instance.GetMaxBounceCountOverallPref())
 		{
-			Globals.instance.StartCoroutine_Auto(Globals.instance.SetSentScorePref(Globals.instance.GetMaxBounceCountOverallPref()));
 			// Set before the post starts so the countdown line stops overwriting the reply text.
 			counterInterrupted = true;
 			yield return SceneMgr.scoresSrc.StartCoroutine_Auto(SceneMgr.scoresSrc.PostScoreOnline(userNickname, Globals.instance.GetMaxBounceCountOverallPref().ToString("f0")));
-			// The error flag is read once the post has finished, so it reports this request.
+			// The error flag is read once the post has finished, so it reports this request. Only
+			// a score that reached the server counts as sent, so a failed one can be sent again.
 			if (!SceneMgr.scoresSrc.GetIsWWWError())
 			{
+				Globals.instance.StartCoroutine_Auto(Globals.instance.SetSentScorePref(Globals.instance.GetMaxBounceCountOverallPref()));
 				StartCoroutine_Auto(SetReplyString(StringMgr.Get((Local)186), "arial_small_center_green", true, true));
 			}
 			else

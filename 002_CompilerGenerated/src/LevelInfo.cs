@@ -142,6 +142,10 @@ public class LevelInfo : MonoBehaviour
 		// This scans every Transform in the scene, not just this level's children. Any object with
 		// a matching name or tag elsewhere gets sorted and recoloured too.
 		_levelTRs = Object.FindObjectsOfType(typeof(Transform));						// Collect all the transforms in the level and parse them below
+		// The sorted lists are emptied first, so a level enabled again does not sort its objects twice.
+		jumpPadMat1Objs.Clear(); jumpPadAltObjs.Clear(); jumpPadMovingMat1Objs.Clear(); jumpPadMovingAltObjs.Clear();
+		floorMat1Objs.Clear(); floorMat2Objs.Clear(); floors.Clear(); dblJumpPadObjs.Clear(); stickyPadMatObjs.Clear();
+		anglePadMat2Objs.Clear(); exitStageObjs.Clear(); exitParticlesObjs.Clear();
 		
 		
 		for (int i = 0; i < _levelTRs.Length; i++)										// Iterate through unsorted array

@@ -105,7 +105,7 @@ public class PlayerMain : MonoBehaviour {
 			if( (penetratingObjects.length > 0) && (!isPenetrating) ) {//Update the penetration time starting point each frame a new penetrating object is found, unless penetration has alread been triggered.
 				penetrateTime = Time.time;
 				
-				for(int i = 0; i < penetratingObjects.length; i++) { //Loop trough the array of gameobjects in the penetrating sphere point
+				for(int i = 0; i < penetratingObjects.length && !isPenetrating; i++) { //Loop trough the array of gameobjects in the penetrating sphere point until one triggers the close-up
 					Collider penetratingObject = (Collider)penetratingObjects[i];
 					float sqrDist = (penetratingObject.transform.position - transform.position).sqrMagnitude;
 					// Compared against squared distance to skip a square root: 4 units becomes 16.

@@ -298,7 +298,7 @@ public class PlayerSounds : MonoBehaviour
 				float curVolume = 0f;
 				// For example, maxVolume 0.5 and effects volume 1 give a target of 0.5 × 1 + 0.25
 				// = 0.75.
-				float targVol = fullSizeAudioSrc.maxVolume * Globals.instance.GetCurrentEffectsVolumePref() + 0.25f;
+				float targVol = completedAudioSrc.maxVolume * Globals.instance.GetCurrentEffectsVolumePref() + 0.25f;
 				if( state && completedAudioSrc.isPlaying != true )
 				{
 					if( completedAudioSrc.loop != state )

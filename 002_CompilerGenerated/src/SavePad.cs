@@ -130,6 +130,8 @@ public class SinkPad : MonoBehaviour
 
 	private bool restoring;
 
+	private bool sinking;
+
 	public void Awake()
 	{
 		// Rest pose is stored in local space so the pad returns correctly under a moving parent.
@@ -143,6 +145,7 @@ public class SinkPad : MonoBehaviour
 		((Component)this).transform.localRotation = startRot;
 		// Re-enabling resets the pad to its rest pose and allows sinking again.
 		maxedOut = false;
+		sinking = false;
 	}
 
 	public void Update()
@@ -160,11 +163,12 @@ public class SinkPad : MonoBehaviour
 		if (col.gameObject.tag == "Player")
 		{
 			lastTouchTime = Time.time;
-			// Touches during sinking-out or restoring only refresh the timer.
-			if (maxedOut || restoring)
+			// Touches during sinking, once sunk out, or restoring only refresh the timer.
+			if (maxedOut || restoring || sinking)
 			{
 				yield break;
 			}
+			sinking = true;
 			Globals.soundMgr.GetPlayerSounds().PlaySound("sink");
 			float startY = ((Component)this).transform.localPosition.y;
 			// Each exit sinks the pad a further sinkIncrement from wherever it now is.
@@ -189,6 +193,7 @@ public class SinkPad : MonoBehaviour
 			{
 				maxedOut = true;
 			}
+			sinking = false;
 		}
 	}
 

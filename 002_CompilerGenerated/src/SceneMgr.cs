@@ -126,6 +126,8 @@ public class SceneMgr : MonoBehaviour
 			case (int)Scenes.LevelSuccess:
 				break;
 			case (int)Scenes.DemoMenu:
+				demoObj.SetActiveRecursively(false);
+				Globals.camMgr.SetCamScreenFX( "blur", false );
 				Globals.camMgr.SetCamScreenFX( "noise", false );
 				break;
 			case (int)Scenes.LangSelectMenu:

@@ -344,7 +344,8 @@ public class TrackingMgr : MonoBehaviour
 	{
 		bool hasDayPassed = default(bool);
 		int timeSinceDailyPick = int.Parse( DateTime.Now.ToString( "ddHHmm" ) );
-		if ( timeSinceDailyPick > checked( Globals.instance.GetDailyLevelDayPref() + 10000 ) )
+		// A stamp later in the month than now was taken in an earlier month: the day rolled over.
+		if ( timeSinceDailyPick > checked( Globals.instance.GetDailyLevelDayPref() + 10000 ) || timeSinceDailyPick < Globals.instance.GetDailyLevelDayPref() )
 		{
 			hasDayPassed = true;
 		}

@@ -487,10 +487,12 @@ namespace UnityEngine
 		}
 
 		public void LookAt(Transform target) { if (target) LookAt(target.position); }
-		public void LookAt(Vector3 point)
+		public void LookAt(Transform target, Vector3 worldUp) { if (target) LookAt(target.position, worldUp); }
+		public void LookAt(Vector3 point) => LookAt(point, Vector3.up);
+		public void LookAt(Vector3 point, Vector3 worldUp)
 		{
 			var d = point - position;
-			if (d.sqrMagnitude > 1e-8f) rotation = Quaternion.LookRotation(d);
+			if (d.sqrMagnitude > 1e-8f) rotation = Quaternion.LookRotation(d, worldUp);
 		}
 
 		public Transform Find(string path)

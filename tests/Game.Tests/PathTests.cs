@@ -16,6 +16,29 @@ public class PathTests
 	}
 
 	[Fact]
+	public void ALevelButtonClickedTwiceStartsTheLevelOnce()
+	{
+		var run = new Run();
+		var scores = new ScoreDataSerializer();
+		scores.highScores0[4] = 4;
+		run.Scores = scores;
+		foreach (var button in new[] { "5", "Daily Level!" })
+		{
+			var output = run.Play(Run.ToPathSelect + "\nclick Nervous\nwait 0.2\nclick " + button + "\nclick " + button + "\nwait 6");
+			Assert.Single(output.Split('\n'), l => l == "play: jumpB");
+		}
+	}
+
+	[Fact]
+	public void ADailyLevelPickedInAnEarlierMonthIsPickedAgain()
+	{
+		var run = new Run().Pref("mbb1PrefDailyLevelDay", "int", "312359").Pref("mbb1PrefDailyLevelPath", "int", "0").Pref("mbb1PrefDailyLevel", "int", "0");
+		var output = run.Play(Run.ToPathSelect + "\nclick Nervous\nwait 0.2\nclick Daily Level!\nwait 6");
+		Assert.DoesNotContain("Warming Up - A", output);
+		Assert.DoesNotContain("mbb1PrefDailyLevelDay\tint\t312359", run.Prefs);
+	}
+
+	[Fact]
 	public void LockedPathsAndLevelsDoNotStart()
 	{
 		var run = new Run();

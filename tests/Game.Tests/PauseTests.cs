@@ -20,6 +20,14 @@ public class PauseTests
 	}
 
 	[Fact]
+	public void APauseResumedAtOnceLeavesTheLevelRunning()
+	{
+		var run = new Run();
+		run.Play(Run.ToLevel(1) + "\ndown space\nwait 1\nkey p\nwait 0.1\nkey p\nwait 12\nup space\nwait 3");
+		Assert.NotNull(run.LastScreenWith("window: Success! - Warming Up - A"));
+	}
+
+	[Fact]
 	public void QuitToMenuLeavesTheLevel()
 	{
 		var run = new Run();

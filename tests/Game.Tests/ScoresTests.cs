@@ -37,8 +37,10 @@ public class ScoresTests
 	public void ASendWithNoServerDoesNotSayItWasSent()
 	{
 		var run = new Run().Best(7);
-		var output = run.Play(ToOnline + "\nwait 1", "--server", "http://127.0.0.1:" + Server.FreePort());
+		var output = run.Play(ToOnline + "\nwait 6\nclick Send Scores\nwait 1", "--server", "http://127.0.0.1:" + Server.FreePort());
 		Assert.DoesNotContain("Your score has been sent!", output);
 		Assert.Contains("label: An strange error has occurred. 5", output);
+		// The score that did not reach the server is sent again, not taken as already registered.
+		Assert.DoesNotContain("already been registered", output);
 	}
 }
