@@ -65,22 +65,28 @@ public class ScoreDataSerializer
     
   public void SaveScoresData(string filename) //Serializes above data members to XML; called after game is over.
     {
-        // The macOS editor and player and the Windows player use "/", every other platform "\\".
+        // The macOS editor and player and the Windows player use "/", every other platform the
+        // system's own separator.
         if (Application.platform.Equals(RuntimePlatform.OSXEditor) || Application.platform.Equals(RuntimePlatform.OSXPlayer) || Application.platform.Equals(RuntimePlatform.WindowsPlayer))
         {
             directorySeparator = "/";
         }
         else
         {
-            directorySeparator = "\\";
+            directorySeparator = Path.DirectorySeparatorChar.ToString();
         }
 
         // File.Create overwrites any existing file of the same name.
         Stream saveFile = File.Create(Application.dataPath + directorySeparator + filename);
-        XmlSerializer serializer = new XmlSerializer(typeof(ScoreDataSerializer)); //create the serializer, a stream is needed as a parameter
-        serializer.Serialize(saveFile, this);//Create the XML file, named filename, containging the serialized score data
-
-        saveFile.Close();//close the stream
+        try
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(ScoreDataSerializer)); //create the serializer, a stream is needed as a parameter
+            serializer.Serialize(saveFile, this);//Create the XML file, named filename, containging the serialized score data
+        }
+        finally
+        {
+            saveFile.Close();//close the stream, also when serializing fails
+        }
     }
 
   public ScoreDataSerializer LoadScoresData(string filename)
@@ -91,26 +97,37 @@ public class ScoreDataSerializer
     }
     else
     {
-      directorySeparator = "\\";
+      directorySeparator = Path.DirectorySeparatorChar.ToString();
     }
     // The loaded object is returned; the fields of this instance stay unchanged.
     if (File.Exists(Application.dataPath + directorySeparator + filename))
     {//If the savefile exists, open it and deserialize it into data members.
       Stream loadFile = File.OpenRead(Application.dataPath + directorySeparator + filename);
-      XmlSerializer deserializer = new XmlSerializer(typeof(ScoreDataSerializer));
-      ScoreDataSerializer loaded = (ScoreDataSerializer)deserializer.Deserialize(XmlReader.Create(loadFile));//This will update everything to be the same as the object that was serialized.
-      loadFile.Close();
-      return loaded;
+      try
+      {
+        XmlSerializer deserializer = new XmlSerializer(typeof(ScoreDataSerializer));
+        ScoreDataSerializer loaded = (ScoreDataSerializer)deserializer.Deserialize(XmlReader.Create(loadFile));//This will update everything to be the same as the object that was serialized.
+        return loaded;
+      }
+      finally
+      {
+        loadFile.Close();//also when the file cannot be read
+      }
     }
     else
     {//otherwise create a file containing the default variable values
       // With no file, the current values of this instance become the default file and are then
       // read back.
       Stream saveFile = File.Create(Application.dataPath + directorySeparator + filename);
-      XmlSerializer serializer = new XmlSerializer(typeof(ScoreDataSerializer)); //create the serializer, a stream is needed as a parameter
-            serializer.Serialize(saveFile, this);//Create the XML file, named filename, containging the serialized data (default)
-
-            saveFile.Close();//close the stream
+      try
+      {
+        XmlSerializer serializer = new XmlSerializer(typeof(ScoreDataSerializer)); //create the serializer, a stream is needed as a parameter
+        serializer.Serialize(saveFile, this);//Create the XML file, named filename, containging the serialized data (default)
+      }
+      finally
+      {
+        saveFile.Close();//close the stream, also when serializing fails
+      }
             
             Stream loadFile = File.OpenRead(Application.dataPath + directorySeparator + filename);
             XmlSerializer deserializer = new XmlSerializer(typeof(ScoreDataSerializer));
