@@ -119,6 +119,17 @@ public class NoiseVertexAnimNoZ : MonoBehaviour
 		((Behaviour)this).enabled = true;
 	}
 
+	/// <summary>
+	/// The mesh copy is kept across level loads in Update, so it is released with its object.
+	/// </summary>
+	public void OnDestroy()
+	{
+		if ((bool)mesh)
+		{
+			UnityEngine.Object.Destroy(mesh);
+		}
+	}
+
 	public void Main()
 	{
 	}

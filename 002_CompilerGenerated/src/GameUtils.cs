@@ -443,9 +443,11 @@ public class GameUtils : MonoBehaviour
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		// Unlike the checks inside the loop, this last write has no check that the target still
-		// exists.
-		target.volume = endValue;
+		// Like the writes inside the loop, this last one is skipped once the target is gone.
+		if ((bool)target)
+		{
+			target.volume = endValue;
+		}
 	}
 
 	public void MatchTransform(Transform targetObj, Transform dstObj)
@@ -761,6 +763,6 @@ public class GameUtils : MonoBehaviour
 
 	public static string GetTimeStringMs(float t)
 	{
-		return ((int)t).ToString("f2");
+		return t.ToString("f2");
 	}
 }

@@ -465,10 +465,10 @@ public class LevelInfo : MonoBehaviour
 				Color nextStageColor = nextLevelInfo.GetExitStageColor();
 				
 				obj.renderer.sharedMaterial = SceneMgr.gameplaySrc.GetLevelMaterial("exitParticlesMat");
-				// A low alpha keeps exit particles faint. The shared material takes the last
-				// exit's colour, so exits leading to different levels all end up one tint.
+				// A low alpha keeps exit particles faint. Each exit tints its own copy of the
+				// material, so exits leading to different levels keep their own tints.
 				nextStageColor.a = .12f;
-				obj.renderer.sharedMaterial.SetColor("_TintColor", nextStageColor);
+				obj.renderer.material.SetColor("_TintColor", nextStageColor);
 			}
 		}
 	}
