@@ -67,6 +67,8 @@ public class ScoresSrc : MonoBehaviour {
 	public IEnumerator PostScoreOnline(string name, string score){
 		// A second call while a post is in flight is dropped silently rather than queued.
 		if(!this.isPosting) {
+			// Each post starts with no error, so the flag reports this post and not an earlier one.
+			this.isWWWError = false;
 			string hash;
 			string post_url;
 			WWW hs_post;
