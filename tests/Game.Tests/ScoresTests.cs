@@ -4,7 +4,8 @@ using Xunit;
 public class ScoresTests
 {
 	const string ToOnlineTab = Run.ToMainMenu + "\nclick Scores\nwait 1\nclick Online\nwait 1";
-	const string ToOnline = ToOnlineTab + "\ntype 1 Tester\nclick Send Scores\nwait 1\nshow";
+	const string SendAsTester = "\ntype 1 Tester\nclick Send Scores\nwait 1\nshow";
+	const string ToOnline = ToOnlineTab + SendAsTester;
 
 	[Fact]
 	public void TheProgressTabShowsTheScoreFile()
@@ -27,7 +28,7 @@ public class ScoresTests
 		using var server = new Server();
 		var run = new Run().Best(7);
 		// Sent first with no nickname, the score is refused; with one, the next send goes through.
-		run.Play(ToOnlineTab + "\ntype 1\nclick Send Scores\nwait 6" + ToOnline.Substring(ToOnlineTab.Length) + "\nwait 15\nclick Send Scores\nwait 1", "--server", server.Url);
+		run.Play(ToOnlineTab + "\ntype 1\nclick Send Scores\nwait 6" + SendAsTester + "\nwait 15\nclick Send Scores\nwait 1", "--server", server.Url);
 		Assert.Contains("label: An strange error has occurred. 5", run.Output);
 		Assert.Contains("label: Your score has been sent! 5", run.Output);
 		var list = run.LastScreenWith("label: Tester").ToList();
