@@ -66,7 +66,7 @@ public class NoiseVertexAnimNoZ : MonoBehaviour
 		// Rolled once per instance so identical copies drift at different rates; for speed 1 and
 		// randomness 0.2 the result lies in 0.8 to 1.2.
 		realSpeed = UnityEngine.Random.Range((speed - randomness), (speed + randomness));
-		mesh = (Mesh)((MeshFilter)((Component)this).GetComponent(typeof(MeshFilter))).mesh;
+		mesh = (Mesh)((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh;
 	}
 
 	public void Update()
@@ -77,12 +77,12 @@ public class NoiseVertexAnimNoZ : MonoBehaviour
 		{
 			baseVertices = mesh.vertices;
 		}
-		Vector3[] vertices = new Vector3[((System.Array)baseVertices).Length];
+		Vector3[] vertices = new Vector3[baseVertices.Length];
 		// The two fixed offsets give x and y separate noise fields; with one shared offset both
 		// axes would move identically.
 		float time = (Time.time * System.Convert.ToSingle(realSpeed)) + 0.1365143f;
 		float time2 = (Time.time * System.Convert.ToSingle(realSpeed)) + 1.21688f;
-		for (int i = 0; i < ((System.Array)vertices).Length; i++)
+		for (int i = 0; i < vertices.Length; i++)
 		{
 			Vector3 vertex = baseVertices[i];
 			noise = new Perlin();
@@ -91,7 +91,7 @@ public class NoiseVertexAnimNoZ : MonoBehaviour
 			vertex.y += ((float)(Perlin.Noise(time2 + vertex.x, time2 + vertex.y, time2 + vertex.z) * scale));
 			vertices[i] = vertex;
 		}
-		if ((bool)mesh)
+		if (mesh)
 		{
 			mesh.vertices = vertices;
 			if (recalculateNormals)
@@ -111,12 +111,12 @@ public class NoiseVertexAnimNoZ : MonoBehaviour
 	/// </summary>
 	public void OnBecameInvisible()
 	{
-		((Behaviour)this).enabled = false;
+		this.enabled = false;
 	}
 
 	public void OnBecameVisible()
 	{
-		((Behaviour)this).enabled = true;
+		this.enabled = true;
 	}
 
 	/// <summary>
@@ -124,7 +124,7 @@ public class NoiseVertexAnimNoZ : MonoBehaviour
 	/// </summary>
 	public void OnDestroy()
 	{
-		if ((bool)mesh)
+		if (mesh)
 		{
 			UnityEngine.Object.Destroy(mesh);
 		}
@@ -186,9 +186,9 @@ public class SoundOnCollision : MonoBehaviour
 	public void OnCollisionExit()
 	{
 		// Without the global manager, as when a scene runs on its own, the sound is skipped.
-		if ((bool)Globals.instance)
+		if (Globals.instance)
 		{
-			Globals.soundMgr.PlayClipAtPointCustom(collisionSnd, ((Component)this).gameObject, clipVol, true);
+			Globals.soundMgr.PlayClipAtPointCustom(collisionSnd, this.gameObject, clipVol, true);
 		}
 	}
 
@@ -201,7 +201,7 @@ public class CreditsSrc : MonoBehaviour
 {
 	public void Start()
 	{
-		Globals.guiMgr.SetGuiState(11);
+		Globals.guiMgr.SetGuiState((int)GuiStates.CreditsGUI);
 		GUIMgr.guiCreditsSrc.SetGuiVisible(true);
 	}
 
@@ -250,7 +250,7 @@ public class AnglePad : MonoBehaviour
 		// The flip starts a quarter second after contact.
 		yield return new WaitForSeconds(0.25f);
 		Globals.soundMgr.GetPlayerSounds().PlaySound("flip");
-		Transform pos = ((Component)this).transform.parent;
+		Transform pos = this.transform.parent;
 		Quaternion startRot = pos.rotation;
 		Quaternion endRot = new Quaternion();
 		if (rotateQuarter)
@@ -263,7 +263,7 @@ public class AnglePad : MonoBehaviour
 		{
 			endRot = Quaternion.LookRotation(pos.forward * -1);
 		}
-		Globals.gameUtils.StartCoroutine_Auto(Globals.gameUtils.RotateLerp(((Component)this).transform.parent, startRot, endRot, duration));
+		Globals.gameUtils.StartCoroutine_Auto(Globals.gameUtils.RotateLerp(this.transform.parent, startRot, endRot, duration));
 		// The flag is cleared as soon as the rotation coroutine is launched, not when it finishes,
 		// so a contact during the turn can start another flip.
 		isFlipping = false;
@@ -272,11 +272,11 @@ public class AnglePad : MonoBehaviour
 	public void OnDrawGizmos()
 	{
 		Gizmos.color = new Color(1, 0.5f, 0.5f);
-		Vector3 direction = ((Component)this).transform.TransformDirection(Vector3.up) * 8;
-		Gizmos.DrawRay(((Component)this).transform.position, direction);
+		Vector3 direction = this.transform.TransformDirection(Vector3.up) * 8;
+		Gizmos.DrawRay(this.transform.position, direction);
 		Gizmos.color = Color.red;
-		Vector3 shootLoc = ((Component)this).transform.position + ((Component)this).transform.up * 8;
-		Vector3 shootDir = ((Component)this).transform.forward * 4;
+		Vector3 shootLoc = this.transform.position + this.transform.up * 8;
+		Vector3 shootDir = this.transform.forward * 4;
 		Gizmos.DrawRay(shootLoc, shootDir);
 	}
 
@@ -309,7 +309,7 @@ public class ChangeGoalTextOnCollision : MonoBehaviour
 		{
 			Debug.Log(Time.time.ToString("f2") + ", You forgot to change the newGoalText value! Doh!");
 		}
-		if ((bool)Globals.instance)
+		if (Globals.instance)
 		{
 			activeLevelInfo = SceneMgr.gameplaySrc.GetActiveLevelInfo();
 		}
@@ -331,7 +331,7 @@ public class ChangeGoalTextOnCollision : MonoBehaviour
 
 	public void OnCollisionEnter(Collision col)
 	{
-		if (((Behaviour)this).enabled)
+		if (this.enabled)
 		{
 			string tag = col.collider.gameObject.tag;
 			if (allow)

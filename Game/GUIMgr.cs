@@ -59,10 +59,10 @@ public class GUIMgr : MonoBehaviour
 		// Centres a square window of guiWindowSize on the screen; with the default 400 on a
 		// 1280x720 screen the rect starts at (440, 160).
 		guiWindowRect = new Rect(
-			((float)Screen.width * 0.5f) - ((float)guiWindowSize * 0.5f),
-			((float)Screen.height * 0.5f) - ((float)guiWindowSize * 0.5f),
-			(float)guiWindowSize,
-			(float)guiWindowSize);
+			(Screen.width * 0.5f) - (guiWindowSize * 0.5f),
+			(Screen.height * 0.5f) - (guiWindowSize * 0.5f),
+			guiWindowSize,
+			guiWindowSize);
 	}
 	
 	public void  Start()

@@ -20,7 +20,7 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			float alpha = Mathf.Lerp(startValue, endValue, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				Color colorAlpha = target.renderer.material.color;
 				colorAlpha.a = alpha;
@@ -37,7 +37,7 @@ public class GameUtils : MonoBehaviour
 		}
 		// This sets the exact endValue, because the loop stops one frame before the counter
 		// reaches duration. A duration of zero or less skips the loop and goes straight here.
-		if ((bool)target)
+		if (target)
 		{
 			Color endColor = target.renderer.material.color;
 			endColor.a = endValue;
@@ -55,7 +55,7 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			float alpha = Mathf.Lerp(startValue, endValue, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				Color colorAlpha = target.renderer.sharedMaterial.color;
 				colorAlpha.a = alpha;
@@ -64,7 +64,7 @@ public class GameUtils : MonoBehaviour
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			Color endColor = target.renderer.sharedMaterial.color;
 			endColor.a = endValue;
@@ -78,14 +78,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			Vector3 newCoord = Vector3.Lerp(startValue, endValue, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.position = newCoord;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.position = endValue;
 		}
@@ -97,14 +97,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			Vector3 newCoord = Vector3.Lerp(startValue, endValue, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.localPosition = newCoord;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.localPosition = endValue;
 		}
@@ -116,14 +116,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			Vector3 newCoord = Vector3Sinerp(startValue, endValue, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.position = newCoord;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.position = endValue;
 		}
@@ -135,14 +135,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			Vector3 newCoord = Vector3Sinerp(startValue, endValue, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.localPosition = newCoord;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.localPosition = endValue;
 		}
@@ -224,7 +224,7 @@ public class GameUtils : MonoBehaviour
 		{
 			Vector3 newCoord = Vector3.Lerp(startPos.position, endPos.position, counter / duration);
 			Quaternion newRot = Quaternion.Lerp(startRot.rotation, endRot.rotation, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.position = newCoord;
 				target.rotation = newRot;
@@ -232,7 +232,7 @@ public class GameUtils : MonoBehaviour
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.position = endPos.position;
 			target.rotation = endRot.rotation;
@@ -245,14 +245,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			Quaternion newRot = Quaternion.Lerp(startRot.localRotation, endRot.localRotation, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.localRotation = newRot;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.localRotation = endRot.localRotation;
 		}
@@ -264,14 +264,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			Quaternion newRot = Quaternion.Lerp(startRot, endRot, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.localRotation = newRot;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.localRotation = endRot;
 		}
@@ -283,14 +283,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			Quaternion newRot = Quaternion.Lerp(startRot.rotation, endRot.rotation, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.rotation = newRot;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.rotation = endRot.rotation;
 		}
@@ -302,14 +302,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			Quaternion newRot = Quaternion.Lerp(startRot, endRot, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.rotation = newRot;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.rotation = endRot;
 		}
@@ -321,7 +321,7 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			Vector3 newScale = Vector3.Lerp(startScale, endScale, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.localScale = newScale;
 			}
@@ -332,7 +332,7 @@ public class GameUtils : MonoBehaviour
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.localScale = endScale;
 		}
@@ -356,14 +356,14 @@ public class GameUtils : MonoBehaviour
 		float counter = 0f;
 		while (counter < duration)
 		{
-			if ((bool)target)
+			if (target)
 			{
 				target.localScale = Vector3.Lerp(startScale, endScale, counter / duration);
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)target)
+		if (target)
 		{
 			target.localScale = endScale;
 		}
@@ -420,7 +420,7 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			float intensity = Mathf.Lerp(startIntensity, endIntensity, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.intensity = intensity;
 				target.color = Color.Lerp(startColor, endColor, counter / duration);
@@ -436,7 +436,7 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			float alpha = Mathf.Lerp(startValue, endValue, counter / duration);
-			if ((bool)target)
+			if (target)
 			{
 				target.volume = alpha;
 			}
@@ -444,7 +444,7 @@ public class GameUtils : MonoBehaviour
 			counter += Time.deltaTime;
 		}
 		// Like the writes inside the loop, this last one is skipped once the target is gone.
-		if ((bool)target)
+		if (target)
 		{
 			target.volume = endValue;
 		}
@@ -469,13 +469,13 @@ public class GameUtils : MonoBehaviour
 			float alpha = Mathf.Lerp(startValue, endValue, counter / duration);
 			// GUIText is checked first, so an element with both components only has its text
 			// faded. There is no final snap to endValue.
-			if ((bool)guiTarget.guiText)
+			if (guiTarget.guiText)
 			{
 				Color guiColor = guiTarget.guiText.material.color;
 				guiColor.a = alpha;
 				guiTarget.guiText.material.color = guiColor;
 			}
-			else if ((bool)guiTarget.guiTexture)
+			else if (guiTarget.guiTexture)
 			{
 				Color guiColor = guiTarget.guiTexture.color;
 				guiColor.a = alpha;
@@ -547,7 +547,7 @@ public class GameUtils : MonoBehaviour
 	{
 		// The start size is set before the first yield, so the emitter does not show its old size
 		// for a frame.
-		if ((bool)emitter)
+		if (emitter)
 		{
 			emitter.minSize = startValue;
 		}
@@ -555,14 +555,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			float numParticles = Mathf.Lerp(startValue, endValue, counter / duration);
-			if ((bool)emitter)
+			if (emitter)
 			{
 				emitter.minSize = numParticles;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)emitter)
+		if (emitter)
 		{
 			emitter.minSize = endValue;
 		}
@@ -570,7 +570,7 @@ public class GameUtils : MonoBehaviour
 
 	public IEnumerator LerpParticleMaxSize(ParticleEmitter emitter, float startValue, float endValue, float duration)
 	{
-		if ((bool)emitter)
+		if (emitter)
 		{
 			emitter.maxSize = startValue;
 		}
@@ -578,14 +578,14 @@ public class GameUtils : MonoBehaviour
 		while (counter < duration)
 		{
 			float numParticles = Mathf.Lerp(startValue, endValue, counter / duration);
-			if ((bool)emitter)
+			if (emitter)
 			{
 				emitter.maxSize = numParticles;
 			}
 			yield return null;
 			counter += Time.deltaTime;
 		}
-		if ((bool)emitter)
+		if (emitter)
 		{
 			emitter.maxSize = endValue;
 		}

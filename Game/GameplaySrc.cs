@@ -134,7 +134,7 @@ public class GameplaySrc : MonoBehaviour
 
 	public IEnumerator Start()
 	{
-		if (!(bool)Globals.playerTr)
+		if (!Globals.playerTr)
 		{
 			yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(1));
 			Globals.instance.StartCoroutine_Auto(Globals.instance.InitPlayer());
@@ -198,7 +198,7 @@ public class GameplaySrc : MonoBehaviour
 		switch (currentPath)
 		{
 		case 0:
-			if (!(bool)levelsRoot0)
+			if (!levelsRoot0)
 			{
 				// Level sets are loaded with an index two above the path, so path 0 loads level 2.
 				// After a short wait, the root is looked up by the tag "LevelsRoot" plus the path
@@ -213,7 +213,7 @@ public class GameplaySrc : MonoBehaviour
 			}
 			break;
 		case 1:
-			if (!(bool)levelsRoot1)
+			if (!levelsRoot1)
 			{
 				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(checked(currentPath + 2)));
 				yield return new WaitForSeconds(0.1f);
@@ -225,7 +225,7 @@ public class GameplaySrc : MonoBehaviour
 			}
 			break;
 		case 2:
-			if (!(bool)levelsRoot2)
+			if (!levelsRoot2)
 			{
 				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(checked(currentPath + 2)));
 				yield return new WaitForSeconds(0.1f);
@@ -237,7 +237,7 @@ public class GameplaySrc : MonoBehaviour
 			}
 			break;
 		case 3:
-			if (!(bool)levelsRoot3)
+			if (!levelsRoot3)
 			{
 				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(checked(currentPath + 2)));
 				yield return new WaitForSeconds(0.1f);
@@ -276,13 +276,13 @@ public class GameplaySrc : MonoBehaviour
 			{
 				DoPauseUnPause();
 				yield return Globals.gameTimeMgr.StartCoroutine_Auto(Globals.gameTimeMgr.RealWait(0.5f));
-				Globals.guiMgr.SetGuiState(13);
+				Globals.guiMgr.SetGuiState((int)GuiStates.ScoresGUI);
 			}
 			else
 			{
 				DoPauseUnPause();
 				yield return Globals.gameTimeMgr.StartCoroutine_Auto(Globals.gameTimeMgr.RealWait(0.5f));
-				Globals.guiMgr.SetGuiState(8);
+				Globals.guiMgr.SetGuiState((int)GuiStates.DemoGUI);
 			}
 			yield break;
 		}
@@ -332,10 +332,10 @@ public class GameplaySrc : MonoBehaviour
 			Globals.scoreMgr.ResetBonusBounceCountSession();
 		}
 		Globals.camMgr.EnableFadeOutLineOfSight(true);
-		Globals.guiMgr.SetGuiState(3);
+		Globals.guiMgr.SetGuiState((int)GuiStates.GameplayGUI);
 		GUIMgr.guiGameplaySrc.SetGuiVisible(false);
 		Globals.camMgr.SetNewTarget(Globals.playerTr);
-		Globals.camMgr.SetCamState(4);
+		Globals.camMgr.SetCamState((int)CamStates.CamFollow);
 		if (!Globals.playerMesh.active)
 		{
 			Globals.player.SetActiveRecursively(true);
@@ -415,7 +415,7 @@ public class GameplaySrc : MonoBehaviour
 			// going back to gameplay state 3. SetNextLevel forces -1 while ignoreNextLevel is set.
 			if (nextLevel != -1)
 			{
-				Globals.guiMgr.SetGuiState(3);
+				Globals.guiMgr.SetGuiState((int)GuiStates.GameplayGUI);
 			}
 			isPaused = false;
 			if (Globals.instance.GetPlayTimeLimitPref() > 0)
@@ -432,7 +432,7 @@ public class GameplaySrc : MonoBehaviour
 			// state unchanged.
 			if (!Globals.trackingMgr.GetDemoTimeExpired())
 			{
-				Globals.guiMgr.SetGuiState(4);
+				Globals.guiMgr.SetGuiState((int)GuiStates.PauseGUI);
 				Globals.playerMove.SetGameplayInputState(0);
 			}
 			if (Globals.instance.GetPlayTimeLimitPref() > 0)
@@ -466,7 +466,7 @@ public class GameplaySrc : MonoBehaviour
 	public string GetActiveLevelName()
 	{
 		string result = null;
-		if ((bool)activeLevelInfo)
+		if (activeLevelInfo)
 		{
 			result = StringMgr.GetFromStr(activeLevelInfo.GetLevelName());
 		}
@@ -480,7 +480,7 @@ public class GameplaySrc : MonoBehaviour
 	public string GetActiveLevelGoalText()
 	{
 		string result = null;
-		if ((bool)activeLevelInfo)
+		if (activeLevelInfo)
 		{
 			result = StringMgr.GetFromStr(activeLevelInfo.GetGoalText());
 		}
@@ -729,8 +729,8 @@ public class GameplaySrc : MonoBehaviour
 		}
 		else
 		{
-			Globals.guiMgr.SetGuiState(0);
-			Globals.sceneMgr.SetSceneState(2);
+			Globals.guiMgr.SetGuiState((int)GuiStates.DoNothing);
+			Globals.sceneMgr.SetSceneState((int)Scenes.MainMenu);
 		}
 	}
 

@@ -363,11 +363,11 @@ public class Globals : MonoBehaviour {
                 if(GetLicensePref() == 0 && !allowQuitting) {
                          //start ad here because no actual time has elapsed because we cant pause coroutines
                         Application.CancelQuit();
-                        sceneMgr.SetSceneState(8);
+                        sceneMgr.SetSceneState((int)Scenes.DemoMenu);
                 } else if (!allowQuitting) {
                         camMgr.SetCamScreenFX("noise", true);
                         GUIMgr.guiMainMenuSrc.SetGuiVisible(false);
-                        sceneMgr.SetSceneState(0);
+                        sceneMgr.SetSceneState((int)Scenes.DoNothing);
 
                         Application.CancelQuit();
 

@@ -140,7 +140,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 				UnityEngine.GUILayout.FlexibleSpace();
 				// Serial entry is handled by GUI state 10.
 				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)97), "demo_unlock_button")) { // DEMO Enter Serial
-					Globals.guiMgr.SetGuiState(10);
+					Globals.guiMgr.SetGuiState((int)GuiStates.UnlockGUI);
 				}
 				UnityEngine.GUILayout.FlexibleSpace();
 				UnityEngine.GUILayout.EndHorizontal();
@@ -227,7 +227,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 			} else {
 				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)9), "button")) {				// DEMO Cancel
 					// Cancel hands back to GUI state 12.
-					Globals.guiMgr.SetGuiState(12);
+					Globals.guiMgr.SetGuiState((int)GuiStates.PathSelectGUI);
 				}
 			}
 		}

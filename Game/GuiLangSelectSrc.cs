@@ -130,7 +130,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button("", "icon_en")) {
-			StartCoroutine(SetLangAndDoSplash(0));
+			StartCoroutine(SetLangAndDoSplash((int)Language.English));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -138,7 +138,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang0))) {
-			StartCoroutine(SetLangAndDoSplash(0));
+			StartCoroutine(SetLangAndDoSplash((int)Language.English));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -149,7 +149,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button("", "icon_fr")) {
-			StartCoroutine(SetLangAndDoSplash(1));
+			StartCoroutine(SetLangAndDoSplash((int)Language.French));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -157,7 +157,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang1))) {
-			StartCoroutine(SetLangAndDoSplash(1));
+			StartCoroutine(SetLangAndDoSplash((int)Language.French));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -167,7 +167,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button("", "icon_de")) {
-			StartCoroutine(SetLangAndDoSplash(2));
+			StartCoroutine(SetLangAndDoSplash((int)Language.German));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -175,7 +175,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang2))) {
-			StartCoroutine(SetLangAndDoSplash(2));
+			StartCoroutine(SetLangAndDoSplash((int)Language.German));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -186,7 +186,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button("", "icon_es")) {
-			StartCoroutine(SetLangAndDoSplash(3));
+			StartCoroutine(SetLangAndDoSplash((int)Language.Spanish));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -194,7 +194,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang3))) {
-			StartCoroutine(SetLangAndDoSplash(3));
+			StartCoroutine(SetLangAndDoSplash((int)Language.Spanish));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -205,7 +205,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button("", "icon_it")) {
-			StartCoroutine(SetLangAndDoSplash(4));
+			StartCoroutine(SetLangAndDoSplash((int)Language.Italian));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -213,7 +213,7 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button(StringMgr.Get(Local.langChooseLang4))) {
-			StartCoroutine(SetLangAndDoSplash(4));
+			StartCoroutine(SetLangAndDoSplash((int)Language.Italian));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
@@ -240,10 +240,10 @@ public class GuiLangSelectSrc : MonoBehaviour {
 		yield return new WaitForSeconds(1.0f);
 
 		// show main menu
-		Globals.guiMgr.SetGuiState(0);
+		Globals.guiMgr.SetGuiState((int)GuiStates.DoNothing);
 
 		// change scene	
-		Globals.sceneMgr.SetSceneState(1);
+		Globals.sceneMgr.SetSceneState((int)Scenes.Splash);
 		
 		yield return null;
 	}

@@ -278,7 +278,7 @@ public class GuiMainMenuSrc : MonoBehaviour {
 		// The menu stays in place for this delay, and only then does the GUI state switch.
 		yield return new WaitForSeconds(0.25f);
 		
-		Globals.guiMgr.SetGuiState(5);
+		Globals.guiMgr.SetGuiState((int)GuiStates.OptionsGUI);
 		
 		guiOptions = false;
 		
@@ -291,7 +291,7 @@ public class GuiMainMenuSrc : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.25f);
 		
-		Globals.guiMgr.SetGuiState(11);
+		Globals.guiMgr.SetGuiState((int)GuiStates.CreditsGUI);
 		
 		guiCredits = false;
 		
@@ -300,7 +300,7 @@ public class GuiMainMenuSrc : MonoBehaviour {
 	
 	public void DoScoresMenu()
 	{
-		Globals.guiMgr.SetGuiState(13);
+		Globals.guiMgr.SetGuiState((int)GuiStates.ScoresGUI);
 	}
 	
 	public IEnumerator DoAboutMenu()
@@ -309,7 +309,7 @@ public class GuiMainMenuSrc : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.25f);
 		
-		Globals.guiMgr.SetGuiState(10);
+		Globals.guiMgr.SetGuiState((int)GuiStates.UnlockGUI);
 		
 		guiAbout = false;
 		

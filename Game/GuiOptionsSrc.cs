@@ -147,64 +147,61 @@ public class GuiOptionsSrc : MonoBehaviour
 
 	public void GuiOptionsWindow()
 	{
-		GUILayout.BeginVertical(new GUILayoutOption[0]);
-		GUILayout.Space((float)3);
-		GUILayout.Label(StringMgr.Get(Local.optionsQuote0), "papyrus_black", new GUILayoutOption[0]);
-		GUILayout.Space((float)5);
+		GUILayout.BeginVertical();
+		GUILayout.Space(3);
+		GUILayout.Label(StringMgr.Get(Local.optionsQuote0), "papyrus_black");
+		GUILayout.Space(5);
 		GUILayout.EndVertical();
-		GUILayout.Space((float)6);
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.BeginVertical(new GUILayoutOption[]
-		{
-			GUILayout.Width(this.guiOptionsWindowRect.width * 0.42f)
-		});
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.Label(StringMgr.Get(Local.optionsEffectsVolume), new GUILayoutOption[0]);
-		GUILayout.Label(this.GetRelativeValue(this.guiEffectsVolume, 0f, 1f), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.Space(6);
+		GUILayout.BeginHorizontal();
+		GUILayout.BeginVertical(GUILayout.Width(this.guiOptionsWindowRect.width * 0.42f));
+		GUILayout.BeginHorizontal();
+		GUILayout.Label(StringMgr.Get(Local.optionsEffectsVolume));
+		GUILayout.Label(this.GetRelativeValue(this.guiEffectsVolume, 0f, 1f), "arial_small_left_black");
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.Space((float)32);
+		GUILayout.BeginHorizontal();
+		GUILayout.Space(32);
 		// The old value is compared with the slider result so the pref is written only when the
 		// value changes, not on every OnGUI pass.
 		float num = this.guiEffectsVolume;
-		this.guiEffectsVolume = GUILayout.HorizontalSlider(this.guiEffectsVolume, 0f, 1f, new GUILayoutOption[0]);
+		this.guiEffectsVolume = GUILayout.HorizontalSlider(this.guiEffectsVolume, 0f, 1f);
 		float num2 = this.guiEffectsVolume;
 		if (num != num2)
 		{
 			Globals.instance.StartCoroutine_Auto(Globals.instance.SetEffectsVolumePref(this.guiEffectsVolume));
 		}
-		GUILayout.Space((float)32);
+		GUILayout.Space(32);
 		GUILayout.EndHorizontal();
-		GUILayout.Space((float)8);
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.Label(StringMgr.Get(Local.optionsMusicVolume), new GUILayoutOption[0]);
-		GUILayout.Label(this.GetRelativeValue(this.guiMusicVolume, 0f, 1f), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.Space(8);
+		GUILayout.BeginHorizontal();
+		GUILayout.Label(StringMgr.Get(Local.optionsMusicVolume));
+		GUILayout.Label(this.GetRelativeValue(this.guiMusicVolume, 0f, 1f), "arial_small_left_black");
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.Space((float)32);
+		GUILayout.BeginHorizontal();
+		GUILayout.Space(32);
 		float num3 = this.guiMusicVolume;
-		this.guiMusicVolume = GUILayout.HorizontalSlider(this.guiMusicVolume, 0f, 1f, new GUILayoutOption[0]);
+		this.guiMusicVolume = GUILayout.HorizontalSlider(this.guiMusicVolume, 0f, 1f);
 		float num4 = this.guiMusicVolume;
 		if (num3 != num4)
 		{
 			Globals.instance.StartCoroutine_Auto(Globals.instance.SetMusicVolumePref(this.guiMusicVolume));
 		}
-		GUILayout.Space((float)32);
+		GUILayout.Space(32);
 		GUILayout.EndHorizontal();
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		if (Globals.instance.GetLicensePref() == 0)
 		{
-			GUILayout.Label(StringMgr.Get(Local.licenseDemo), new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.licenseDemo));
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
 		GUILayout.FlexibleSpace();
-		GUILayout.Label(StringMgr.Get(Local.optionsLanguage), "arial_small_left_black", new GUILayoutOption[0]);
-		GUILayout.BeginVertical("box", new GUILayoutOption[0]);
-		this.scrollPositionLanguage = GUILayout.BeginScrollView(this.scrollPositionLanguage, new GUILayoutOption[0]);
+		GUILayout.Label(StringMgr.Get(Local.optionsLanguage), "arial_small_left_black");
+		GUILayout.BeginVertical("box");
+		this.scrollPositionLanguage = GUILayout.BeginScrollView(this.scrollPositionLanguage);
 		int num5 = 0;
 		while (num5 < this.guiLanguagesStr.Length)
 		{
@@ -224,11 +221,11 @@ public class GuiOptionsSrc : MonoBehaviour
 		}
 		GUILayout.EndScrollView();
 		GUILayout.EndVertical();
-		GUILayout.Space((float)4);
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Space(4);
+		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		bool flag = this.guiCompanionCubeBool;
-		this.guiCompanionCubeBool = GUILayout.Toggle(this.guiCompanionCubeBool, StringMgr.Get(Local.optionsEnableCompanion) + " <3", new GUILayoutOption[0]);
+		this.guiCompanionCubeBool = GUILayout.Toggle(this.guiCompanionCubeBool, StringMgr.Get(Local.optionsEnableCompanion) + " <3");
 		bool flag2 = this.guiCompanionCubeBool;
 		if (flag2 != flag)
 		{
@@ -241,40 +238,37 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
 		GUILayout.EndVertical();
-		GUILayout.BeginVertical(new GUILayoutOption[]
-		{
-			GUILayout.Width(this.guiOptionsWindowRect.width * 0.48f)
-		});
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.Label(StringMgr.Get(Local.optionsMouseStrength), new GUILayoutOption[0]);
-		GUILayout.Label(this.GetRelativeValue(this.guiMouseStrength, 0.25f, 1.5f), "arial_small_left_black", new GUILayoutOption[0]);
+		GUILayout.BeginVertical(GUILayout.Width(this.guiOptionsWindowRect.width * 0.48f));
+		GUILayout.BeginHorizontal();
+		GUILayout.Label(StringMgr.Get(Local.optionsMouseStrength));
+		GUILayout.Label(this.GetRelativeValue(this.guiMouseStrength, 0.25f, 1.5f), "arial_small_left_black");
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.Space((float)32);
+		GUILayout.BeginHorizontal();
+		GUILayout.Space(32);
 		float num6 = this.guiMouseStrength;
-		this.guiMouseStrength = GUILayout.HorizontalSlider(this.guiMouseStrength, 0.25f, 1.5f, new GUILayoutOption[0]);
+		this.guiMouseStrength = GUILayout.HorizontalSlider(this.guiMouseStrength, 0.25f, 1.5f);
 		float num7 = this.guiMouseStrength;
 		if (num6 != num7)
 		{
 			Globals.instance.StartCoroutine_Auto(Globals.instance.SetInputSensitivityPref(this.guiMouseStrength));
 		}
-		GUILayout.Space((float)32);
+		GUILayout.Space(32);
 		GUILayout.EndHorizontal();
-		GUILayout.Space((float)8);
+		GUILayout.Space(8);
 		if (!Globals.instance.GetIsWebPlayer())
 		{
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(Local.optionsScreenSize), new GUILayoutOption[0]);
-			GUILayout.Label(this.GetResolutionValue(this.guiScreenResIndex), "arial_small_left_black", new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(StringMgr.Get(Local.optionsScreenSize));
+			GUILayout.Label(this.GetResolutionValue(this.guiScreenResIndex), "arial_small_left_black");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.Space((float)32);
+			GUILayout.BeginHorizontal();
+			GUILayout.Space(32);
 			this.guiScreenResPre = this.guiScreenResIndex;
 			// The slider returns a float, and the cast truncates it to an index in the range 0 to
 			// the number of resolutions minus 1.
-			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider((float)this.guiScreenResIndex, 0f, (float)(Globals.instance.GetAvailableScreenRes().Length - 1), new GUILayoutOption[0]);
+			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider((float)this.guiScreenResIndex, 0f, (float)(Globals.instance.GetAvailableScreenRes().Length - 1));
 			this.guiScreenResPost = this.guiScreenResIndex;
 			// Moving the slider turns on Apply. Moving it back to the start index clears Apply,
 			// but only if fullscreen also matches its start value.
@@ -286,27 +280,27 @@ public class GuiOptionsSrc : MonoBehaviour
 			{
 				this.isApply = false;
 			}
-			GUILayout.Space((float)32);
+			GUILayout.Space(32);
 			GUILayout.EndHorizontal();
 		}
 		else
 		{
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(Local.optionsScreenSize), new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get(Local.notApplicable), "arial_small_left_black", new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
+			GUILayout.Label(StringMgr.Get(Local.optionsScreenSize));
+			GUILayout.Label(StringMgr.Get(Local.notApplicable), "arial_small_left_black");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.Space((float)32);
+			GUILayout.BeginHorizontal();
+			GUILayout.Space(32);
 			// With min and max both 0, the slider is pinned and cannot change the index.
-			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider((float)this.guiScreenResIndex, 0f, 0f, new GUILayoutOption[0]);
-			GUILayout.Space((float)32);
+			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider((float)this.guiScreenResIndex, 0f, 0f);
+			GUILayout.Space(32);
 			GUILayout.EndHorizontal();
 		}
-		GUILayout.Space((float)2);
-		GUILayout.Label(StringMgr.Get(Local.optionsQuality), "arial_small_left_black", new GUILayoutOption[0]);
-		GUILayout.BeginVertical("box", new GUILayoutOption[0]);
-		this.scrollPositionQuality = GUILayout.BeginScrollView(this.scrollPositionQuality, new GUILayoutOption[0]);
+		GUILayout.Space(2);
+		GUILayout.Label(StringMgr.Get(Local.optionsQuality), "arial_small_left_black");
+		GUILayout.BeginVertical("box");
+		this.scrollPositionQuality = GUILayout.BeginScrollView(this.scrollPositionQuality);
 		num5 = 0;
 		while (num5 < this.guiQualitiesStr.length)
 		{
@@ -323,13 +317,13 @@ public class GuiOptionsSrc : MonoBehaviour
 		}
 		GUILayout.EndScrollView();
 		GUILayout.EndVertical();
-		GUILayout.Space((float)4);
+		GUILayout.Space(4);
 		if (!Globals.instance.GetIsWebPlayer())
 		{
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			this.guiFullScreenBoolPre = this.guiFullScreenBool;
-			this.guiFullScreenBool = GUILayout.Toggle(this.guiFullScreenBool, StringMgr.Get(Local.optionsFullScreen), new GUILayoutOption[0]);
+			this.guiFullScreenBool = GUILayout.Toggle(this.guiFullScreenBool, StringMgr.Get(Local.optionsFullScreen));
 			this.guiFullScreenBoolPost = this.guiFullScreenBool;
 			// This mirrors the resolution check. A toggle change turns on Apply, and Apply is
 			// cleared once both settings match the applied state again.
@@ -346,45 +340,45 @@ public class GuiOptionsSrc : MonoBehaviour
 		}
 		else
 		{
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get(Local.optionsFullScreen) + " " + StringMgr.Get(Local.notApplicable), new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get(Local.optionsFullScreen) + " " + StringMgr.Get(Local.notApplicable));
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 		}
 		GUILayout.EndVertical();
 		GUILayout.EndHorizontal();
-		GUILayout.Space((float)16);
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.Space(16);
+		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		// The button is drawn only while Apply is pending, so resolution and fullscreen never
 		// change without an explicit click.
-		if (this.isApply && GUILayout.Button(StringMgr.Get(Local.apply), new GUILayoutOption[0]))
+		if (this.isApply && GUILayout.Button(StringMgr.Get(Local.apply)))
 		{
 			this.StartCoroutine_Auto(this.DoApply());
 		}
 		// userOK lets confirming input from outside the window close it the same way the button
 		// does. It is cleared at once so it fires a single time.
-		if (GUILayout.Button(StringMgr.Get(Local.back), new GUILayoutOption[0]) || this.userOK)
+		if (GUILayout.Button(StringMgr.Get(Local.back)) || this.userOK)
 		{
 			this.userOK = false;
 			// The GUI state returned to depends on whether gameplay is paused. In both cases the
 			// mouse strength is re-read so the sensitivity slider takes effect.
 			if (SceneMgr.gameplaySrc.GetIsPaused())
 			{
-				Globals.guiMgr.SetGuiState(4);
+				Globals.guiMgr.SetGuiState((int)GuiStates.PauseGUI);
 				GUIMgr.guiGameplaySrc.UpdateStrings();
 				Globals.inputMgr.UpdateMouseStrength();
 			}
 			else
 			{
-				Globals.guiMgr.SetGuiState(2);
+				Globals.guiMgr.SetGuiState((int)GuiStates.MainMenuGUI);
 				Globals.inputMgr.UpdateMouseStrength();
 			}
 		}
-		GUILayout.Space((float)4);
+		GUILayout.Space(4);
 		GUILayout.EndHorizontal();
-		GUILayout.Space((float)8);
+		GUILayout.Space(8);
 		// Dragging is blocked while an apply is running, so the centring in DoWindowOffscreenCheck
 		// is not fought by the user.
 		if (!this.isApplying)
@@ -395,7 +389,7 @@ public class GuiOptionsSrc : MonoBehaviour
 
 	public bool PopulateBox(Array arrayStr, Array arrayValue, int arrayIndex)
 	{
-		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+		GUILayout.BeginHorizontal();
 		// The ticked row is highlighted.
 		if (RuntimeServices.ToBool(arrayValue[arrayIndex]))
 		{
@@ -413,7 +407,7 @@ public class GuiOptionsSrc : MonoBehaviour
 			}, typeof(MonoBehaviour));
 		}
 		GUILayout.FlexibleSpace();
-		bool result = GUILayout.Toggle(RuntimeServices.UnboxBoolean(arrayValue[arrayIndex]), string.Empty, "radio", new GUILayoutOption[0]);
+		bool result = GUILayout.Toggle(RuntimeServices.UnboxBoolean(arrayValue[arrayIndex]), string.Empty, "radio");
 		GUILayout.EndHorizontal();
 		return result;
 	}
@@ -568,19 +562,19 @@ public class GuiOptionsSrc : MonoBehaviour
 		{
 			// While applying, the window is recentred because the screen size may be changing. The
 			// clamp below then keeps it fully on screen.
-			windowRect.x = (float)Screen.width * 0.5f - windowRect.width * 0.5f;
-			windowRect.y = (float)Screen.height * 0.5f - windowRect.height * 0.5f;
+			windowRect.x = Screen.width * 0.5f - windowRect.width * 0.5f;
+			windowRect.y = Screen.height * 0.5f - windowRect.height * 0.5f;
 		}
-		windowRect.x = Mathf.Clamp(windowRect.x, 0f, (float)Screen.width - windowRect.width);
-		windowRect.y = Mathf.Clamp(windowRect.y, 0f, (float)Screen.height - windowRect.height);
+		windowRect.x = Mathf.Clamp(windowRect.x, 0f, Screen.width - windowRect.width);
+		windowRect.y = Mathf.Clamp(windowRect.y, 0f, Screen.height - windowRect.height);
 		Globals.guiMgr.SetGuiWindowRect(windowRect);
 		return windowRect;
 	}
 
 	public void DoCenterWindow(Rect windowRect)
 	{
-		windowRect.x = (float)Screen.width * 0.5f - windowRect.width * 0.5f;
-		windowRect.y = (float)Screen.height * 0.5f - windowRect.height * 0.5f;
+		windowRect.x = Screen.width * 0.5f - windowRect.width * 0.5f;
+		windowRect.y = Screen.height * 0.5f - windowRect.height * 0.5f;
 	}
 
 	public void UpdateQualityStrs()

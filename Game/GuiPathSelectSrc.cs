@@ -238,8 +238,8 @@ public class GuiPathSelectSrc : MonoBehaviour {
                     if(GUILayout.Button(StringMgr.Get(Local.back)) || userOK) {
                         userOK = false;
                         // Back returns to GUI state 4 when gameplay is paused and to 2 otherwise.
-                        if(SceneMgr.gameplaySrc.GetIsPaused()) Globals.guiMgr.SetGuiState(4);
-                        else                                   Globals.guiMgr.SetGuiState(2);
+                        if(SceneMgr.gameplaySrc.GetIsPaused()) Globals.guiMgr.SetGuiState((int)GuiStates.PauseGUI);
+                        else                                   Globals.guiMgr.SetGuiState((int)GuiStates.MainMenuGUI);
                     }
                 GUILayout.EndHorizontal();
             GUILayout.EndVertical();
@@ -326,9 +326,9 @@ public class GuiPathSelectSrc : MonoBehaviour {
         SceneMgr.gameplaySrc.SetIgnoreNextLevel(ignoreNextLevel);
         GUIMgr.guiPathSelectSrc.SetGuiVisible(false);
         yield return new WaitForSeconds(1.9f);
-        Globals.guiMgr.SetGuiState(0);
+        Globals.guiMgr.SetGuiState((int)GuiStates.DoNothing);
         Globals.trackingMgr.SetCurrentGameplayLevel(levelIndex);
-        Globals.sceneMgr.SetSceneState(3);
+        Globals.sceneMgr.SetSceneState((int)Scenes.Gameplay);
         yield break;
     }
 

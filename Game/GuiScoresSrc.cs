@@ -175,22 +175,22 @@ public class GuiScoresSrc : MonoBehaviour
 		int num = Globals.instance.GetLicensePref();
 		if (num == 1)
 		{
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
 			GUILayout.Space(3f);
-			GUILayout.Label(StringMgr.Get((Local)172), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)172), "papyrus_black");
 			GUILayout.Space(5f);
 			GUILayout.EndVertical();
 		}
 		else if (num == 0)
 		{
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
 			GUILayout.Space(6f);
 			if (Globals.instance.GetLicensePref() == 0)
 			{
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				GUILayout.Label(StringMgr.Get((Local)172), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
+				GUILayout.Label(StringMgr.Get((Local)172), "papyrus_black");
 				GUILayout.FlexibleSpace();
-				if (GUILayout.Button(StringMgr.Get((Local)95), "buy_button_small", new GUILayoutOption[0]))
+				if (GUILayout.Button(StringMgr.Get((Local)95), "buy_button_small"))
 				{
 					bool isWebPlayer = Globals.instance.GetIsWebPlayer();
 					if (!isWebPlayer)
@@ -214,97 +214,97 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			else
 			{
-				GUILayout.Label(StringMgr.Get((Local)53), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)53), "papyrus_black");
 			}
 			GUILayout.Space(5f);
 			GUILayout.EndVertical();
 		}
 		GUILayout.Space(4f);
-		GUILayout.BeginVertical(new GUILayoutOption[0]);
-		toolbarInt = GUILayout.Toolbar(toolbarInt, toolbarStrings, "scores_toolbar_buttons", new GUILayoutOption[0]);
+		GUILayout.BeginVertical();
+		toolbarInt = GUILayout.Toolbar(toolbarInt, toolbarStrings, "scores_toolbar_buttons");
 		switch (toolbarInt)
 		{
 		case 0:
 		{
-			GUILayout.BeginVertical("box", new GUILayoutOption[0]);
+			GUILayout.BeginVertical("box");
 			// Both tabs share scrollPositionScoresOnline, so switching tabs keeps the scroll
 			// offset; scrollPositionScoresLocal is not used here.
-			scrollPositionScoresOnline = GUILayout.BeginScrollView(scrollPositionScoresOnline, new GUILayoutOption[0]);
+			scrollPositionScoresOnline = GUILayout.BeginScrollView(scrollPositionScoresOnline);
 			if (Globals.instance.GetLicensePref() == 0)
 			{
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 				GUILayout.FlexibleSpace();
-				GUILayout.Label(StringMgr.Get((Local)184), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)184), "papyrus_black");
 				GUILayout.FlexibleSpace();
 				GUILayout.EndHorizontal();
 				GUILayout.Space(8f);
-				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+				GUILayout.BeginHorizontal();
 				GUILayout.FlexibleSpace();
-				GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
-				GUILayout.Label(string.Empty, new GUILayoutOption[0]);
+				GUILayout.Label(string.Empty, "icon_decor_mid");
+				GUILayout.Label(string.Empty);
 				GUILayout.FlexibleSpace();
 				GUILayout.EndHorizontal();
 				GUILayout.Space(4f);
 			}
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)181) + " - " + userNickname, "arialblack", new GUILayoutOption[0]);
-			GUILayout.FlexibleSpace();
-			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.FlexibleSpace();
-			GUILayout.Label(string.Empty, "icon_bouncy", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)181) + " - " + userNickname, "arialblack");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)66), "levelsuccess_label_small", new GUILayoutOption[0]);
-			GUILayout.FlexibleSpace();
-			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)69), "levelsuccess_label_big", new GUILayoutOption[0]);
+			GUILayout.Label(string.Empty, "icon_bouncy");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
+			GUILayout.FlexibleSpace();
+			GUILayout.Label(StringMgr.Get((Local)66), "levelsuccess_label_small");
+			GUILayout.FlexibleSpace();
+			GUILayout.EndHorizontal();
+			GUILayout.BeginHorizontal();
+			GUILayout.FlexibleSpace();
+			GUILayout.Label(StringMgr.Get((Local)69), "levelsuccess_label_big");
+			GUILayout.FlexibleSpace();
+			GUILayout.EndHorizontal();
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			// A best count of exactly 1 uses text 12 twice instead of 12 then 13, picking the
 			// singular wording.
 			if (Globals.instance.GetMaxBounceCountOverallPref() == 1)
 			{
-				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)12) + " !!", "levelsuccess_arial_black", new GUILayoutOption[0]);
+				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)12) + " !!", "levelsuccess_arial_black");
 			}
 			else
 			{
-				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)13) + " !!", "levelsuccess_arial_black", new GUILayoutOption[0]);
+				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)13) + " !!", "levelsuccess_arial_black");
 			}
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.Space(8f);
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(string.Empty, "icon_decor_bottom", new GUILayoutOption[0]);
+			GUILayout.Label(string.Empty, "icon_decor_bottom");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.Space(8f);
 			GUILayout.Space(8f);
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)74), "arialblack", new GUILayoutOption[0]);
-			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
+			GUILayout.Label(string.Empty, "icon_decor_mid");
+			GUILayout.Label(StringMgr.Get((Local)74), "arialblack");
+			GUILayout.Label(string.Empty, "icon_decor_mid");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label("#", "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
+			GUILayout.BeginVertical();
+			GUILayout.Label("#", "papyrus_black");
 			for (int i = 0; i < path0Length; i = checked(i + 1))
 			{
-				GUILayout.Label(string.Empty + checked(i + 1) + ".", new GUILayoutOption[0]);
+				GUILayout.Label(string.Empty + checked(i + 1) + ".");
 			}
 			GUILayout.EndVertical();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
+			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black");
 			for (int j = 0; j < path0Length; j = checked(j + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
@@ -314,35 +314,35 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
+			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
 			for (int k = 0; k < path0Length; k = checked(k + 1))
 			{
 				// Scores are clamped to 0 through 2048 before display, so a stored value of 3000
 				// shows as 2048 and a negative one as 0.
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(0, k), 0, 2048);
-				GUILayout.Label(currentScore.ToString(), new GUILayoutOption[0]);
+				GUILayout.Label(currentScore.ToString());
 			}
 			GUILayout.EndVertical();
 			GUILayout.EndHorizontal();
 			GUILayout.Space(8f);
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)75), "arialblack", new GUILayoutOption[0]);
-			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
+			GUILayout.Label(string.Empty, "icon_decor_mid");
+			GUILayout.Label(StringMgr.Get((Local)75), "arialblack");
+			GUILayout.Label(string.Empty, "icon_decor_mid");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label("#", "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
+			GUILayout.BeginVertical();
+			GUILayout.Label("#", "papyrus_black");
 			for (int l = 0; l < path1Length; l = checked(l + 1))
 			{
-				GUILayout.Label(string.Empty + checked(l + 1) + ".", new GUILayoutOption[0]);
+				GUILayout.Label(string.Empty + checked(l + 1) + ".");
 			}
 			GUILayout.EndVertical();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
+			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black");
 			for (int m = 0; m < path1Length; m = checked(m + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
@@ -352,33 +352,33 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
+			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
 			for (int n = 0; n < path1Length; n = checked(n + 1))
 			{
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(1, n), 0, 2048);
-				GUILayout.Label(currentScore.ToString(), new GUILayoutOption[0]);
+				GUILayout.Label(currentScore.ToString());
 			}
 			GUILayout.EndVertical();
 			GUILayout.EndHorizontal();
 			GUILayout.Space(8f);
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)76), "arialblack", new GUILayoutOption[0]);
-			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
+			GUILayout.Label(string.Empty, "icon_decor_mid");
+			GUILayout.Label(StringMgr.Get((Local)76), "arialblack");
+			GUILayout.Label(string.Empty, "icon_decor_mid");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label("#", "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
+			GUILayout.BeginVertical();
+			GUILayout.Label("#", "papyrus_black");
 			for (int num2 = 0; num2 < path2Length; num2 = checked(num2 + 1))
 			{
-				GUILayout.Label(string.Empty + checked(num2 + 1) + ".", new GUILayoutOption[0]);
+				GUILayout.Label(string.Empty + checked(num2 + 1) + ".");
 			}
 			GUILayout.EndVertical();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
+			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black");
 			for (int num3 = 0; num3 < path2Length; num3 = checked(num3 + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
@@ -388,33 +388,33 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
+			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
 			for (int num4 = 0; num4 < path2Length; num4 = checked(num4 + 1))
 			{
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(2, num4), 0, 2048);
-				GUILayout.Label(currentScore.ToString(), new GUILayoutOption[0]);
+				GUILayout.Label(currentScore.ToString());
 			}
 			GUILayout.EndVertical();
 			GUILayout.EndHorizontal();
 			GUILayout.Space(8f);
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)77), "arialblack", new GUILayoutOption[0]);
-			GUILayout.Label(string.Empty, "icon_decor_mid", new GUILayoutOption[0]);
+			GUILayout.Label(string.Empty, "icon_decor_mid");
+			GUILayout.Label(StringMgr.Get((Local)77), "arialblack");
+			GUILayout.Label(string.Empty, "icon_decor_mid");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label("#", "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
+			GUILayout.BeginVertical();
+			GUILayout.Label("#", "papyrus_black");
 			for (int num5 = 0; num5 < path3Length; num5 = checked(num5 + 1))
 			{
-				GUILayout.Label(string.Empty + checked(num5 + 1) + ".", new GUILayoutOption[0]);
+				GUILayout.Label(string.Empty + checked(num5 + 1) + ".");
 			}
 			GUILayout.EndVertical();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
+			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black");
 			for (int num6 = 0; num6 < path3Length; num6 = checked(num6 + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
@@ -424,12 +424,12 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
+			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
 			for (int num7 = 0; num7 < path3Length; num7 = checked(num7 + 1))
 			{
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(3, num7), 0, 2048);
-				GUILayout.Label(currentScore.ToString(), new GUILayoutOption[0]);
+				GUILayout.Label(currentScore.ToString());
 			}
 			GUILayout.EndVertical();
 			GUILayout.EndHorizontal();
@@ -440,27 +440,27 @@ public class GuiScoresSrc : MonoBehaviour
 		}
 		case 1:
 		{
-			GUILayout.BeginVertical("box", new GUILayoutOption[0]);
-			scrollPositionScoresOnline = GUILayout.BeginScrollView(scrollPositionScoresOnline, new GUILayoutOption[0]);
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginVertical("box");
+			scrollPositionScoresOnline = GUILayout.BeginScrollView(scrollPositionScoresOnline);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)181) + " - " + StringMgr.Get((Local)174), "arialblack", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)181) + " - " + StringMgr.Get((Local)174), "arialblack");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			if (onlineScoresArr.length > 0)
 			{
-				GUILayout.BeginVertical(new GUILayoutOption[0]);
-				GUILayout.Label("#", "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.BeginVertical();
+				GUILayout.Label("#", "papyrus_black");
 				// The loops stop one short of the array length, so the last element of the online
 				// scores array is never shown; with 11 entries, rows 1 to 10 are drawn.
 				for (int num8 = 0; num8 < checked(onlineScoresArr.length - 1); num8 = checked(num8 + 1))
 				{
-					GUILayout.Label(string.Empty + checked(num8 + 1) + ".", new GUILayoutOption[0]);
+					GUILayout.Label(string.Empty + checked(num8 + 1) + ".");
 				}
 				GUILayout.EndVertical();
-				GUILayout.BeginVertical(new GUILayoutOption[0]);
-				GUILayout.Label(StringMgr.Get((Local)176), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.BeginVertical();
+				GUILayout.Label(StringMgr.Get((Local)176), "papyrus_black");
 				for (int num9 = 0; num9 < checked(onlineScoresArr.length - 1); num9 = checked(num9 + 1))
 				{
 					// Column 0 of each entry is the nickname and column 1 is the score, as the
@@ -469,8 +469,8 @@ public class GuiScoresSrc : MonoBehaviour
 				}
 				GUILayout.EndVertical();
 				GUILayout.FlexibleSpace();
-				GUILayout.BeginVertical(new GUILayoutOption[0]);
-				GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black", new GUILayoutOption[0]);
+				GUILayout.BeginVertical();
+				GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
 				for (int num10 = 0; num10 < checked(onlineScoresArr.length - 1); num10 = checked(num10 + 1))
 				{
 					PopulateBox2D(onlineScoresArr, num10, 1);
@@ -479,14 +479,14 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			else if (!(SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining() < 0f) && !SceneMgr.scoresSrc.GetIsWWWError())
 			{
-				GUILayout.Label(StringMgr.Get((Local)179), new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)179));
 				// Blank lines pad the box so its height stays close to that of a filled list.
-				GUILayout.Label("\n\n\n\n\n\n\n\n\n", new GUILayoutOption[0]);
+				GUILayout.Label("\n\n\n\n\n\n\n\n\n");
 			}
 			else
 			{
-				GUILayout.Label(StringMgr.Get((Local)114), new GUILayoutOption[0]);
-				GUILayout.Label("\n\n\n\n\n\n\n\n\n", new GUILayoutOption[0]);
+				GUILayout.Label(StringMgr.Get((Local)114));
+				GUILayout.Label("\n\n\n\n\n\n\n\n\n");
 			}
 			GUILayout.EndHorizontal();
 			GUILayout.FlexibleSpace();
@@ -502,23 +502,23 @@ public class GuiScoresSrc : MonoBehaviour
 		{
 		case 0:
 		{
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
 			GUILayout.FlexibleSpace();
 			// userOK lets a key or other input confirm the window; it is cleared at once so one
 			// press acts only once.
-			if (GUILayout.Button(StringMgr.Get((Local)2), new GUILayoutOption[0]) || userOK)
+			if (GUILayout.Button(StringMgr.Get((Local)2)) || userOK)
 			{
 				userOK = false;
 				if (SceneMgr.gameplaySrc.GetIsPaused())
 				{
 					// Returns to gui state 4 when gameplay is paused and 2 otherwise.
-					Globals.guiMgr.SetGuiState(4);
+					Globals.guiMgr.SetGuiState((int)GuiStates.PauseGUI);
 				}
 				else
 				{
-					Globals.guiMgr.SetGuiState(2);
+					Globals.guiMgr.SetGuiState((int)GuiStates.MainMenuGUI);
 				}
 			}
 			GUILayout.Space(0f);
@@ -528,19 +528,16 @@ public class GuiScoresSrc : MonoBehaviour
 		}
 		case 1:
 		{
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)176), "arial_small_left_black", new GUILayoutOption[0]);
+			GUILayout.Label(StringMgr.Get((Local)176), "arial_small_left_black");
 			// The nickname is limited to 16 characters.
-			userNickname = GUILayout.TextField(userNickname, 16, new GUILayoutOption[]
-			{
-				GUILayout.Width(128f)
-			});
+			userNickname = GUILayout.TextField(userNickname, 16, GUILayout.Width(128f));
 			GUILayout.EndVertical();
-			GUILayout.BeginVertical(new GUILayoutOption[0]);
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginVertical();
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			// While counterInterrupted is true the last reply from SetReplyString is shown;
 			// otherwise the refresh countdown or an error text is rebuilt every frame.
@@ -561,31 +558,31 @@ public class GuiScoresSrc : MonoBehaviour
 					{
 						responseString = StringMgr.Get((Local)116);
 					}
-					GUILayout.Label(responseString, responseStyle, new GUILayoutOption[0]);
+					GUILayout.Label(responseString, responseStyle);
 				}
 			}
 			else
 			{
-				GUILayout.Label(responseString, responseStyle, new GUILayoutOption[0]);
+				GUILayout.Label(responseString, responseStyle);
 			}
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			// In the online tab userOK submits the score rather than closing the window.
-			if (GUILayout.Button(StringMgr.Get((Local)178), new GUILayoutOption[0]) || userOK)
+			if (GUILayout.Button(StringMgr.Get((Local)178)) || userOK)
 			{
 				userOK = false;
 				StartCoroutine_Auto(DoOnlineScoresUpdate());
 			}
-			if (GUILayout.Button(StringMgr.Get((Local)2), new GUILayoutOption[0]))
+			if (GUILayout.Button(StringMgr.Get((Local)2)))
 			{
 				if (SceneMgr.gameplaySrc.GetIsPaused())
 				{
-					Globals.guiMgr.SetGuiState(4);
+					Globals.guiMgr.SetGuiState((int)GuiStates.PauseGUI);
 				}
 				else
 				{
-					Globals.guiMgr.SetGuiState(2);
+					Globals.guiMgr.SetGuiState((int)GuiStates.MainMenuGUI);
 				}
 			}
 			GUILayout.EndHorizontal();
@@ -735,8 +732,8 @@ public class GuiScoresSrc : MonoBehaviour
 		// Clamp keeps the whole window on screen. With a screen width of 1024 and a window width
 		// of 400, x stays within 0 to 624; if the window is wider than the screen the upper bound
 		// goes negative.
-		windowRect.x = Mathf.Clamp(windowRect.x, 0f, (float)Screen.width - windowRect.width);
-		windowRect.y = Mathf.Clamp(windowRect.y, 0f, (float)Screen.height - windowRect.height);
+		windowRect.x = Mathf.Clamp(windowRect.x, 0f, Screen.width - windowRect.width);
+		windowRect.y = Mathf.Clamp(windowRect.y, 0f, Screen.height - windowRect.height);
 		return windowRect;
 	}
 }

@@ -53,7 +53,7 @@ public class IterateMaterialOnCollection : MonoBehaviour
         while (aa.MoveNext())
         {
             UnityEngine.GameObject obj = ((UnityEngine.GameObject)(RuntimeServices.Coerce(aa.Current, typeof(UnityEngine.GameObject))));
-            if (((bool)(obj.renderer)))
+            if (obj.renderer)
             {
                 obj.renderer.sharedMaterial = mat;
                 UnityRuntimeServices.Update(aa, obj);

@@ -51,7 +51,7 @@ public class MainMenuSrc : MonoBehaviour
 		// Saves scene gravity so OnDisable can restore it; bounce speeds depend on this -9.81
 		// value.
 		this.startGravity = Physics.gravity;
-		Physics.gravity = new Vector3 ((float)0, 9.81f * -1, (float)0);
+		Physics.gravity = new Vector3 (0, 9.81f * -1, 0);
 		this.done = false;
 		RenderSettings.ambientLight = this.ambientLightColor;
 		Globals.mainCam.backgroundColor = Color.white;
@@ -102,7 +102,7 @@ public class MainMenuSrc : MonoBehaviour
 	public IEnumerator  InitObj (){
 		GameUtils.FadeScreenOut(Color.white, 0.5f, 0);
 		// The material is shared, so zeroing alpha affects every object that uses it.
-		if ((bool)(this.guiTarget.gameObject.renderer.sharedMaterial)){
+		if (this.guiTarget.gameObject.renderer.sharedMaterial){
 			float t1 = 0f;
 			Color t2 = this.guiTarget.gameObject.renderer.sharedMaterial.color;
 			t2.a = t1;
@@ -230,7 +230,7 @@ public class MainMenuSrc : MonoBehaviour
 		float stretchMax = Mathf.Clamp((1 - xFactorPercent) * (1 - 0.75f) + 0.75f, 0.75f, 1f);
 		// Stronger input makes the squash faster, between 1/64 and 1/16 s.
 		float stretchTime = Mathf.Clamp((1 - xFactorPercent) * (0.0625f - 0.015625f) + 0.015625f, 0.015625f, 0.0625f);
-		float squashVal = default(float);
+		float squashVal = 0f;
 		float tXVal = 0f;
 		Vector3 newScale;
 		while (tXVal < stretchTime){

@@ -15,7 +15,7 @@ public class ObjectInfo : MonoBehaviour
     /// </summary>
     public void Awake()
     {
-        if (((bool)(Globals.instance)) && this.dontDestroy)
+        if ((Globals.instance) && this.dontDestroy)
         {
             Globals.instance.AddObjectToDontDestroy(this.gameObject);
         }

@@ -23,7 +23,7 @@ public class SavePad : MonoBehaviour
 	public void DoRestorePos()
 	{
 		// Before the first activation there is no clone, so enabling the pad does nothing.
-		if ((bool)clone)
+		if (clone)
 		{
 			Globals.gameUtils.MatchTransform(clone.transform, prefabDummy);
 		}
@@ -41,7 +41,7 @@ public class SavePad : MonoBehaviour
 			Globals.instance.AddToInstantiatedObjectsCache(clone);
 			if (asChild)
 			{
-				clone.parent = ((Component)this).transform;
+				clone.parent = this.transform;
 			}
 			Globals.gameUtils.MatchTransform(clone, prefabDummy);
 			// The clone is lifted one unit above the dummy, matching the ping-pong offset set
@@ -64,7 +64,7 @@ public class SavePad : MonoBehaviour
 			// The prefab must carry a TransformPingPong component, or the next line fails.
 			TransformPingPong pingPong = (TransformPingPong)clone.GetComponent(typeof(TransformPingPong));
 			pingPong.SetStartTransform(prefabDummy, new Vector3(0, 1, 0));
-			((Behaviour)pingPong).enabled = true;
+			pingPong.enabled = true;
 			// One short wait lets the enabled component initialise before it is started.
 			yield return new WaitForSeconds(0.01f);
 			pingPong.SetDoIt(true);
@@ -90,7 +90,7 @@ public class SetDoPitchChange : MonoBehaviour
 
 	public void Start()
 	{
-		if ((bool)Globals.instance)
+		if (Globals.instance)
 		{
 			Globals.playerMove.SetDoPitchChange(doPitchChange);
 		}
@@ -98,7 +98,7 @@ public class SetDoPitchChange : MonoBehaviour
 
 	public void OnDisable()
 	{
-		if ((bool)Globals.instance)
+		if (Globals.instance)
 		{
 			// Leaving this object always turns pitch change off, whatever doPitchChange was.
 			Globals.playerMove.SetDoPitchChange(false);
@@ -135,14 +135,14 @@ public class SinkPad : MonoBehaviour
 	public void Awake()
 	{
 		// Rest pose is stored in local space so the pad returns correctly under a moving parent.
-		startPos = ((Component)this).transform.localPosition;
-		startRot = ((Component)this).transform.localRotation;
+		startPos = this.transform.localPosition;
+		startRot = this.transform.localRotation;
 	}
 
 	public void OnEnable()
 	{
-		((Component)this).transform.localPosition = startPos;
-		((Component)this).transform.localRotation = startRot;
+		this.transform.localPosition = startPos;
+		this.transform.localRotation = startRot;
 		// Re-enabling resets the pad to its rest pose and allows sinking again.
 		maxedOut = false;
 		sinking = false;
@@ -170,26 +170,26 @@ public class SinkPad : MonoBehaviour
 			}
 			sinking = true;
 			Globals.soundMgr.GetPlayerSounds().PlaySound("sink");
-			float startY = ((Component)this).transform.localPosition.y;
+			float startY = this.transform.localPosition.y;
 			// Each exit sinks the pad a further sinkIncrement from wherever it now is.
 			float endY = startY + sinkIncrement;
 			float t = 0;
 			while (t < duration)
 			{
 				float newY = Mathf.Lerp(startY, endY, t / duration);
-				Vector3 temp = ((Component)this).transform.localPosition;
+				Vector3 temp = this.transform.localPosition;
 				temp.y = newY;
-				((Component)this).transform.localPosition = temp;
+				this.transform.localPosition = temp;
 				yield return null;
 				t += Time.deltaTime;
 			}
 			float fill = endY;
-			Vector3 temp2 = ((Component)this).transform.localPosition;
+			Vector3 temp2 = this.transform.localPosition;
 			temp2.y = fill;
-			((Component)this).transform.localPosition = temp2;
+			this.transform.localPosition = temp2;
 			// The pad counts as maxed out once it is at or below startPos.y + sinkMax, for example
 			// 0 + (-8) = -8.
-			if (!(((Component)this).transform.localPosition.y > (startPos.y + sinkMax)))
+			if (!(this.transform.localPosition.y > (startPos.y + sinkMax)))
 			{
 				maxedOut = true;
 			}
@@ -200,23 +200,23 @@ public class SinkPad : MonoBehaviour
 	public IEnumerator RestorePosition()
 	{
 		restoring = true;
-		float startY = ((Component)this).transform.localPosition.y;
+		float startY = this.transform.localPosition.y;
 		float endY = startPos.y;
 		float t = 0;
 		// Rising takes twice the sinking duration, 2 seconds with the default.
 		while (t < (duration * 2))
 		{
 			float newY = Mathf.Lerp(startY, endY, t / (duration * 2));
-			Vector3 temp = ((Component)this).transform.localPosition;
+			Vector3 temp = this.transform.localPosition;
 			temp.y = newY;
-			((Component)this).transform.localPosition = temp;
+			this.transform.localPosition = temp;
 			yield return null;
 			t += Time.deltaTime;
 		}
 		float fill = endY;
-		Vector3 temp2 = ((Component)this).transform.localPosition;
+		Vector3 temp2 = this.transform.localPosition;
 		temp2.y = fill;
-		((Component)this).transform.localPosition = temp2;
+		this.transform.localPosition = temp2;
 		maxedOut = false;
 		// The timer restarts on return so the pad is not immediately re-triggered.
 		lastTouchTime = Time.time;
@@ -236,7 +236,7 @@ public class SinkPad : MonoBehaviour
 		// The gizmo box spans the full sink depth, centred halfway down.
 		Vector3 endPos = new Vector3(4, sinkMax, 4);
 		Gizmos.color = Color.blue;
-		Gizmos.DrawWireCube(new Vector3(((Component)this).transform.position.x, ((Component)this).transform.position.y + (sinkMax * 0.5f), ((Component)this).transform.position.z), endPos);
+		Gizmos.DrawWireCube(new Vector3(this.transform.position.x, this.transform.position.y + (sinkMax * 0.5f), this.transform.position.z), endPos);
 	}
 
 	public void Main()

@@ -21,17 +21,17 @@ public class SendMessageOnCollisionName : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider someCollider)
     {
-        colliderTag = ((Component)someCollider).tag;
-        if (((UnityEngine.Object)someCollider).name == objName)
+        colliderTag = someCollider.tag;
+        if (someCollider.name == objName)
         {
             // RequireReceiver makes Unity log an error when no component handles the message; an
             // empty message name always takes the non-required path.
             if (requireReceiver && msgToSend != string.Empty)
             {
-                ((Component)objToSendTo).gameObject.SendMessage(msgToSend, colliderTag, SendMessageOptions.RequireReceiver);
+                objToSendTo.gameObject.SendMessage(msgToSend, colliderTag, SendMessageOptions.RequireReceiver);
                 return;
             }
-            ((Component)objToSendTo).gameObject.SendMessage(msgToSend, colliderTag, SendMessageOptions.DontRequireReceiver);
+            objToSendTo.gameObject.SendMessage(msgToSend, colliderTag, SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -43,10 +43,10 @@ public class SendMessageOnCollisionName : MonoBehaviour
         {
             if (requireReceiver && msgToSend != string.Empty)
             {
-                ((Component)objToSendTo).gameObject.SendMessage(msgToSend, colliderTag, SendMessageOptions.RequireReceiver);
+                objToSendTo.gameObject.SendMessage(msgToSend, colliderTag, SendMessageOptions.RequireReceiver);
                 return;
             }
-            ((Component)objToSendTo).gameObject.SendMessage(msgToSend, colliderTag, SendMessageOptions.DontRequireReceiver);
+            objToSendTo.gameObject.SendMessage(msgToSend, colliderTag, SendMessageOptions.DontRequireReceiver);
         }
     }
 

@@ -13,15 +13,15 @@ public class SetMeshOnEnable : MonoBehaviour
     public void OnEnable()
     {
         // Cached on first enable; needs a MeshFilter whenever meshToSet is assigned.
-        if (!(((bool)(this.meshFilter))))
+        if (!(this.meshFilter))
         {
             this.meshFilter = ((UnityEngine.MeshFilter)(this.GetComponent(typeof(UnityEngine.MeshFilter))));
         }
-        if (((bool)(this.meshToSet)))
+        if (this.meshToSet)
         {
             this.meshFilter.mesh = this.meshToSet;
         }
-        if (((bool)(this.matToSet)))
+        if (this.matToSet)
         {
             // renderer.material gives this object its own copy, unlike sharedMaterial.
             this.gameObject.renderer.material = this.matToSet;

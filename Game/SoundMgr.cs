@@ -43,11 +43,11 @@ public class SoundMgr : MonoBehaviour
 	{
 		AudioListener.pause = false;
 		AudioListener.volume = 1f;
-		if ( !(bool)cloneParentTR )
+		if ( !cloneParentTR )
 		{
 			cloneParentTR = Globals.cloneParentTR;
 		}
-		if ( !(bool)musicPlayer )
+		if ( !musicPlayer )
 		{
 			musicPlayerObj = GameObject.FindWithTag( "MusicPlayer" );
 			musicPlayer = ( AudioSource )musicPlayerObj.GetComponent( typeof( AudioSource ) );
@@ -56,7 +56,7 @@ public class SoundMgr : MonoBehaviour
 	
 	public void OnDisable()
 	{
-		if ( (bool)musicPlayer && isMusicVolLerping )
+		if ( musicPlayer && isMusicVolLerping )
 		{
 			musicPlayer.volume = musicVolPreLerp;
 			isMusicVolLerping = false;
@@ -98,7 +98,7 @@ public class SoundMgr : MonoBehaviour
 	public  AudioSource PlayClipAtPointCustom( AudioClip clip, GameObject clipPosition, float clipVolume, bool posAsParent )
 	{
 		AudioSource r = default(AudioSource);
-		if ( (bool)clip )
+		if ( clip )
 		{
 			GameObject gameObject = new GameObject( "PlayClipAtPointVol" );
 			gameObject.transform.position = clipPosition.transform.position;
@@ -131,7 +131,7 @@ public class SoundMgr : MonoBehaviour
 		}
 		musicName = newMusicName;
 		currentMusicTrackName = newMusicName;
-		if ( !(bool)musicPlayer.clip )
+		if ( !musicPlayer.clip )
 		{
 			AudioClip[] iteratorForPreloadedMusicClips = preloadedMusicClips;
 			int iteratorForIterator = iteratorForPreloadedMusicClips.Length;
@@ -145,7 +145,7 @@ public class SoundMgr : MonoBehaviour
 				yield return null;
 			}
 		}
-		if ( !(bool)musicPlayer.clip )
+		if ( !musicPlayer.clip )
 		{
 			foreach ( object downloadedClip in downloadedMusicClips )
 			{
@@ -158,7 +158,7 @@ public class SoundMgr : MonoBehaviour
 				yield return null;
 			}
 		}
-		if ( !(bool)musicPlayer.clip )
+		if ( !musicPlayer.clip )
 		{
 			currentMusicTrackName = RuntimeServices.op_Addition( currentMusicTrackName.Replace( " ", "%20" ), ".ogg" );
 			currentMusicURL = new WWW( RuntimeServices.op_Addition( RuntimeServices.op_Addition( Globals.netMgr.GetBaseStreamingURL(), musicDirUrl ), currentMusicTrackName ) );
@@ -236,7 +236,7 @@ public class SoundMgr : MonoBehaviour
 	
 	public  float GetMusicDownloadProgress()
 	{
-		float r = default(float);
+		float r = 0f;
 		if ( !RuntimeServices.EqualityOperator( currentMusicURL, null ) )
 		{
 			r = currentMusicURL.progress;
@@ -251,7 +251,7 @@ public class SoundMgr : MonoBehaviour
 	
 	public  bool GetMusicIsPlaying()
 	{
-		if ( (bool)musicPlayer )
+		if ( musicPlayer )
 		{
 			return musicPlayer.isPlaying;
 		}
@@ -306,7 +306,7 @@ public class SoundMgr : MonoBehaviour
 	
 	public  void InitPlayerSoundMgr()
 	{
-		if ( !(bool)playerSounds )
+		if ( !playerSounds )
 		{
 			playerSounds = Globals.playerMain.GetPlayerSounds();
 		}
@@ -315,7 +315,7 @@ public class SoundMgr : MonoBehaviour
 	public  PlayerSounds GetPlayerSounds()
 	{
 		PlayerSounds r = default(PlayerSounds);
-		if ( (bool)playerSounds )
+		if ( playerSounds )
 		{
 			r = playerSounds;
 		}

@@ -45,7 +45,7 @@ public class StickyPad : MonoBehaviour
 		// Availability locks only while the player is both attached and was touched within the
 		// cutoff, which defaults to 0.25 s.
 		if ((Time.time < lastTouchTime + lastTouchTimeCutoff
-			) && (bool)(isAvailable && isAttached))
+			) && (isAvailable && isAttached))
 		{
 			isAvailable = false;
 		}
@@ -86,7 +86,7 @@ public class StickyPad : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)(isAvailable && tag == "Player"))
+		if (isAvailable && tag == "Player")
 		{
 			playerCollider = collider;
             joint = (Joint)gameObject.AddComponent("FixedJoint");
@@ -117,12 +117,12 @@ public class StickyPad : MonoBehaviour
 
 	public IEnumerator DestroyFixedJoint( float delay )
 	{
-		if ((bool)joint)
+		if (joint)
 		{
 			Object.Destroy(joint, delay);
 		}
 		Globals.gameUtils.SetParticleEnergies(stickyParticles, 1, 1);
-		if ((bool)transformPingPong)
+		if (transformPingPong)
 		{
 			transformPingPong.SetDoIt(false);
 			Vector3 nonPiv;
@@ -149,8 +149,7 @@ public class StickyPad : MonoBehaviour
 		initialAnchor = joint.anchor;
 		Vector3 finalAnchor;
 		finalAnchor = new Vector3(transform.localPosition.x, transform.localPosition.y + 0.2f, transform.localPosition.z);
-		while (((bool)(time > 0 && joint
-			)))
+		while (time > 0 && joint)
 		{
 			Vector3 current;
 			current = Vector3.Lerp(finalAnchor, initialAnchor, (time / totalTime));
@@ -158,7 +157,7 @@ public class StickyPad : MonoBehaviour
 			yield return null;
 			time -= Time.deltaTime;
 		}
-		if ((bool)joint)
+		if (joint)
 		{
 			joint.anchor = finalAnchor;
 		}
@@ -166,7 +165,7 @@ public class StickyPad : MonoBehaviour
 
 	public IEnumerator DoPingPong()
 	{
-		if ((bool)transformPingPong)
+		if (transformPingPong)
 		{
 			transformPingPong.SetDoIt(true);
 			yield return new WaitForSeconds(0.01f);

@@ -95,7 +95,7 @@ public class TrackingMgr : MonoBehaviour
 		isPlaying = false;
 		SceneMgr.gameplaySrc.DoPauseUnPause();
 		yield return Globals.gameTimeMgr.StartCoroutine( Globals.gameTimeMgr.RealWait( 0.5f ) );
-		Globals.guiMgr.SetGuiState( 12 );
+		Globals.guiMgr.SetGuiState( (int)GuiStates.PathSelectGUI );
 	}
 	
 	public  float GetDemoTimeSession()
@@ -134,7 +134,7 @@ public class TrackingMgr : MonoBehaviour
 			{
 				SceneMgr.gameplaySrc.DoPauseUnPause();
 			}
-			Globals.sceneMgr.SetSceneState( 8 );
+			Globals.sceneMgr.SetSceneState( (int)Scenes.DemoMenu );
 			Globals.instance.StartCoroutine( Globals.instance.SetDemoTimeOverallPref() );
 		}
 	}
@@ -342,7 +342,7 @@ public class TrackingMgr : MonoBehaviour
 	
 	public  bool GetHasDayPassed()
 	{
-		bool hasDayPassed = default(bool);
+		bool hasDayPassed = false;
 		int timeSinceDailyPick = int.Parse( DateTime.Now.ToString( "ddHHmm" ) );
 		// A stamp later in the month than now was taken in an earlier month: the day rolled over.
 		if ( timeSinceDailyPick > checked( Globals.instance.GetDailyLevelDayPref() + 10000 ) || timeSinceDailyPick < Globals.instance.GetDailyLevelDayPref() )
@@ -364,8 +364,8 @@ public class TrackingMgr : MonoBehaviour
 	
 	public  int GetRandomLevel( int randomPath )
 	{
-		int newRandomValue = default(int);
-		int pathLength = default(int);
+		int newRandomValue = 0;
+		int pathLength = 0;
 		pathLength = Globals.scoreMgr.GetPathLength( randomPath );
 		newRandomValue = UnityEngine.Random.Range( 0, pathLength );
 		return newRandomValue;
