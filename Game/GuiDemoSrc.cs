@@ -66,7 +66,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
         // GUI.Window returns the dragged rect, which is stored unclamped; the clamped copy is only
         // what gets drawn, and the second check call records the post-drag rect in the GUI
         // manager.
-        guiDemoWindowRect = UnityEngine.GUI.Window (0, DoWindowOffscreenCheck(guiDemoWindowRect), windowId => GuiDemoWindow(), StringMgr.Get((Local)7) + " - " + StringMgr.Get((Local)50), "window"); // DEMO Demo Movie
+        guiDemoWindowRect = UnityEngine.GUI.Window (0, DoWindowOffscreenCheck(guiDemoWindowRect), windowId => GuiDemoWindow(), StringMgr.Get(Local.gameName) + " - " + StringMgr.Get(Local.licenseDemo), "window"); // DEMO Demo Movie
 		DoWindowOffscreenCheck(guiDemoWindowRect);
 	}
 	
@@ -76,13 +76,13 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 		UnityEngine.GUILayout.BeginVertical();
 		UnityEngine.GUILayout.Space(1);
 		if (!Globals.trackingMgr.GetDemoTimeExpired())
-			UnityEngine.GUILayout.Label(StringMgr.Get((Local)82) + " " + GameUtils.GetTimeString(Globals.trackingMgr.GetDemoTimeRemaining()), "papyrus_black");				// DEMO Time Remaining
+			UnityEngine.GUILayout.Label(StringMgr.Get(Local.demoTitle0) + " " + GameUtils.GetTimeString(Globals.trackingMgr.GetDemoTimeRemaining()), "papyrus_black");				// DEMO Time Remaining
 		else
-			UnityEngine.GUILayout.Label(StringMgr.Get((Local)83), "papyrus_black");				// DEMO Demo ended
+			UnityEngine.GUILayout.Label(StringMgr.Get(Local.demoTitle1), "papyrus_black");				// DEMO Demo ended
 		UnityEngine.GUILayout.Space(5);
 		UnityEngine.GUILayout.EndVertical();
 		UnityEngine.GUILayout.BeginVertical();
-		UnityEngine.GUILayout.Label(StringMgr.Get((Local)84));						// DEMO In the full version, you get:
+		UnityEngine.GUILayout.Label(StringMgr.Get(Local.demoBlurb01));						// DEMO In the full version, you get:
 		UnityEngine.GUILayout.Space(4);
 		// Desktop builds open the more-info page; web builds either open the buy page in the dash
 		// player or call window.open through the hosting page's script.
@@ -100,15 +100,15 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 		UnityEngine.GUILayout.Space(4);
 		UnityEngine.GUILayout.BeginHorizontal();
 		UnityEngine.GUILayout.BeginVertical(UnityEngine.GUILayout.Width(guiDemoWindowRect.width * 0.4f));
-		UnityEngine.GUILayout.Label(" - " + StringMgr.Get((Local)85), "arial_small_left_darkgrey_indent");	// DEMO 35+ additional levels
-		UnityEngine.GUILayout.Label(" - " + StringMgr.Get((Local)86), "arial_small_left_darkgrey_indent");	// DEMO 7 additional music tracks
-		UnityEngine.GUILayout.Label(" - " + StringMgr.Get((Local)87), "arial_small_left_darkgrey_indent");	// DEMO Extra gameplay tips
+		UnityEngine.GUILayout.Label(" - " + StringMgr.Get(Local.demoBlurb02), "arial_small_left_darkgrey_indent");	// DEMO 35+ additional levels
+		UnityEngine.GUILayout.Label(" - " + StringMgr.Get(Local.demoBlurb03), "arial_small_left_darkgrey_indent");	// DEMO 7 additional music tracks
+		UnityEngine.GUILayout.Label(" - " + StringMgr.Get(Local.demoBlurb04), "arial_small_left_darkgrey_indent");	// DEMO Extra gameplay tips
 		UnityEngine.GUILayout.Space(4);
 		UnityEngine.GUILayout.EndVertical();
 		UnityEngine.GUILayout.BeginVertical();
-		UnityEngine.GUILayout.Label(" - " + StringMgr.Get((Local)88), "arial_small_left_darkgrey_indent");	// DEMO Excel/Tube of Doom
-		UnityEngine.GUILayout.Label(" - " + StringMgr.Get((Local)91), "arial_small_left_darkgrey_indent");	// DEMO Magnet Training/Wind Tunnel
-		UnityEngine.GUILayout.Label(" - " + StringMgr.Get((Local)92), "arial_small_left_darkgrey_indent");	// DEMO Teleportation Research/Hole in Oneville
+		UnityEngine.GUILayout.Label(" - " + StringMgr.Get(Local.demoBlurb05), "arial_small_left_darkgrey_indent");	// DEMO Excel/Tube of Doom
+		UnityEngine.GUILayout.Label(" - " + StringMgr.Get(Local.demoBlurb08), "arial_small_left_darkgrey_indent");	// DEMO Magnet Training/Wind Tunnel
+		UnityEngine.GUILayout.Label(" - " + StringMgr.Get(Local.demoBlurb09), "arial_small_left_darkgrey_indent");	// DEMO Teleportation Research/Hole in Oneville
 		UnityEngine.GUILayout.EndVertical();
 		UnityEngine.GUILayout.EndHorizontal();
 		// Serial entry is offered only outside the web player and when not quitting; the other
@@ -121,7 +121,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 				UnityEngine.GUILayout.FlexibleSpace();
 				// The button also fires when userOK was set by UserInput; the flag is cleared
 				// first so one confirmation opens the page only once.
-				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)95), "demo_buy_button") || userOK == true) { // DEMO Buy Now
+				if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.demoBuy03), "demo_buy_button") || userOK == true) { // DEMO Buy Now
 					userOK = false;
 					UnityEngine.Application.OpenURL(buyNowURL);
 				}
@@ -129,7 +129,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 				UnityEngine.GUILayout.EndHorizontal();
 				UnityEngine.GUILayout.BeginHorizontal();
 				UnityEngine.GUILayout.FlexibleSpace();
-				UnityEngine.GUILayout.Label(StringMgr.Get((Local)93), "arial_small_center_black");				// DEMO $24.95 - no fees or taxes
+				UnityEngine.GUILayout.Label(StringMgr.Get(Local.demoBuy01), "arial_small_center_black");				// DEMO $24.95 - no fees or taxes
 				UnityEngine.GUILayout.FlexibleSpace();
 				UnityEngine.GUILayout.EndHorizontal();
 				UnityEngine.GUILayout.EndVertical();
@@ -139,14 +139,14 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 				UnityEngine.GUILayout.BeginHorizontal();
 				UnityEngine.GUILayout.FlexibleSpace();
 				// Serial entry is handled by GUI state 10.
-				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)97), "demo_unlock_button")) { // DEMO Enter Serial
+				if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.demoUnlock02), "demo_unlock_button")) { // DEMO Enter Serial
 					Globals.guiMgr.SetGuiState((int)GuiStates.UnlockGUI);
 				}
 				UnityEngine.GUILayout.FlexibleSpace();
 				UnityEngine.GUILayout.EndHorizontal();
 				UnityEngine.GUILayout.BeginHorizontal();
 				UnityEngine.GUILayout.FlexibleSpace();
-				UnityEngine.GUILayout.Label(StringMgr.Get((Local)96), "arial_small_center_black"); 				// DEMO If you have a serial #
+				UnityEngine.GUILayout.Label(StringMgr.Get(Local.demoUnlock01), "arial_small_center_black"); 				// DEMO If you have a serial #
 				UnityEngine.GUILayout.FlexibleSpace();
 				UnityEngine.GUILayout.EndHorizontal();
 				UnityEngine.GUILayout.EndVertical();
@@ -160,7 +160,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 				UnityEngine.GUILayout.EndHorizontal();
 				UnityEngine.GUILayout.BeginHorizontal();
 				UnityEngine.GUILayout.FlexibleSpace();
-				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)95), "demo_buy_button") || userOK == true) { // DEMO Buy Now
+				if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.demoBuy03), "demo_buy_button") || userOK == true) { // DEMO Buy Now
 						userOK = false;
 						if (Globals.instance.GetIsDashPlayer())
 							UnityEngine.Application.OpenURL(buyNowURL);
@@ -171,7 +171,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 				UnityEngine.GUILayout.EndHorizontal();
 				UnityEngine.GUILayout.BeginHorizontal();
 				UnityEngine.GUILayout.FlexibleSpace();
-				UnityEngine.GUILayout.Label(StringMgr.Get((Local)93), "arial_small_center_black");				// DEMO $24.95 - no fees or taxes
+				UnityEngine.GUILayout.Label(StringMgr.Get(Local.demoBuy01), "arial_small_center_black");				// DEMO $24.95 - no fees or taxes
 				UnityEngine.GUILayout.FlexibleSpace();
 				UnityEngine.GUILayout.EndHorizontal();
 				UnityEngine.GUILayout.BeginHorizontal();
@@ -186,7 +186,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 		// More Info in the bottom row appears only while trial time remains; after expiry the web
 		// build reuses that label for its single button.
 		if (!Globals.trackingMgr.GetDemoTimeExpired()) {
-			if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)8))) { 			// DEMO More Info
+			if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.moreInfo))) { 			// DEMO More Info
 				bool isWeb = Globals.instance.GetIsWebPlayer();
 				if (isWeb == false)
 					UnityEngine.Application.OpenURL(moreInfoURL);
@@ -204,12 +204,12 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 		if (Globals.trackingMgr.GetDemoTimeExpired() == true) {
 			// demo timeout, exit out
 			if (!Globals.instance.GetIsWebPlayer()) {
-				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)3), "button")) {					// DEMO Exit
+				if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.quitGame), "button")) {					// DEMO Exit
 					Globals.instance.SetAllowQuitting(true);
 					UnityEngine.Application.Quit();
 				}
 			} else {
-				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)8))) {
+				if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.moreInfo))) {
 					if (Globals.instance.GetIsDashPlayer())
 						UnityEngine.Application.OpenURL(buyNowURL);
 					else
@@ -218,14 +218,14 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 			}
 		} else if (Globals.trackingMgr.GetDemoTimeExpired() == false) {
 			if (Globals.instance.GetIsQuitting()) {
-				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)3), "button")) {
+				if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.quitGame), "button")) {
 					// Quitting must be explicitly allowed before Application.Quit when the quit
 					// came from this window.
 					Globals.instance.SetAllowQuitting(true);
 					UnityEngine.Application.Quit();
 				}
 			} else {
-				if (UnityEngine.GUILayout.Button(StringMgr.Get((Local)9), "button")) {				// DEMO Cancel
+				if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.skip), "button")) {				// DEMO Cancel
 					// Cancel hands back to GUI state 12.
 					Globals.guiMgr.SetGuiState((int)GuiStates.PathSelectGUI);
 				}

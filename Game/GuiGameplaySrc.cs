@@ -71,7 +71,7 @@ public class GuiGameplaySrc : UnityEngine.MonoBehaviour
 		if (SceneMgr.gameplaySrc.GetIsBonusScoring()) {
 			UnityEngine.GUILayout.FlexibleSpace();
 			float bonusTimeLeft = SceneMgr.gameplaySrc.GetBonusTimeRemaining();
-			UnityEngine.GUILayout.Label(StringMgr.Get((Local)17) + bonusTimeLeft.ToString("f2"), "gameplay_musictrack");				// DEMO Bonus time
+			UnityEngine.GUILayout.Label(StringMgr.Get(Local.bonusTime) + bonusTimeLeft.ToString("f2"), "gameplay_musictrack");				// DEMO Bonus time
 		}
 		UnityEngine.GUILayout.FlexibleSpace();
 		// With music muted an extra flexible space is added, and the track label below is skipped.

@@ -98,20 +98,20 @@ public class GuiMainMenuSrc : MonoBehaviour {
         switch (currentLicense)
         {
         	case 1:	// paid version
-				currentLicenseStr = StringMgr.Get((Local)49);
+				currentLicenseStr = StringMgr.Get(Local.licenseRegistered);
 				versionTxt = ".: v." + Globals.instance.GetVersion() + " :." + "\n" + ".: p." + currentPlatform + " :." + "\n" + ".: l." + currentLicenseStr + " :.";
 				GUILayout.Label(versionTxt, "arial_small_center_lightgrey");
 				
-				if (GUILayout.Button(StringMgr.Get((Local)125), "buy_button_small"))
+				if (GUILayout.Button(StringMgr.Get(Local.aboutGame), "buy_button_small"))
 					StartCoroutine(DoAboutMenu());
 				break;
 			case 0:	// demo version
-				currentLicenseStr = StringMgr.Get((Local)50);
-				versionTxt = ".: v. " + Globals.instance.GetVersion() + " :." + "\n" + ".: p. " + currentPlatform + " :." + "\n" + ".: t. " + Globals.trackingMgr.GetDemoTimeRemainingInMin() + " " + StringMgr.Get((Local)4) + " " + StringMgr.Get((Local)5) + " :." + 
+				currentLicenseStr = StringMgr.Get(Local.licenseDemo);
+				versionTxt = ".: v. " + Globals.instance.GetVersion() + " :." + "\n" + ".: p. " + currentPlatform + " :." + "\n" + ".: t. " + Globals.trackingMgr.GetDemoTimeRemainingInMin() + " " + StringMgr.Get(Local.minutes) + " " + StringMgr.Get(Local.remaining) + " :." + 
 					"\n" + ".: l. " + currentLicenseStr + " :.";
 				GUILayout.Label(versionTxt, "arial_small_center_lightgrey");
 				
-				if (GUILayout.Button(StringMgr.Get((Local)95), "buy_button_small"))
+				if (GUILayout.Button(StringMgr.Get(Local.demoBuy03), "buy_button_small"))
 				{
 					bool isWebPlayer = Globals.instance.GetIsWebPlayer();
 	
@@ -146,10 +146,10 @@ public class GuiMainMenuSrc : MonoBehaviour {
 		
 		// The toggle reads as on for the whole 0.25 s delay, so the press shows up before the
 		// screen changes; only the press that turns it on starts the coroutine.
-		if (GUILayout.Toggle(guiOptions, StringMgr.Get((Local)189), "radio") && !guiOptions)
+		if (GUILayout.Toggle(guiOptions, StringMgr.Get(Local.optionsTitle), "radio") && !guiOptions)
 			StartCoroutine(DoOptionsMenu());
 		
-		if (GUILayout.Toggle(guiCredits, StringMgr.Get((Local)1), "radio") && !guiCredits)
+		if (GUILayout.Toggle(guiCredits, StringMgr.Get(Local.credits), "radio") && !guiCredits)
 			StartCoroutine(DoCreditsMenu());
 				
 		GUILayout.EndVertical();
@@ -172,14 +172,14 @@ public class GuiMainMenuSrc : MonoBehaviour {
 			GUILayout.Label(string.Empty, "icon_bouncy");
 			
 			GUILayout.BeginVertical();
-			GUILayout.Label(StringMgr.Get((Local)66), "arial_big_white");
+			GUILayout.Label(StringMgr.Get(Local.youHaveMade), "arial_big_white");
 			
 			// A count of exactly 1 takes the singular string; every other count takes the plural
 			// one.
 			if (Globals.instance.GetMaxBounceCountOverallPref() == 1)
-				GUILayout.Label(Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)12) + " !!", "arial_big_white");
+				GUILayout.Label(Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncy) + " !!", "arial_big_white");
 			else
-				GUILayout.Label(Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)13) + " !!", "arial_big_white");
+				GUILayout.Label(Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncys) + " !!", "arial_big_white");
 			GUILayout.EndVertical();
 		}
 		
@@ -197,7 +197,7 @@ public class GuiMainMenuSrc : MonoBehaviour {
 		
 		GUILayout.Space(16);
 		
-		if (GUILayout.Button(StringMgr.Get((Local)171), "button"))
+		if (GUILayout.Button(StringMgr.Get(Local.scoresTitle), "button"))
 			DoScoresMenu();
 		
 		GUILayout.Space(16);
@@ -208,10 +208,10 @@ public class GuiMainMenuSrc : MonoBehaviour {
 		{
 			// Play stays hidden behind a loading label until level 1 has been downloaded.
 			if (Globals.netMgr.IsLevelDownloaded(1) == false)
-				GUILayout.Label(StringMgr.Get((Local)6) + "...", "label_big");
+				GUILayout.Label(StringMgr.Get(Local.loading) + "...", "label_big");
 			else
 			{
-				if (GUILayout.Button(StringMgr.Get((Local)48), "button_big"))
+				if (GUILayout.Button(StringMgr.Get(Local.pressKeyBegin), "button_big"))
 					SceneMgr.mainMenuSrc.StartCoroutine(SceneMgr.mainMenuSrc.UserInput(true));
 			}
 			
@@ -219,7 +219,7 @@ public class GuiMainMenuSrc : MonoBehaviour {
 			
 			GUILayout.Space(16);
 			
-			if (GUILayout.Button(StringMgr.Get((Local)3), "button"))
+			if (GUILayout.Button(StringMgr.Get(Local.quitGame), "button"))
 				Application.Quit();
 				
 			GUILayout.Space(16);
@@ -229,10 +229,10 @@ public class GuiMainMenuSrc : MonoBehaviour {
 		else	// webplayer
 		{
 			if (Globals.netMgr.IsLevelDownloaded(1) == false)
-				GUILayout.Label(StringMgr.Get((Local)6) + "...", "label_big");
+				GUILayout.Label(StringMgr.Get(Local.loading) + "...", "label_big");
 			else
 			{
-				if (GUILayout.Button(StringMgr.Get((Local)48), "button_big"))
+				if (GUILayout.Button(StringMgr.Get(Local.pressKeyBegin), "button_big"))
 					SceneMgr.mainMenuSrc.StartCoroutine(SceneMgr.mainMenuSrc.UserInput(true));
 			}
 		}

@@ -40,15 +40,13 @@ public class GuiOptionsSrc : MonoBehaviour
 	public void Awake()
 	{
 		this.guiSkin = Globals.guiMgr.GetGuiSkin();
-		int num = 0;
-		string[] array = this.guiLanguagesStr;
-		int i = array.Length;
-		while (num < i)
+		int i = 0;
+		while (i < this.guiLanguagesStr.Length)
 		{
 			// One flag per language string. The indexes must match guiLanguagesStr for the loop in
 			// GuiOptionsWindow.
 			this.guiLanguagesBool.Add(false);
-			num++;
+			i++;
 		}
 		// The quality labels are built first so the flag list gets one entry per label, which is
 		// six.
@@ -58,7 +56,6 @@ public class GuiOptionsSrc : MonoBehaviour
 		{
 			while (enumerator.MoveNext())
 			{
-				object obj = enumerator.Current;
 				this.guiQualitiesBool.Add(false);
 			}
 		}
@@ -82,7 +79,6 @@ public class GuiOptionsSrc : MonoBehaviour
 
 	public void OnEnable()
 	{
-		bool flag = true;
 		this.isApply = false;
 		this.guiOptionsWindowRect = Globals.guiMgr.GetGuiWindowRect();
 		this.guiLanguageSelected = (int)Globals.instance.GetCurrentLangPref();
@@ -92,12 +88,12 @@ public class GuiOptionsSrc : MonoBehaviour
 		this.guiEffectsVolume = Globals.instance.GetCurrentEffectsVolumePref();
 		this.guiMusicVolume = Globals.instance.GetCurrentMusicVolumePref();
 		// Any value other than 0 or 1 leaves the toggle as it was.
-		int num = Globals.instance.GetCurrentEnableCompanionPref();
-		if (num == 0)
+		int enableCompanion = Globals.instance.GetCurrentEnableCompanionPref();
+		if (enableCompanion == 0)
 		{
 			this.guiCompanionCubeBool = false;
 		}
-		else if (num == 1)
+		else if (enableCompanion == 1)
 		{
 			this.guiCompanionCubeBool = true;
 		}
@@ -107,7 +103,7 @@ public class GuiOptionsSrc : MonoBehaviour
 		{
 			this.guiFullScreenBool = false;
 		}
-		else if (fullScreen == flag)
+		else if (fullScreen)
 		{
 			this.guiFullScreenBool = true;
 		}
@@ -119,7 +115,7 @@ public class GuiOptionsSrc : MonoBehaviour
 		this.userOK = false;
 		// Alpha starts at 0 on every enable so the window fades in again.
 		this.guiAlpha = 0f;
-		if (this.guiVisible != flag)
+		if (!this.guiVisible)
 		{
 			this.guiVisible = true;
 		}
@@ -164,10 +160,9 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.Space(32);
 		// The old value is compared with the slider result so the pref is written only when the
 		// value changes, not on every OnGUI pass.
-		float num = this.guiEffectsVolume;
+		float previousEffectsVolume = this.guiEffectsVolume;
 		this.guiEffectsVolume = GUILayout.HorizontalSlider(this.guiEffectsVolume, 0f, 1f);
-		float num2 = this.guiEffectsVolume;
-		if (num != num2)
+		if (previousEffectsVolume != this.guiEffectsVolume)
 		{
 			Globals.instance.StartCoroutine_Auto(Globals.instance.SetEffectsVolumePref(this.guiEffectsVolume));
 		}
@@ -181,10 +176,9 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		GUILayout.Space(32);
-		float num3 = this.guiMusicVolume;
+		float previousMusicVolume = this.guiMusicVolume;
 		this.guiMusicVolume = GUILayout.HorizontalSlider(this.guiMusicVolume, 0f, 1f);
-		float num4 = this.guiMusicVolume;
-		if (num3 != num4)
+		if (previousMusicVolume != this.guiMusicVolume)
 		{
 			Globals.instance.StartCoroutine_Auto(Globals.instance.SetMusicVolumePref(this.guiMusicVolume));
 		}
@@ -202,32 +196,31 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.Label(StringMgr.Get(Local.optionsLanguage), "arial_small_left_black");
 		GUILayout.BeginVertical("box");
 		this.scrollPositionLanguage = GUILayout.BeginScrollView(this.scrollPositionLanguage);
-		int num5 = 0;
-		while (num5 < this.guiLanguagesStr.Length)
+		int row = 0;
+		while (row < this.guiLanguagesStr.Length)
 		{
 			// This works as a radio group. When a different row is ticked, UpdateBoxValue clears
 			// all rows and selects it. When the selected row is clicked off, it is ticked again
 			// here, so exactly one row always stays on.
-			this.guiLanguagesBool[num5] = this.PopulateBox(this.guiLanguagesStr, this.guiLanguagesBool, num5);
-			if (RuntimeServices.ToBool(this.guiLanguagesBool[num5]) && this.guiLanguageSelected != num5)
+			this.guiLanguagesBool[row] = this.PopulateBox(this.guiLanguagesStr, this.guiLanguagesBool, row);
+			if (RuntimeServices.ToBool(this.guiLanguagesBool[row]) && this.guiLanguageSelected != row)
 			{
-				this.UpdateBoxValue("guiLanguagesBool", num5);
+				this.UpdateBoxValue("guiLanguagesBool", row);
 			}
-			else if (this.guiLanguageSelected == num5 && !RuntimeServices.ToBool(this.guiLanguagesBool[num5]))
+			else if (this.guiLanguageSelected == row && !RuntimeServices.ToBool(this.guiLanguagesBool[row]))
 			{
-				this.guiLanguagesBool[num5] = true;
+				this.guiLanguagesBool[row] = true;
 			}
-			num5++;
+			row++;
 		}
 		GUILayout.EndScrollView();
 		GUILayout.EndVertical();
 		GUILayout.Space(4);
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
-		bool flag = this.guiCompanionCubeBool;
+		bool previousCompanionCube = this.guiCompanionCubeBool;
 		this.guiCompanionCubeBool = GUILayout.Toggle(this.guiCompanionCubeBool, StringMgr.Get(Local.optionsEnableCompanion) + " <3");
-		bool flag2 = this.guiCompanionCubeBool;
-		if (flag2 != flag)
+		if (this.guiCompanionCubeBool != previousCompanionCube)
 		{
 			Globals.instance.StartCoroutine_Auto(Globals.instance.SetEnableCompanionPref(this.guiCompanionCubeBool));
 			if (SceneMgr.mainMenuSrc.enabled)
@@ -246,10 +239,9 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		GUILayout.Space(32);
-		float num6 = this.guiMouseStrength;
+		float previousMouseStrength = this.guiMouseStrength;
 		this.guiMouseStrength = GUILayout.HorizontalSlider(this.guiMouseStrength, 0.25f, 1.5f);
-		float num7 = this.guiMouseStrength;
-		if (num6 != num7)
+		if (previousMouseStrength != this.guiMouseStrength)
 		{
 			Globals.instance.StartCoroutine_Auto(Globals.instance.SetInputSensitivityPref(this.guiMouseStrength));
 		}
@@ -301,19 +293,19 @@ public class GuiOptionsSrc : MonoBehaviour
 		GUILayout.Label(StringMgr.Get(Local.optionsQuality), "arial_small_left_black");
 		GUILayout.BeginVertical("box");
 		this.scrollPositionQuality = GUILayout.BeginScrollView(this.scrollPositionQuality);
-		num5 = 0;
-		while (num5 < this.guiQualitiesStr.length)
+		row = 0;
+		while (row < this.guiQualitiesStr.length)
 		{
-			this.guiQualitiesBool[num5] = this.PopulateBox(this.guiQualitiesStr, this.guiQualitiesBool, num5);
-			if (RuntimeServices.ToBool(this.guiQualitiesBool[num5]) && this.guiQualitySelected != num5)
+			this.guiQualitiesBool[row] = this.PopulateBox(this.guiQualitiesStr, this.guiQualitiesBool, row);
+			if (RuntimeServices.ToBool(this.guiQualitiesBool[row]) && this.guiQualitySelected != row)
 			{
-				this.UpdateBoxValue("guiQualitiesBool", num5);
+				this.UpdateBoxValue("guiQualitiesBool", row);
 			}
-			else if (this.guiQualitySelected == num5 && !RuntimeServices.ToBool(this.guiQualitiesBool[num5]))
+			else if (this.guiQualitySelected == row && !RuntimeServices.ToBool(this.guiQualitiesBool[row]))
 			{
-				this.guiQualitiesBool[num5] = true;
+				this.guiQualitiesBool[row] = true;
 			}
-			num5++;
+			row++;
 		}
 		GUILayout.EndScrollView();
 		GUILayout.EndVertical();
@@ -414,12 +406,11 @@ public class GuiOptionsSrc : MonoBehaviour
 
 	public void UpdateBoxValue(string arrayAsString, int selected)
 	{
-		string text = arrayAsString;
-		if (text != null)
+		if (arrayAsString != null)
 		{
-			if (!(text == "guiLanguagesBool"))
+			if (!(arrayAsString == "guiLanguagesBool"))
 			{
-				if (!(text == "guiQualitiesBool"))
+				if (!(arrayAsString == "guiQualitiesBool"))
 				{
 				}
 				else if (this.guiQualitySelected != selected)
@@ -449,22 +440,22 @@ public class GuiOptionsSrc : MonoBehaviour
 			}
 			else if (this.guiLanguageSelected != selected)
 			{
-				System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(this.guiLanguagesBool);
+				System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.guiLanguagesBool);
 				try
 				{
-					while (enumerator2.MoveNext())
+					while (enumerator.MoveNext())
 					{
-						bool value2 = RuntimeServices.UnboxBoolean(enumerator2.Current);
-						value2 = false;
-						UnityRuntimeServices.Update(enumerator2, value2);
+						bool value = RuntimeServices.UnboxBoolean(enumerator.Current);
+						value = false;
+						UnityRuntimeServices.Update(enumerator, value);
 					}
 				}
 				finally
 				{
-					IDisposable disposable2;
-					if ((disposable2 = (enumerator2 as IDisposable)) != null)
+					IDisposable disposable;
+					if ((disposable = (enumerator as IDisposable)) != null)
 					{
-						disposable2.Dispose();
+						disposable.Dispose();
 					}
 				}
 				this.guiLanguageSelected = selected;
@@ -516,10 +507,10 @@ public class GuiOptionsSrc : MonoBehaviour
 		// range.
 		if (Globals.instance.GetAvailableScreenRes().Length >= baseValue + 1)
 		{
-			Resolution[] arg1 = Globals.instance.GetAvailableScreenRes();
-			string arg = arg1[RuntimeServices.NormalizeArrayIndex(arg1, baseValue)].width.ToString() + "x";
-			Resolution[] arg2 = Globals.instance.GetAvailableScreenRes();
-			result = arg + arg2[RuntimeServices.NormalizeArrayIndex(arg2, baseValue)].height;
+			Resolution[] resolutions = Globals.instance.GetAvailableScreenRes();
+			string width = resolutions[RuntimeServices.NormalizeArrayIndex(resolutions, baseValue)].width.ToString() + "x";
+			resolutions = Globals.instance.GetAvailableScreenRes();
+			result = width + resolutions[RuntimeServices.NormalizeArrayIndex(resolutions, baseValue)].height;
 		}
 		else
 		{

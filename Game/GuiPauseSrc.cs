@@ -30,13 +30,13 @@ public class GuiPauseSrc
         // The title is picked from two flags: whether the license pref is 0 and whether the next
         // level is -1. When the license pref is 0, a second string is appended after " - ".
         if(Globals.instance.GetLicensePref() == 0 && SceneMgr.gameplaySrc.GetNextLevel() == -1)
-            pauseWindowTitle = StringMgr.Get((Local)58) + " - " + StringMgr.Get((Local)50);
+            pauseWindowTitle = StringMgr.Get(Local.moodCompleted) + " - " + StringMgr.Get(Local.licenseDemo);
         else if(Globals.instance.GetLicensePref() != 0 && SceneMgr.gameplaySrc.GetNextLevel() == -1)
-            pauseWindowTitle = StringMgr.Get((Local)58);
+            pauseWindowTitle = StringMgr.Get(Local.moodCompleted);
         else if(Globals.instance.GetLicensePref() == 0 && SceneMgr.gameplaySrc.GetNextLevel() != -1)
-            pauseWindowTitle = StringMgr.Get((Local)52) + " - " + StringMgr.Get((Local)50);
+            pauseWindowTitle = StringMgr.Get(Local.pauseTitle) + " - " + StringMgr.Get(Local.licenseDemo);
         else
-            pauseWindowTitle = StringMgr.Get((Local)52);
+            pauseWindowTitle = StringMgr.Get(Local.pauseTitle);
     }
 
     public void OnDisable()
@@ -67,10 +67,10 @@ public class GuiPauseSrc
         {
             GUILayout.Space(6.0f);
             GUILayout.BeginHorizontal();
-            GUILayout.Label(StringMgr.Get((Local)82)+" "+GameUtils.GetTimeString(Globals.trackingMgr.GetDemoTimeRemaining()), "papyrus_black");
+            GUILayout.Label(StringMgr.Get(Local.demoTitle0)+" "+GameUtils.GetTimeString(Globals.trackingMgr.GetDemoTimeRemaining()), "papyrus_black");
             GUILayout.FlexibleSpace();
 
-            if(GUILayout.Button(StringMgr.Get((Local)95), "buy_button_small"))
+            if(GUILayout.Button(StringMgr.Get(Local.demoBuy03), "buy_button_small"))
             {
                 bool isWebPlayer = Globals.instance.GetIsWebPlayer();
 
@@ -93,7 +93,7 @@ public class GuiPauseSrc
         else
         {
             GUILayout.Space(4.0f);
-            GUILayout.Label(StringMgr.Get((Local)53), "papyrus_black");
+            GUILayout.Label(StringMgr.Get(Local.pauseQuote0), "papyrus_black");
             
         }
         GUILayout.Space(5.0f);
@@ -104,7 +104,7 @@ public class GuiPauseSrc
         // Top score + up time.
         GUILayout.BeginHorizontal();
         GUILayout.Space(24.0f);
-        GUILayout.Label(StringMgr.Get((Local)63));
+        GUILayout.Label(StringMgr.Get(Local.maxBounceCountOverall));
         GUILayout.FlexibleSpace();
         GUILayout.Label(Globals.instance.GetMaxBounceCountOverallPref().ToString("f0"), "arial_small_left_black");
         GUILayout.Space(24.0f);
@@ -112,7 +112,7 @@ public class GuiPauseSrc
 
         GUILayout.BeginHorizontal();
         GUILayout.Space(24.0f);
-        GUILayout.Label(StringMgr.Get((Local)64));
+        GUILayout.Label(StringMgr.Get(Local.upTimeSession));
         GUILayout.FlexibleSpace();
         GUILayout.Label(GameUtils.GetTimeString(Globals.trackingMgr.GetUpTimeSession()), "arial_small_left_black");
         GUILayout.Space(24.0f);
@@ -124,7 +124,7 @@ public class GuiPauseSrc
         {
             GUILayout.BeginHorizontal();
             GUILayout.Space(16.0f);
-            if(GUILayout.Button(StringMgr.Get((Local)54), "button_big"))
+            if(GUILayout.Button(StringMgr.Get(Local.pauseResume), "button_big"))
             {
                 SceneMgr.gameplaySrc.DoPauseUnPause();
             }
@@ -135,7 +135,7 @@ public class GuiPauseSrc
         {
             GUILayout.BeginHorizontal();
             GUILayout.Space(16.0f);
-            if(GUILayout.Button(StringMgr.Get((Local)57), "button_big"))
+            if(GUILayout.Button(StringMgr.Get(Local.restartMood), "button_big"))
             {
                 SceneMgr.gameplaySrc.DoPauseUnPause();
                 GUIMgr.guiGameplaySrc.SetGuiVisible(false);
@@ -150,7 +150,7 @@ public class GuiPauseSrc
         GUILayout.Space(4.0f);
         GUILayout.BeginHorizontal();
         GUILayout.Space(32.0f);
-        if(GUILayout.Button(StringMgr.Get((Local)171), "button_big"))
+        if(GUILayout.Button(StringMgr.Get(Local.scoresTitle), "button_big"))
         {
             Globals.guiMgr.SetGuiState((int)GuiStates.ScoresGUI);
         }
@@ -159,7 +159,7 @@ public class GuiPauseSrc
 
         GUILayout.BeginHorizontal();
         GUILayout.Space(32.0f);
-        if(GUILayout.Button(StringMgr.Get((Local)189), "button_big"))
+        if(GUILayout.Button(StringMgr.Get(Local.optionsTitle), "button_big"))
         {
             Globals.guiMgr.SetGuiState((int)GuiStates.OptionsGUI);
         }
@@ -169,7 +169,7 @@ public class GuiPauseSrc
         GUILayout.Space(4.0f);
         GUILayout.BeginHorizontal();
         GUILayout.Space(32.0f);
-        if(GUILayout.Button(StringMgr.Get((Local)78), "button_big"))
+        if(GUILayout.Button(StringMgr.Get(Local.levelSelectChange), "button_big"))
         {
             Globals.guiMgr.SetGuiState((int)GuiStates.PathSelectGUI);
         }
@@ -179,7 +179,7 @@ public class GuiPauseSrc
         GUILayout.Space(4.0f);
         GUILayout.BeginHorizontal();
         GUILayout.Space(16.0f);
-        if(GUILayout.Button(StringMgr.Get((Local)56), "button_big"))
+        if(GUILayout.Button(StringMgr.Get(Local.pauseQuit), "button_big"))
         {
             SceneMgr.gameplaySrc.StartCoroutine(SceneMgr.gameplaySrc.QuitGameplay(false));
         }

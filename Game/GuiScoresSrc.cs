@@ -29,8 +29,8 @@ public class GuiScoresSrc : MonoBehaviour
 
 	private string[] toolbarStrings = new string[]
 	{
-		StringMgr.Get((Local)173),
-		StringMgr.Get((Local)174)
+		StringMgr.Get(Local.scoresButton0),
+		StringMgr.Get(Local.scoresButton1)
 	};
 
 	private string userNickname;
@@ -93,30 +93,29 @@ public class GuiScoresSrc : MonoBehaviour
 
 	public void OnEnable()
 	{
-		bool flag = true;
 		counterInterrupted = false;
-		// The title gains text 58 when there is no next level and text 50 when the license
-		// preference is 0; both can apply.
+		// The title gains moodCompleted when there is no next level and licenseDemo when the
+		// license preference is 0; both can apply.
 		if (Globals.instance.GetLicensePref() == 0 && SceneMgr.gameplaySrc.GetNextLevel() == -1)
 		{
-			scoresWindowTitle = StringMgr.Get((Local)171) + " - " + StringMgr.Get((Local)58) + " - " + StringMgr.Get((Local)50);
+			scoresWindowTitle = StringMgr.Get(Local.scoresTitle) + " - " + StringMgr.Get(Local.moodCompleted) + " - " + StringMgr.Get(Local.licenseDemo);
 		}
 		else if (Globals.instance.GetLicensePref() != 0 && SceneMgr.gameplaySrc.GetNextLevel() == -1)
 		{
-			scoresWindowTitle = StringMgr.Get((Local)171) + " - " + StringMgr.Get((Local)58);
+			scoresWindowTitle = StringMgr.Get(Local.scoresTitle) + " - " + StringMgr.Get(Local.moodCompleted);
 		}
 		else if (Globals.instance.GetLicensePref() == 0 && SceneMgr.gameplaySrc.GetNextLevel() != -1)
 		{
-			scoresWindowTitle = StringMgr.Get((Local)171) + " - " + StringMgr.Get((Local)50);
+			scoresWindowTitle = StringMgr.Get(Local.scoresTitle) + " - " + StringMgr.Get(Local.licenseDemo);
 		}
 		else
 		{
-			scoresWindowTitle = StringMgr.Get((Local)171);
+			scoresWindowTitle = StringMgr.Get(Local.scoresTitle);
 		}
 		guiScoresWindowRect = Globals.guiMgr.GetGuiWindowRect();
 		// Alpha restarts at zero so the window fades in on every open.
 		guiAlpha = 0f;
-		if (!guiVisible.Equals(flag))
+		if (!guiVisible)
 		{
 			guiVisible = true;
 		}
@@ -125,7 +124,7 @@ public class GuiScoresSrc : MonoBehaviour
 		// player does not edit it.
 		if (userNicknamePref == string.Empty)
 		{
-			userNickname = StringMgr.Get((Local)177);
+			userNickname = StringMgr.Get(Local.scoresNickDefault);
 		}
 		else
 		{
@@ -139,8 +138,8 @@ public class GuiScoresSrc : MonoBehaviour
 		}
 		responseString = string.Empty;
 		// Toolbar labels are fetched again on each enable so they follow the current language.
-		toolbarStrings[0] = StringMgr.Get((Local)173);
-		toolbarStrings[1] = StringMgr.Get((Local)174);
+		toolbarStrings[0] = StringMgr.Get(Local.scoresButton0);
+		toolbarStrings[1] = StringMgr.Get(Local.scoresButton1);
 	}
 
 	public void OnDisable()
@@ -177,7 +176,7 @@ public class GuiScoresSrc : MonoBehaviour
 		{
 			GUILayout.BeginVertical();
 			GUILayout.Space(3f);
-			GUILayout.Label(StringMgr.Get((Local)172), "papyrus_black");
+			GUILayout.Label(StringMgr.Get(Local.scoresQuote0), "papyrus_black");
 			GUILayout.Space(5f);
 			GUILayout.EndVertical();
 		}
@@ -188,9 +187,9 @@ public class GuiScoresSrc : MonoBehaviour
 			if (Globals.instance.GetLicensePref() == 0)
 			{
 				GUILayout.BeginHorizontal();
-				GUILayout.Label(StringMgr.Get((Local)172), "papyrus_black");
+				GUILayout.Label(StringMgr.Get(Local.scoresQuote0), "papyrus_black");
 				GUILayout.FlexibleSpace();
-				if (GUILayout.Button(StringMgr.Get((Local)95), "buy_button_small"))
+				if (GUILayout.Button(StringMgr.Get(Local.demoBuy03), "buy_button_small"))
 				{
 					bool isWebPlayer = Globals.instance.GetIsWebPlayer();
 					if (!isWebPlayer)
@@ -214,7 +213,7 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			else
 			{
-				GUILayout.Label(StringMgr.Get((Local)53), "papyrus_black");
+				GUILayout.Label(StringMgr.Get(Local.pauseQuote0), "papyrus_black");
 			}
 			GUILayout.Space(5f);
 			GUILayout.EndVertical();
@@ -234,7 +233,7 @@ public class GuiScoresSrc : MonoBehaviour
 			{
 				GUILayout.BeginHorizontal();
 				GUILayout.FlexibleSpace();
-				GUILayout.Label(StringMgr.Get((Local)184), "papyrus_black");
+				GUILayout.Label(StringMgr.Get(Local.scoresDemo), "papyrus_black");
 				GUILayout.FlexibleSpace();
 				GUILayout.EndHorizontal();
 				GUILayout.Space(8f);
@@ -248,7 +247,7 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)181) + " - " + userNickname, "arialblack");
+			GUILayout.Label(StringMgr.Get(Local.scoresBestScores) + " - " + userNickname, "arialblack");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
@@ -258,25 +257,25 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)66), "levelsuccess_label_small");
+			GUILayout.Label(StringMgr.Get(Local.youHaveMade), "levelsuccess_label_small");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)69), "levelsuccess_label_big");
+			GUILayout.Label(StringMgr.Get(Local.grandTotal), "levelsuccess_label_big");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			// A best count of exactly 1 uses text 12 twice instead of 12 then 13, picking the
-			// singular wording.
+			// A best count of exactly 1 uses bouncy twice instead of bouncy then bouncys, picking
+			// the singular wording.
 			if (Globals.instance.GetMaxBounceCountOverallPref() == 1)
 			{
-				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)12) + " !!", "levelsuccess_arial_black");
+				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncy) + " !!", "levelsuccess_arial_black");
 			}
 			else
 			{
-				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get((Local)12) + " " + StringMgr.Get((Local)13) + " !!", "levelsuccess_arial_black");
+				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncys) + " !!", "levelsuccess_arial_black");
 			}
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
@@ -291,7 +290,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			GUILayout.Label(string.Empty, "icon_decor_mid");
-			GUILayout.Label(StringMgr.Get((Local)74), "arialblack");
+			GUILayout.Label(StringMgr.Get(Local.levelPath0), "arialblack");
 			GUILayout.Label(string.Empty, "icon_decor_mid");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
@@ -304,23 +303,23 @@ public class GuiScoresSrc : MonoBehaviour
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical();
-			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black");
-			for (int j = 0; j < path0Length; j = checked(j + 1))
+			GUILayout.Label(StringMgr.Get(Local.scoresSpace), "papyrus_black");
+			for (int i = 0; i < path0Length; i = checked(i + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 				{
-					path0Names[j]
+					path0Names[i]
 				}, typeof(MonoBehaviour));
 			}
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical();
-			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
-			for (int k = 0; k < path0Length; k = checked(k + 1))
+			GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
+			for (int i = 0; i < path0Length; i = checked(i + 1))
 			{
 				// Scores are clamped to 0 through 2048 before display, so a stored value of 3000
 				// shows as 2048 and a negative one as 0.
-				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(0, k), 0, 2048);
+				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(0, i), 0, 2048);
 				GUILayout.Label(currentScore.ToString());
 			}
 			GUILayout.EndVertical();
@@ -329,34 +328,34 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			GUILayout.Label(string.Empty, "icon_decor_mid");
-			GUILayout.Label(StringMgr.Get((Local)75), "arialblack");
+			GUILayout.Label(StringMgr.Get(Local.levelPath1), "arialblack");
 			GUILayout.Label(string.Empty, "icon_decor_mid");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
 			GUILayout.BeginVertical();
 			GUILayout.Label("#", "papyrus_black");
-			for (int l = 0; l < path1Length; l = checked(l + 1))
+			for (int i = 0; i < path1Length; i = checked(i + 1))
 			{
-				GUILayout.Label(string.Empty + checked(l + 1) + ".");
+				GUILayout.Label(string.Empty + checked(i + 1) + ".");
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical();
-			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black");
-			for (int m = 0; m < path1Length; m = checked(m + 1))
+			GUILayout.Label(StringMgr.Get(Local.scoresSpace), "papyrus_black");
+			for (int i = 0; i < path1Length; i = checked(i + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 				{
-					path1Names[m]
+					path1Names[i]
 				}, typeof(MonoBehaviour));
 			}
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical();
-			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
-			for (int n = 0; n < path1Length; n = checked(n + 1))
+			GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
+			for (int i = 0; i < path1Length; i = checked(i + 1))
 			{
-				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(1, n), 0, 2048);
+				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(1, i), 0, 2048);
 				GUILayout.Label(currentScore.ToString());
 			}
 			GUILayout.EndVertical();
@@ -365,34 +364,34 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			GUILayout.Label(string.Empty, "icon_decor_mid");
-			GUILayout.Label(StringMgr.Get((Local)76), "arialblack");
+			GUILayout.Label(StringMgr.Get(Local.levelPath2), "arialblack");
 			GUILayout.Label(string.Empty, "icon_decor_mid");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
 			GUILayout.BeginVertical();
 			GUILayout.Label("#", "papyrus_black");
-			for (int num2 = 0; num2 < path2Length; num2 = checked(num2 + 1))
+			for (int i = 0; i < path2Length; i = checked(i + 1))
 			{
-				GUILayout.Label(string.Empty + checked(num2 + 1) + ".");
+				GUILayout.Label(string.Empty + checked(i + 1) + ".");
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical();
-			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black");
-			for (int num3 = 0; num3 < path2Length; num3 = checked(num3 + 1))
+			GUILayout.Label(StringMgr.Get(Local.scoresSpace), "papyrus_black");
+			for (int i = 0; i < path2Length; i = checked(i + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 				{
-					path2Names[num3]
+					path2Names[i]
 				}, typeof(MonoBehaviour));
 			}
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical();
-			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
-			for (int num4 = 0; num4 < path2Length; num4 = checked(num4 + 1))
+			GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
+			for (int i = 0; i < path2Length; i = checked(i + 1))
 			{
-				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(2, num4), 0, 2048);
+				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(2, i), 0, 2048);
 				GUILayout.Label(currentScore.ToString());
 			}
 			GUILayout.EndVertical();
@@ -401,34 +400,34 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			GUILayout.Label(string.Empty, "icon_decor_mid");
-			GUILayout.Label(StringMgr.Get((Local)77), "arialblack");
+			GUILayout.Label(StringMgr.Get(Local.levelPath3), "arialblack");
 			GUILayout.Label(string.Empty, "icon_decor_mid");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
 			GUILayout.BeginVertical();
 			GUILayout.Label("#", "papyrus_black");
-			for (int num5 = 0; num5 < path3Length; num5 = checked(num5 + 1))
+			for (int i = 0; i < path3Length; i = checked(i + 1))
 			{
-				GUILayout.Label(string.Empty + checked(num5 + 1) + ".");
+				GUILayout.Label(string.Empty + checked(i + 1) + ".");
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical();
-			GUILayout.Label(StringMgr.Get((Local)183), "papyrus_black");
-			for (int num6 = 0; num6 < path3Length; num6 = checked(num6 + 1))
+			GUILayout.Label(StringMgr.Get(Local.scoresSpace), "papyrus_black");
+			for (int i = 0; i < path3Length; i = checked(i + 1))
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 				{
-					path3Names[num6]
+					path3Names[i]
 				}, typeof(MonoBehaviour));
 			}
 			GUILayout.EndVertical();
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical();
-			GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
-			for (int num7 = 0; num7 < path3Length; num7 = checked(num7 + 1))
+			GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
+			for (int i = 0; i < path3Length; i = checked(i + 1))
 			{
-				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(3, num7), 0, 2048);
+				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(3, i), 0, 2048);
 				GUILayout.Label(currentScore.ToString());
 			}
 			GUILayout.EndVertical();
@@ -444,7 +443,7 @@ public class GuiScoresSrc : MonoBehaviour
 			scrollPositionScoresOnline = GUILayout.BeginScrollView(scrollPositionScoresOnline);
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)181) + " - " + StringMgr.Get((Local)174), "arialblack");
+			GUILayout.Label(StringMgr.Get(Local.scoresBestScores) + " - " + StringMgr.Get(Local.scoresButton1), "arialblack");
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
@@ -454,38 +453,38 @@ public class GuiScoresSrc : MonoBehaviour
 				GUILayout.Label("#", "papyrus_black");
 				// The loops stop one short of the array length, so the last element of the online
 				// scores array is never shown; with 11 entries, rows 1 to 10 are drawn.
-				for (int num8 = 0; num8 < checked(onlineScoresArr.length - 1); num8 = checked(num8 + 1))
+				for (int i = 0; i < checked(onlineScoresArr.length - 1); i = checked(i + 1))
 				{
-					GUILayout.Label(string.Empty + checked(num8 + 1) + ".");
+					GUILayout.Label(string.Empty + checked(i + 1) + ".");
 				}
 				GUILayout.EndVertical();
 				GUILayout.BeginVertical();
-				GUILayout.Label(StringMgr.Get((Local)176), "papyrus_black");
-				for (int num9 = 0; num9 < checked(onlineScoresArr.length - 1); num9 = checked(num9 + 1))
+				GUILayout.Label(StringMgr.Get(Local.scoresNick), "papyrus_black");
+				for (int i = 0; i < checked(onlineScoresArr.length - 1); i = checked(i + 1))
 				{
 					// Column 0 of each entry is the nickname and column 1 is the score, as the
 					// column headers above show.
-					PopulateBox2D(onlineScoresArr, num9, 0);
+					PopulateBox2D(onlineScoresArr, i, 0);
 				}
 				GUILayout.EndVertical();
 				GUILayout.FlexibleSpace();
 				GUILayout.BeginVertical();
-				GUILayout.Label(StringMgr.Get((Local)180), "papyrus_black");
-				for (int num10 = 0; num10 < checked(onlineScoresArr.length - 1); num10 = checked(num10 + 1))
+				GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
+				for (int i = 0; i < checked(onlineScoresArr.length - 1); i = checked(i + 1))
 				{
-					PopulateBox2D(onlineScoresArr, num10, 1);
+					PopulateBox2D(onlineScoresArr, i, 1);
 				}
 				GUILayout.EndVertical();
 			}
 			else if (!(SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining() < 0f) && !SceneMgr.scoresSrc.GetIsWWWError())
 			{
-				GUILayout.Label(StringMgr.Get((Local)179));
+				GUILayout.Label(StringMgr.Get(Local.scoresLoading));
 				// Blank lines pad the box so its height stays close to that of a filled list.
 				GUILayout.Label("\n\n\n\n\n\n\n\n\n");
 			}
 			else
 			{
-				GUILayout.Label(StringMgr.Get((Local)114));
+				GUILayout.Label(StringMgr.Get(Local.unlockReturn3));
 				GUILayout.Label("\n\n\n\n\n\n\n\n\n");
 			}
 			GUILayout.EndHorizontal();
@@ -508,7 +507,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			// userOK lets a key or other input confirm the window; it is cleared at once so one
 			// press acts only once.
-			if (GUILayout.Button(StringMgr.Get((Local)2)) || userOK)
+			if (GUILayout.Button(StringMgr.Get(Local.back)) || userOK)
 			{
 				userOK = false;
 				if (SceneMgr.gameplaySrc.GetIsPaused())
@@ -532,7 +531,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical();
 			GUILayout.FlexibleSpace();
-			GUILayout.Label(StringMgr.Get((Local)176), "arial_small_left_black");
+			GUILayout.Label(StringMgr.Get(Local.scoresNick), "arial_small_left_black");
 			// The nickname is limited to 16 characters.
 			userNickname = GUILayout.TextField(userNickname, 16, GUILayout.Width(128f));
 			GUILayout.EndVertical();
@@ -541,10 +540,9 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			// While counterInterrupted is true the last reply from SetReplyString is shown;
 			// otherwise the refresh countdown or an error text is rebuilt every frame.
-			bool flag3 = counterInterrupted;
-			if (flag3 != flag)
+			if (counterInterrupted != flag)
 			{
-				if (!flag3)
+				if (!counterInterrupted)
 				{
 					responseStyle = "credits_names";
 					// A time remaining of zero or more with no network error means a fetch is
@@ -552,11 +550,11 @@ public class GuiScoresSrc : MonoBehaviour
 					// error text.
 					if (!(SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining() < 0f) && !SceneMgr.scoresSrc.GetIsWWWError())
 					{
-						responseString = StringMgr.Get((Local)185) + " " + SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining().ToString("f0");
+						responseString = StringMgr.Get(Local.scoresOnlineReloading) + " " + SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining().ToString("f0");
 					}
 					else
 					{
-						responseString = StringMgr.Get((Local)116);
+						responseString = StringMgr.Get(Local.unlockReturn5);
 					}
 					GUILayout.Label(responseString, responseStyle);
 				}
@@ -569,12 +567,12 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			// In the online tab userOK submits the score rather than closing the window.
-			if (GUILayout.Button(StringMgr.Get((Local)178)) || userOK)
+			if (GUILayout.Button(StringMgr.Get(Local.scoresSend)) || userOK)
 			{
 				userOK = false;
 				StartCoroutine_Auto(DoOnlineScoresUpdate());
 			}
-			if (GUILayout.Button(StringMgr.Get((Local)2)))
+			if (GUILayout.Button(StringMgr.Get(Local.back)))
 			{
 				if (SceneMgr.gameplaySrc.GetIsPaused())
 				{
@@ -634,11 +632,11 @@ public class GuiScoresSrc : MonoBehaviour
 			if (!SceneMgr.scoresSrc.GetIsWWWError())
 			{
 				Globals.instance.StartCoroutine_Auto(Globals.instance.SetSentScorePref(Globals.instance.GetMaxBounceCountOverallPref()));
-				StartCoroutine_Auto(SetReplyString(StringMgr.Get((Local)186), "arial_small_center_green", true, true));
+				StartCoroutine_Auto(SetReplyString(StringMgr.Get(Local.scoresOnlineSent), "arial_small_center_green", true, true));
 			}
 			else
 			{
-				StartCoroutine_Auto(SetReplyString(StringMgr.Get((Local)116), "arial_small_center_red", true, true));
+				StartCoroutine_Auto(SetReplyString(StringMgr.Get(Local.unlockReturn5), "arial_small_center_red", true, true));
 			}
 			// Resets the online fetch timer so the countdown restarts after a submit.
 			SceneMgr.scoresSrc.SetPrevGetOnlineScoresTimeToCurrent();
@@ -646,7 +644,7 @@ public class GuiScoresSrc : MonoBehaviour
 		else
 		{
 			counterInterrupted = true;
-			StartCoroutine_Auto(SetReplyString(StringMgr.Get((Local)188), "arial_small_center_red", true, true));
+			StartCoroutine_Auto(SetReplyString(StringMgr.Get(Local.scoresAlreadySent), "arial_small_center_red", true, true));
 		}
 	}
 
@@ -656,7 +654,7 @@ public class GuiScoresSrc : MonoBehaviour
 	/// cleared, which hands the line back to the fetch countdown. When doAutoCountDown is false
 	/// only the style changes and counterInterrupted stays set.
 	/// </summary>
-	public IEnumerator SetReplyString(string string2, string newResponseStyle, bool doAutoCountDown, bool finished)
+	public IEnumerator SetReplyString(string newResponseString, string newResponseStyle, bool doAutoCountDown, bool finished)
 	{
 		responseStyle = newResponseStyle;
 		float replyNotificationTimestamp = 0f;
@@ -669,7 +667,7 @@ public class GuiScoresSrc : MonoBehaviour
 			{
 				// ToString("f0") rounds, so 4.6 seconds left shows as 5.
 				replyNotificationTimestamp = replyNotificationTimeout - deltaTime;
-				responseString = string2 + " " + replyNotificationTimestamp.ToString("f0");
+				responseString = newResponseString + " " + replyNotificationTimestamp.ToString("f0");
 				yield return null;
 				deltaTime += GameTimeMgr.GetRealDeltaTime();
 			}
@@ -718,9 +716,8 @@ public class GuiScoresSrc : MonoBehaviour
 		{
 			guiAlpha = Mathf.Max(guiAlpha - guiAlphaChangeRate * GameTimeMgr.GetRealDeltaTime(), 0f);
 		}
-		float a = guiAlpha;
 		Color color = GUI.color;
-		color.a = a;
+		color.a = guiAlpha;
 		GUI.color = color;
 	}
 
