@@ -113,23 +113,22 @@ public class GameplaySrc : MonoBehaviour
 
 	public GameplaySrc()
 	{
-		GameplaySrc gameplaySrc = this;
-		gameplaySrc.overrideStart = false;
-		gameplaySrc.startLevelOverrideState = 0;
-		gameplaySrc.levelObjs = new ArrayList();
-		gameplaySrc.activeLevelInt = 0;
-		gameplaySrc.prevLevel = -2;
-		gameplaySrc.nextLevel = -2;
-		gameplaySrc.fadeColor = Color.white;
-		gameplaySrc.allowInit = false;
-		gameplaySrc.blurInEffect = false;
-		gameplaySrc.isPaused = false;
-		gameplaySrc.newForceFieldObjs = new Array();
-		gameplaySrc.objectiveCompleted = false;
-		gameplaySrc.isBonusScoring = false;
-		gameplaySrc.bonusTimeRemaining = 0f;
-		gameplaySrc.bonusTimeCutoff = 10f;
-		gameplaySrc.gameplayMode = 1;
+		overrideStart = false;
+		startLevelOverrideState = 0;
+		levelObjs = new ArrayList();
+		activeLevelInt = 0;
+		prevLevel = -2;
+		nextLevel = -2;
+		fadeColor = Color.white;
+		allowInit = false;
+		blurInEffect = false;
+		isPaused = false;
+		newForceFieldObjs = new Array();
+		objectiveCompleted = false;
+		isBonusScoring = false;
+		bonusTimeRemaining = 0f;
+		bonusTimeCutoff = 10f;
+		gameplayMode = 1;
 	}
 
 	public IEnumerator Start()
@@ -152,29 +151,27 @@ public class GameplaySrc : MonoBehaviour
 
 	public void OnEnable()
 	{
-		GameplaySrc gameplaySrc = this;
-		if (gameplaySrc.allowInit)
+		if (allowInit)
 		{
-			gameplaySrc.allowInit = false;
-			StartCoroutine_Auto(gameplaySrc.Start());
+			allowInit = false;
+			StartCoroutine_Auto(Start());
 		}
 	}
 
 	public void Update()
 	{
-		GameplaySrc gameplaySrc = this;
-		if (gameplaySrc.isBonusScoring)
+		if (isBonusScoring)
 		{
 			// While bonus scoring is active, the remaining time counts down from cutoff seconds
 			// after the touch. For example, a touch at 30s with a cutoff of 10 gives 4s remaining
 			// at 36s, and the window expires at 40s.
-			if (Time.time < gameplaySrc.bonusTimeTouch + gameplaySrc.bonusTimeCutoff)
+			if (Time.time < bonusTimeTouch + bonusTimeCutoff)
 			{
-				gameplaySrc.bonusTimeRemaining = gameplaySrc.bonusTimeTouch + gameplaySrc.bonusTimeCutoff - Time.time;
+				bonusTimeRemaining = bonusTimeTouch + bonusTimeCutoff - Time.time;
 			}
 			else
 			{
-				gameplaySrc.DoBonusTimeExpired();
+				DoBonusTimeExpired();
 			}
 		}
 	}
@@ -185,10 +182,9 @@ public class GameplaySrc : MonoBehaviour
 
 	public void UserInput(bool pauseKeyPressed)
 	{
-		GameplaySrc gameplaySrc = this;
 		if (pauseKeyPressed)
 		{
-			gameplaySrc.DoPauseUnPause();
+			DoPauseUnPause();
 		}
 	}
 
@@ -404,9 +400,7 @@ public class GameplaySrc : MonoBehaviour
 
 	public void DoPauseUnPause()
 	{
-		bool b = true;
-		bool flag = isPaused;
-		if (flag == b)
+		if (isPaused)
 		{
 			Globals.inputMgr.SetLockCursor(true);
 			Globals.playerMove.SetGameplayInputState(1);
@@ -423,7 +417,7 @@ public class GameplaySrc : MonoBehaviour
 				Globals.trackingMgr.SetIsPlaying(true);
 			}
 		}
-		else if (!flag)
+		else if (!isPaused)
 		{
 			isPaused = true;
 			Globals.inputMgr.SetLockCursor(false);
@@ -526,10 +520,9 @@ public class GameplaySrc : MonoBehaviour
 
 	public void DoNextLevel()
 	{
-		GameplaySrc gameplaySrc = this;
-		gameplaySrc.SetForceField(false, 0.01f);
-		gameplaySrc.SetFadeOutColor(gameplaySrc.activeLevelInfo.GetStartFloorColor1());
-		gameplaySrc.StartCoroutine_Auto(gameplaySrc.SetLevelState(gameplaySrc.nextLevel));
+		SetForceField(false, 0.01f);
+		SetFadeOutColor(activeLevelInfo.GetStartFloorColor1());
+		StartCoroutine_Auto(SetLevelState(nextLevel));
 	}
 
 	public void SetBlurInEffect(bool state)
@@ -776,13 +769,12 @@ public class GameplaySrc : MonoBehaviour
 
 	public void RegisterProgress()
 	{
-		GameplaySrc gameplaySrc = this;
 		Globals.scoreMgr.ResetBonusBounceCountSession();
 		// A high score of 0 means the level has never been reached. It is marked -1 so the level
 		// counts as visited before any score exists.
-		if (Globals.scoreMgr.GetHighScore(gameplaySrc.GetCurrentPath(), gameplaySrc.GetCurrentGameLevel()) == 0)
+		if (Globals.scoreMgr.GetHighScore(GetCurrentPath(), GetCurrentGameLevel()) == 0)
 		{
-			Globals.scoreMgr.SetHighScore(gameplaySrc.GetCurrentPath(), gameplaySrc.GetCurrentGameLevel(), -1);
+			Globals.scoreMgr.SetHighScore(GetCurrentPath(), GetCurrentGameLevel(), -1);
 		}
 		if (Globals.instance.GetIsWebPlayer() && currentPath == 0)
 		{
@@ -806,26 +798,25 @@ public class GameplaySrc : MonoBehaviour
 
 	public void DecrementActiveExitCondition()
 	{
-		GameplaySrc gameplaySrc = this;
 		// An exit condition of 0 means either no objective or one already completed. Returning
 		// early keeps the completion effects from firing more than once.
-		if (gameplaySrc.activeExitCondition == 0)
+		if (activeExitCondition == 0)
 		{
 			return;
 		}
-		if (gameplaySrc.activeExitCondition > 0)
+		if (activeExitCondition > 0)
 		{
-			gameplaySrc.activeExitCondition--;
+			activeExitCondition--;
 		}
 		// The counter stays within 0 to 256. Completion happens on the decrement that reaches 0:
 		// the force fields shrink away over half a second and the bonus window starts.
-		gameplaySrc.activeExitCondition = Mathf.Clamp(gameplaySrc.activeExitCondition, 0, 256);
-		if (gameplaySrc.activeExitCondition == 0)
+		activeExitCondition = Mathf.Clamp(activeExitCondition, 0, 256);
+		if (activeExitCondition == 0)
 		{
-			gameplaySrc.SetObjectiveCompleted(true);
-			gameplaySrc.SetObjectiveCompletedFX(true);
-			gameplaySrc.SetForceField(false, 0.5f);
-			gameplaySrc.SetIsBonusScoring(true);
+			SetObjectiveCompleted(true);
+			SetObjectiveCompletedFX(true);
+			SetForceField(false, 0.5f);
+			SetIsBonusScoring(true);
 			Globals.playerMain.StartCoroutine_Auto(Globals.playerMain.SetPlayerSphereEnabled(false, false));
 		}
 	}
@@ -878,16 +869,13 @@ public class GameplaySrc : MonoBehaviour
 
 	public void DoBonusTimeExpired()
 	{
-		GameplaySrc gameplaySrc = this;
-		gameplaySrc.SetIsBonusScoring(false);
-		gameplaySrc.bonusTimeRemaining = 0f;
+		SetIsBonusScoring(false);
+		bonusTimeRemaining = 0f;
 	}
 
 	public void SetObjectiveCompletedFX(bool state)
 	{
-		bool b = true;
-		bool flag = state;
-		if (flag == b)
+		if (state)
 		{
 			Globals.playerMain.RayParticlesSpawn(100);
 			Globals.soundMgr.DoQuietMusicPlayerVolume(true);
@@ -910,35 +898,32 @@ public class GameplaySrc : MonoBehaviour
 
 	public void SetForceField(bool state, float duration)
 	{
-		bool on = true;
-		bool flag = state;
-		if (flag == on)
+		if (state)
 		{
 			Array exitStageObjs = activeLevelInfo.GetExitStageObjs();
-			foreach (Transform item in exitStageObjs)
+			foreach (Transform exitStage in exitStageObjs)
 			{
 				// Each field is placed 3 units above its exit stage, with the stage's rotation,
 				// and parented to the shared clone root.
-				Transform transform = (Transform)Instantiate(prefabForceField, new Vector3(item.position.x, item.position.y + 3, item.position.z), item.rotation);
-				transform.parent = Globals.cloneParentTR;
-				newForceFieldObjs.Add(transform);
+				Transform forceField = (Transform)Instantiate(prefabForceField, new Vector3(exitStage.position.x, exitStage.position.y + 3, exitStage.position.z), exitStage.rotation);
+				forceField.parent = Globals.cloneParentTR;
+				newForceFieldObjs.Add(forceField);
 			}
 			// This clears the array returned by LevelInfo, so calling it again for the same level
 			// spawns no more fields unless that array is refilled.
 			exitStageObjs.Clear();
 		}
-		else if (!flag)
+		else if (!state)
 		{
 			if (newForceFieldObjs.length > 0)
 			{
 				Vector3 endVec = new Vector3(0.01f, 0.01f, 0.01f);
-				foreach (Transform item2 in newForceFieldObjs)
+				foreach (Transform forceField in newForceFieldObjs)
 				{
-					Vector3 localScale = item2.localScale;
-					Globals.gameUtils.StartCoroutine_Auto(Globals.gameUtils.ScaleLerpLocal(item2, localScale, endVec, duration));
+					Globals.gameUtils.StartCoroutine_Auto(Globals.gameUtils.ScaleLerpLocal(forceField, forceField.localScale, endVec, duration));
 					// Destruction is delayed by 0.01s beyond the shrink duration so the scale lerp
 					// can finish first. Calling this with an empty list does nothing.
-					Destroy(item2.gameObject, duration + 0.01f);
+					Destroy(forceField.gameObject, duration + 0.01f);
 				}
 				newForceFieldObjs.Clear();
 			}
@@ -947,57 +932,56 @@ public class GameplaySrc : MonoBehaviour
 
 	public Material GetLevelMaterial(string matName)
 	{
-		string text = matName;
-		Material result = default(Material);
-		if (text == "anglePadMat")
+		Material result = null;
+		if (matName == "anglePadMat")
 		{
 			result = anglePadMat;
 		}
-		else if (text == "dblJumpPadMat")
+		else if (matName == "dblJumpPadMat")
 		{
 			result = dblJumpPadMat;
 		}
-		else if (text == "exitMat")
+		else if (matName == "exitMat")
 		{
 			result = exitMat;
 		}
-		else if (text == "exitParticlesMat")
+		else if (matName == "exitParticlesMat")
 		{
 			result = exitParticlesMat;
 		}
-		else if (text == "exitStageMat")
+		else if (matName == "exitStageMat")
 		{
 			result = exitStageMat;
 		}
-		else if (text == "floorMat1")
+		else if (matName == "floorMat1")
 		{
 			result = floorMat1;
 		}
-		else if (text == "floorMat2")
+		else if (matName == "floorMat2")
 		{
 			result = floorMat2;
 		}
-		else if (text == "jumpPadMat1")
+		else if (matName == "jumpPadMat1")
 		{
 			result = jumpPadMat1;
 		}
-		else if (text == "jumpPadMat2")
+		else if (matName == "jumpPadMat2")
 		{
 			result = jumpPadMat2;
 		}
-		else if (text == "jumpPadMovingMat1")
+		else if (matName == "jumpPadMovingMat1")
 		{
 			result = jumpPadMovingMat1;
 		}
-		else if (text == "jumpPadMovingMat2")
+		else if (matName == "jumpPadMovingMat2")
 		{
 			result = jumpPadMovingMat2;
 		}
-		else if (text == "playerMat")
+		else if (matName == "playerMat")
 		{
 			result = playerMat;
 		}
-		else if (text == "sinkPadMat")
+		else if (matName == "sinkPadMat")
 		{
 			result = sinkPadMat;
 		}
@@ -1010,13 +994,11 @@ public class GameplaySrc : MonoBehaviour
 
 	public void DoOnHoldPause(bool state)
 	{
-		bool b = true;
-		bool flag = state;
-		if (flag == b)
+		if (state)
 		{
 			activeLevelObj.SetActiveRecursively(false);
 		}
-		else if (!flag)
+		else if (!state)
 		{
 			activeLevelObj.SetActiveRecursively(true);
 		}
