@@ -90,7 +90,7 @@ public class DebugLevelEditUtils : MonoBehaviour
 			// Unknown names log the current time to two decimals, such as "12.34, ...", and return
 			// null.
 			default:
-				Debug.Log (Boo.Lang.Runtime.RuntimeServices.op_Addition(Time.time.ToString("f2"), ", GameplaySrc: tried to get a material name that doesn't exist!"));
+				Debug.Log (Time.time.ToString("f2") + ", GameplaySrc: tried to get a material name that doesn't exist!");
 				break;
 		}
 		return curMat;

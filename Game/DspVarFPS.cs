@@ -48,7 +48,7 @@ public class DspVarFPS : MonoBehaviour
 			// For example, 30 frames over 0.5 seconds gives 60.00.
 			fps = (float)( frames / (timeNow - lastInterval) );
 			// Invariant culture keeps the decimal separator a point in every locale.
-			guiText.text = Boo.Lang.Runtime.RuntimeServices.op_Addition( leadingString , fps.ToString("f2" , CultureInfo.InvariantCulture.NumberFormat) );
+			guiText.text = leadingString + fps.ToString("f2" , CultureInfo.InvariantCulture.NumberFormat);
 			frames = 0;
 			lastInterval = timeNow;
 		}

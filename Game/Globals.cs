@@ -363,11 +363,11 @@ public class Globals : MonoBehaviour {
                 if(GetLicensePref() == 0 && !allowQuitting) {
                          //start ad here because no actual time has elapsed because we cant pause coroutines
                         Application.CancelQuit();
-                        sceneMgr.SetSceneState((int)Scenes.DemoMenu);
+                        sceneMgr.SetSceneState(8);
                 } else if (!allowQuitting) {
                         camMgr.SetCamScreenFX("noise", true);
                         GUIMgr.guiMainMenuSrc.SetGuiVisible(false);
-                        sceneMgr.SetSceneState((int)Scenes.DoNothing);
+                        sceneMgr.SetSceneState(0);
 
                         Application.CancelQuit();
 

@@ -138,7 +138,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 				UnityEngine.GUILayout.FlexibleSpace();
 				UnityEngine.GUILayout.BeginHorizontal();
 				UnityEngine.GUILayout.FlexibleSpace();
-				// Serial entry is handled by GUI state 10.
+				// Serial entry is handled by the unlock GUI.
 				if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.demoUnlock02), "demo_unlock_button")) { // DEMO Enter Serial
 					Globals.guiMgr.SetGuiState((int)GuiStates.UnlockGUI);
 				}
@@ -226,7 +226,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 				}
 			} else {
 				if (UnityEngine.GUILayout.Button(StringMgr.Get(Local.skip), "button")) {				// DEMO Cancel
-					// Cancel hands back to GUI state 12.
+					// Cancel hands back to the path select GUI.
 					Globals.guiMgr.SetGuiState((int)GuiStates.PathSelectGUI);
 				}
 			}

@@ -160,8 +160,8 @@ public class SoundMgr : MonoBehaviour
 		}
 		if ( !musicPlayer.clip )
 		{
-			currentMusicTrackName = RuntimeServices.op_Addition( currentMusicTrackName.Replace( " ", "%20" ), ".ogg" );
-			currentMusicURL = new WWW( RuntimeServices.op_Addition( RuntimeServices.op_Addition( Globals.netMgr.GetBaseStreamingURL(), musicDirUrl ), currentMusicTrackName ) );
+			currentMusicTrackName = currentMusicTrackName.Replace( " ", "%20" ) + ".ogg";
+			currentMusicURL = new WWW( Globals.netMgr.GetBaseStreamingURL() + musicDirUrl + currentMusicTrackName );
 			musicPlayer.clip = currentMusicURL.audioClip;
 			musicInternalSource = 2;
 		}

@@ -95,7 +95,7 @@ public class TrackingMgr : MonoBehaviour
 		isPlaying = false;
 		SceneMgr.gameplaySrc.DoPauseUnPause();
 		yield return Globals.gameTimeMgr.StartCoroutine( Globals.gameTimeMgr.RealWait( 0.5f ) );
-		Globals.guiMgr.SetGuiState( (int)GuiStates.PathSelectGUI );
+		Globals.guiMgr.SetGuiState( 12 );
 	}
 	
 	public  float GetDemoTimeSession()
@@ -134,7 +134,7 @@ public class TrackingMgr : MonoBehaviour
 			{
 				SceneMgr.gameplaySrc.DoPauseUnPause();
 			}
-			Globals.sceneMgr.SetSceneState( (int)Scenes.DemoMenu );
+			Globals.sceneMgr.SetSceneState( 8 );
 			Globals.instance.StartCoroutine( Globals.instance.SetDemoTimeOverallPref() );
 		}
 	}
