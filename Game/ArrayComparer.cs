@@ -14,13 +14,9 @@ public class ArrayComparer : IComparer
 	/// </summary>
 	public virtual int Compare (object someObj, object otherObj)
 	{
-		string rv;
-		rv = (string)RuntimeServices.Coerce(RuntimeServices.GetProperty(someObj, "name"), typeof(string));
-		string lv;
-		lv = (string)RuntimeServices.Coerce(RuntimeServices.GetProperty(otherObj, "name"), typeof(string));
-		int r;
-		r = String.Compare(rv, lv);
-		return r;
+		string someName = (string)RuntimeServices.Coerce(RuntimeServices.GetProperty(someObj, "name"), typeof(string));
+		string otherName = (string)RuntimeServices.Coerce(RuntimeServices.GetProperty(otherObj, "name"), typeof(string));
+		return String.Compare(someName, otherName);
 	}
 	#endregion
 }

@@ -42,23 +42,18 @@ public class CamFollow : MonoBehaviour {
 		
 		// Set the position of the camera on the x-z plane to:
 		// distance meters behind the target
-		float tmpTargetX = targetPos.x;
-		Vector3 tmpTransform = this.transform.position;
-		tmpTransform.x = tmpTargetX;
-		this.transform.position = tmpTransform;
-		float tmpTargetZ = targetPos.z;
-		Vector3 tmpTransformZ = this.transform.position;
-		tmpTransformZ.z = tmpTargetZ;
-		this.transform.position = tmpTransformZ;
+		Vector3 position = this.transform.position;
+		position.x = targetPos.x;
+		this.transform.position = position;
+		position = this.transform.position;
+		position.z = targetPos.z;
+		this.transform.position = position;
 	
 		this.transform.position -= currentRotation * Vector3.forward * this.distance;
 		// Set the height of the camera
-		var tmpCurrentHeight = currentHeight;
-		float tmpTransformY = this.transform.position.y;
-		Vector3 tmpTransformCurrentHeight = this.transform.position;
-		tmpTransformY = tmpCurrentHeight;
-		tmpTransformCurrentHeight.y = tmpTransformY;
-		this.transform.position = tmpTransformCurrentHeight;
+		position = this.transform.position;
+		position.y = currentHeight;
+		this.transform.position = position;
 		
 		// Always look at the target
 		this.transform.LookAt (target);

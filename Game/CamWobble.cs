@@ -55,10 +55,8 @@ public class CamWobble : MonoBehaviour{
 			this.isHit = true;
 			this.hitTime = Time.time;
 			this.tiltHitTime = Time.time;
-			var tmpXLP = this.transform.localPosition.x;
-			var tmpXE = this.transform.eulerAngles.z;
-			this.originalPosition = tmpXLP;
-			this.originalTilt = tmpXE;
+			this.originalPosition = this.transform.localPosition.x;
+			this.originalTilt = this.transform.eulerAngles.z;
 			this.wobbleNumber = this.numberOfWobbles;
 			this.wobbleDistance = this.startingWobbleDistance;
 		}
@@ -66,16 +64,16 @@ public class CamWobble : MonoBehaviour{
 		if(this.isHit){
 			float timer = (Time.time - this.hitTime)*this.wobbleSpeed;
 			float tiltTimer = (Time.time - this.tiltHitTime)*this.wobbleSpeed;
-			float tmpOriginalPositionX = this.originalPosition + Mathf.Sin(timer)*this.wobbleDistance;
-			Vector3 tmpTransformLPositionX = this.transform.localPosition;
-			tmpTransformLPositionX.x = tmpOriginalPositionX;
-			this.transform.localPosition = tmpTransformLPositionX;
+			float wobblePosition = this.originalPosition + Mathf.Sin(timer)*this.wobbleDistance;
+			Vector3 localPosition = this.transform.localPosition;
+			localPosition.x = wobblePosition;
+			this.transform.localPosition = localPosition;
 			// Tilt runs on its own timer that never resets, slowed by 2×numberOfWobbles, so for
 			// the default 3 wobbles it covers about half a sine over the whole effect.
-			float tmpOriginalTiltZ = this.originalTilt + Mathf.Sin(tiltTimer/(this.numberOfWobbles*2))*this.tiltAmplifier;
-			Vector3 tmpTransformEAZ = this.transform.eulerAngles;
-			tmpTransformEAZ.z = tmpOriginalTiltZ;
-			this.transform.eulerAngles = tmpTransformEAZ;
+			float wobbleTilt = this.originalTilt + Mathf.Sin(tiltTimer/(this.numberOfWobbles*2))*this.tiltAmplifier;
+			Vector3 eulerAngles = this.transform.eulerAngles;
+			eulerAngles.z = wobbleTilt;
+			this.transform.eulerAngles = eulerAngles;
 			
 			if(timer > Mathf.PI*2){
 				this.hitTime = Time.time; // start new wobble
@@ -83,14 +81,12 @@ public class CamWobble : MonoBehaviour{
 				this.wobbleNumber--;
 				if(this.wobbleNumber == 0){
 					this.isHit = false;
-					var tmpOPX= this.originalPosition;
-					Vector3 tmpTransformLPX = this.transform.localPosition;
-					tmpTransformLPX.x = tmpOPX;
-					this.transform.localPosition = tmpTransformLPX;
-					var tmpOT = this.originalTilt;
-					Vector3 tmpTransformEAOT = this.transform.eulerAngles;
-					tmpTransformEAOT.z = tmpOT;
-					this.transform.eulerAngles = tmpTransformEAOT;
+					localPosition = this.transform.localPosition;
+					localPosition.x = this.originalPosition;
+					this.transform.localPosition = localPosition;
+					eulerAngles = this.transform.eulerAngles;
+					eulerAngles.z = this.originalTilt;
+					this.transform.eulerAngles = eulerAngles;
 				}
 			}
 		}

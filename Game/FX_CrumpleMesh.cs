@@ -26,7 +26,7 @@ public class FX_CrumpleMesh : MonoBehaviour
     public virtual void Start()
     {
         noise = new Perlin();
-        mesh = (Mesh)RuntimeServices.Coerce(RuntimeServices.GetProperty(this.GetComponent(typeof(MeshFilter)), "mesh"), typeof(Mesh));
+        mesh = ((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh;
     }
 
     public virtual void Update()

@@ -452,9 +452,9 @@ public class GuiUnlockSrc : MonoBehaviour
 		if(guiVisible) guiAlpha = Mathf.Min(guiAlpha + guiAlphaChangeRate * DT, 1.0f);
 		else guiAlpha = Mathf.Max(guiAlpha - guiAlphaChangeRate * DT, 0.0f);
 		
-		Color tmpColor = GUI.color;
-		tmpColor.a = guiAlpha;
-		GUI.color = tmpColor;
+		Color color = GUI.color;
+		color.a = guiAlpha;
+		GUI.color = color;
 	}
 	
 	/// <summary>

@@ -41,12 +41,10 @@ public class RotateSin : MonoBehaviour {
 		case Directions.Y:
 			// Here speed scales the rate: with 180 and speed 1 the y angle swings ±180° on a
 			// 2π-second period.
-			var tmpRotTime = Mathf.Sin(Time.time * this.speed)*this.amount.y;
-			Vector3 tmpTransformLEY = this.transform.localEulerAngles;
-			float tmpSwitchTransformLEY;
-			tmpSwitchTransformLEY = tmpRotTime;
-			tmpTransformLEY.y = tmpSwitchTransformLEY;
-			this.transform.localEulerAngles = tmpTransformLEY;
+			float yDegrees = Mathf.Sin(Time.time * this.speed)*this.amount.y;
+			Vector3 localEulerAngles = this.transform.localEulerAngles;
+			localEulerAngles.y = yDegrees;
+			this.transform.localEulerAngles = localEulerAngles;
 			break;
 		case Directions.Z:
 			this.degrees = this.rotateTime * this.amount.z;

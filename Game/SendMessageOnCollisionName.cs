@@ -37,9 +37,9 @@ public class SendMessageOnCollisionName : MonoBehaviour
 
     public virtual void OnCollisionEnter(Collision otherCollision)
     {
-        colliderTag = (string)RuntimeServices.Coerce(RuntimeServices.GetProperty(otherCollision.collider, "tag"), typeof(string));
+        colliderTag = otherCollision.collider.tag;
         // Matches on the object's name, not its tag; several objects may share a name.
-        if (RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(otherCollision.collider, "name"), objName))
+        if (otherCollision.collider.name == objName)
         {
             if (requireReceiver && msgToSend != string.Empty)
             {

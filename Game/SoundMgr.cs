@@ -237,7 +237,7 @@ public class SoundMgr : MonoBehaviour
 	public  float GetMusicDownloadProgress()
 	{
 		float r = 0f;
-		if ( !RuntimeServices.EqualityOperator( currentMusicURL, null ) )
+		if ( currentMusicURL != null )
 		{
 			r = currentMusicURL.progress;
 		}

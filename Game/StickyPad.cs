@@ -71,24 +71,19 @@ public class StickyPad : MonoBehaviour
 
 	public void OnCollisionEnter( Collision col )
 	{
-		ContactPoint contactPoint;
-		contactPoint = col.contacts[0];
-		Collider collider;
-		collider = (Collider)RuntimeServices.Coerce(col.collider, typeof(Collider));
-		GameObject go;
-		go = collider.gameObject;
-		string tag;
-		tag = go.tag;
-		Vector3 normal;
-		normal = contactPoint.normal;
+		ContactPoint contactPoint = col.contacts[0];
+		Collider otherCollider = col.collider;
+		GameObject go = otherCollider.gameObject;
+		string otherTag = go.tag;
+		Vector3 normal = contactPoint.normal;
 		// Prevents a second joint while a player is already pinned.
 		if (isAttached)
 		{
 			return;
 		}
-		if (isAvailable && tag == "Player")
+		if (isAvailable && otherTag == "Player")
 		{
-			playerCollider = collider;
+			playerCollider = otherCollider;
             joint = (Joint)gameObject.AddComponent("FixedJoint");
             joint.connectedBody = col.rigidbody;
             // Anchor is the contact normal raised 0.2 units.
@@ -109,7 +104,7 @@ public class StickyPad : MonoBehaviour
 
 	public void OnCollisionExit( Collision col )
 	{
-		if (RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(col.gameObject, "tag"), "Player"))
+		if (col.gameObject.tag == "Player")
 		{
 			lastTouchTime = Time.time;
 		}
@@ -125,8 +120,7 @@ public class StickyPad : MonoBehaviour
 		if (transformPingPong)
 		{
 			transformPingPong.SetDoIt(false);
-			Vector3 nonPiv;
-			nonPiv = transformPingPong.transform.localPosition;
+			Vector3 nonPiv = transformPingPong.transform.localPosition;
 			nonPiv.y = 0.2f;
 			transformPingPong.transform.localPosition = nonPiv;
 			transformPingPong.enabled = false;
@@ -141,18 +135,13 @@ public class StickyPad : MonoBehaviour
 
 	public IEnumerator MoveToCenter()
 	{
-		float totalTime;
-		totalTime = 0.25f;
-		float time;
-		time = totalTime;
-		Vector3 initialAnchor;
-		initialAnchor = joint.anchor;
-		Vector3 finalAnchor;
-		finalAnchor = new Vector3(transform.localPosition.x, transform.localPosition.y + 0.2f, transform.localPosition.z);
+		float totalTime = 0.25f;
+		float time = totalTime;
+		Vector3 initialAnchor = joint.anchor;
+		Vector3 finalAnchor = new Vector3(transform.localPosition.x, transform.localPosition.y + 0.2f, transform.localPosition.z);
 		while (time > 0 && joint)
 		{
-			Vector3 current;
-			current = Vector3.Lerp(finalAnchor, initialAnchor, (time / totalTime));
+			Vector3 current = Vector3.Lerp(finalAnchor, initialAnchor, (time / totalTime));
 			joint.anchor = current;
 			yield return null;
 			time -= Time.deltaTime;

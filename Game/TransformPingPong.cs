@@ -38,22 +38,22 @@ public class TransformPingPong : MonoBehaviour {
 			case Directions.X:
 				// Oscillates ±distance about startPos on the chosen axis only; the other axes stay
 				// untouched.
-				var tmpX = this.startPos.x + Mathf.Sin(Time.time*speed.x)*this.distance.x;
-				Vector3 tmpTransformLPX = this.transform.localPosition;
-				tmpTransformLPX.x = tmpX;
-				this.transform.localPosition = tmpTransformLPX;
+				float xPos = this.startPos.x + Mathf.Sin(Time.time*speed.x)*this.distance.x;
+				Vector3 vecX = this.transform.localPosition;
+				vecX.x = xPos;
+				this.transform.localPosition = vecX;
 				break;
 			case Directions.Y:
-				var tmpY = this.startPos.y + Mathf.Sin(Time.time*speed.y)*this.distance.y;
-				Vector3 tmoTransformLPY = this.transform.localPosition;
-				tmoTransformLPY.y = tmpY;
-				this.transform.localPosition = tmoTransformLPY;
+				float yPos = this.startPos.y + Mathf.Sin(Time.time*speed.y)*this.distance.y;
+				Vector3 vecY = this.transform.localPosition;
+				vecY.y = yPos;
+				this.transform.localPosition = vecY;
 				break;
 			case Directions.Z:
-				var tmpZ = this.startPos.z + Mathf.Sin(Time.time*speed.z)*this.distance.z;
-				Vector3 tmpTransformLPZ = this.transform.localPosition;
-				tmpTransformLPZ.z = tmpZ;
-				this.transform.localPosition = tmpTransformLPZ;
+				float zPos = this.startPos.z + Mathf.Sin(Time.time*speed.z)*this.distance.z;
+				Vector3 vecZ = this.transform.localPosition;
+				vecZ.z = zPos;
+				this.transform.localPosition = vecZ;
 				break;
 			}
 		}
