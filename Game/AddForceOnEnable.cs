@@ -11,7 +11,7 @@ public class AddForceOnEnable : MonoBehaviour
     {
         // Runs once, when the component first starts; disabling and re-enabling does not push
         // again.
-        base.rigidbody.AddForce(forceOnStart, forceMode);
+        rigidbody.AddForce(forceOnStart, forceMode);
     }
 
     public virtual void Main()

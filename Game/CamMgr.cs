@@ -365,8 +365,8 @@ public class CamMgr : MonoBehaviour
 		float target = 0;
 		float start = 0;
 		float startMin = 0;
-		float lerp = 0;
-		float lerp2 = 0;
+		float grainMax = 0;
+		float grainMin = 0;
 		switch (direction)
 		{
 		    case "in":
@@ -378,12 +378,12 @@ public class CamMgr : MonoBehaviour
 				camNoise.enabled = true;
 		        for(float t = 0;t < duration; t += Time.deltaTime) 
 				{
-					lerp = Mathf.Lerp(start, startMin, t / duration);
-					camNoise.grainIntensityMax = lerp;
+					grainMax = Mathf.Lerp(start, startMin, t / duration);
+					camNoise.grainIntensityMax = grainMax;
 					// Scratch intensity follows the same curve as the grain maximum.
-					camNoise.scratchIntensityMax = lerp;
-					lerp2 = Mathf.Lerp(start, target, t / duration);
-					camNoise.grainIntensityMin = lerp2;
+					camNoise.scratchIntensityMax = grainMax;
+					grainMin = Mathf.Lerp(start, target, t / duration);
+					camNoise.grainIntensityMin = grainMin;
 					yield return null;
 				}
 				
@@ -399,12 +399,12 @@ public class CamMgr : MonoBehaviour
 				target = 0;
 		        for(float t = 0;t < duration; t += Time.deltaTime) 
 				{
-					lerp = Mathf.Lerp(start, target, t / duration);
+					grainMax = Mathf.Lerp(start, target, t / duration);
 
-					camNoise.grainIntensityMax = lerp;
-					camNoise.scratchIntensityMax = lerp;
-					lerp2 = Mathf.Lerp(startMin, target, t / duration);
-					camNoise.grainIntensityMin = lerp2;
+					camNoise.grainIntensityMax = grainMax;
+					camNoise.scratchIntensityMax = grainMax;
+					grainMin = Mathf.Lerp(startMin, target, t / duration);
+					camNoise.grainIntensityMin = grainMin;
 					yield return null;
 				}
 				
@@ -471,8 +471,7 @@ public class CamMgr : MonoBehaviour
 
 	public IEnumerator DoVortexTransition(bool incoming, float maxAngle, float duration)
 	{
-		var state = incoming;
-		if(state == true)
+		if(incoming)
 		{
 			SetCamScreenFX("vortex", true);
 			
@@ -485,7 +484,7 @@ public class CamMgr : MonoBehaviour
 			}
 			camVortex.angle = maxAngle;
 		}
-		else if(!state)
+		else if(!incoming)
 		{
 			for(float t = 0;t < duration * 0.5f; t += Time.deltaTime) 
 			{	

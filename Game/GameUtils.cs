@@ -149,16 +149,16 @@ public class GameUtils : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Despite its name, duration is the 0..1 progress. sin(t·π/2) eases out: t=0.5 gives about
-	/// 0.707 of the distance.
+	/// Progress runs from 0 to 1. sin(t·π/2) eases out: t=0.5 gives about 0.707 of the
+	/// distance.
 	/// </summary>
-	public Vector3 Vector3Sinerp(Vector3 start, Vector3 end, float duration)
+	public Vector3 Vector3Sinerp(Vector3 start, Vector3 end, float progress)
 	{
 		return new Vector3
 		{
-			x = Mathf.Lerp(start.x, end.x, Mathf.Sin(duration * (float)Math.PI * 0.5f)),
-			y = Mathf.Lerp(start.y, end.y, Mathf.Sin(duration * (float)Math.PI * 0.5f)),
-			z = Mathf.Lerp(start.z, end.z, Mathf.Sin(duration * (float)Math.PI * 0.5f))
+			x = Mathf.Lerp(start.x, end.x, Mathf.Sin(progress * (float)Math.PI * 0.5f)),
+			y = Mathf.Lerp(start.y, end.y, Mathf.Sin(progress * (float)Math.PI * 0.5f)),
+			z = Mathf.Lerp(start.z, end.z, Mathf.Sin(progress * (float)Math.PI * 0.5f))
 		};
 	}
 
@@ -435,10 +435,10 @@ public class GameUtils : MonoBehaviour
 		float counter = 0f;
 		while (counter < duration)
 		{
-			float alpha = Mathf.Lerp(startValue, endValue, counter / duration);
+			float volume = Mathf.Lerp(startValue, endValue, counter / duration);
 			if (target)
 			{
-				target.volume = alpha;
+				target.volume = volume;
 			}
 			yield return null;
 			counter += Time.deltaTime;
@@ -554,10 +554,10 @@ public class GameUtils : MonoBehaviour
 		float counter = 0f;
 		while (counter < duration)
 		{
-			float numParticles = Mathf.Lerp(startValue, endValue, counter / duration);
+			float size = Mathf.Lerp(startValue, endValue, counter / duration);
 			if (emitter)
 			{
-				emitter.minSize = numParticles;
+				emitter.minSize = size;
 			}
 			yield return null;
 			counter += Time.deltaTime;
@@ -577,10 +577,10 @@ public class GameUtils : MonoBehaviour
 		float counter = 0f;
 		while (counter < duration)
 		{
-			float numParticles = Mathf.Lerp(startValue, endValue, counter / duration);
+			float size = Mathf.Lerp(startValue, endValue, counter / duration);
 			if (emitter)
 			{
-				emitter.maxSize = numParticles;
+				emitter.maxSize = size;
 			}
 			yield return null;
 			counter += Time.deltaTime;
@@ -596,9 +596,9 @@ public class GameUtils : MonoBehaviour
 		// This keeps the overlay alive across a scene load, so a fade started before loading a
 		// level finishes in the new scene. The object still destroys itself at the end.
 		DontDestroyOnLoad(gameObject);
-		Color guiColor = base.guiTexture.color;
+		Color guiColor = guiTexture.color;
 		guiColor.a = 0f;
-		base.guiTexture.color = guiColor;
+		guiTexture.color = guiColor;
 		float fadeCounter = 0f;
 		while (fadeCounter < fadeLength)
 		{
@@ -606,14 +606,14 @@ public class GameUtils : MonoBehaviour
 			// partly faded, not at exactly 0.
 			fadeCounter += Time.deltaTime;
 			float lowerToHigher = Mathf.InverseLerp(0f, fadeLength, fadeCounter);
-			guiColor = base.guiTexture.color;
+			guiColor = guiTexture.color;
 			guiColor.a = lowerToHigher;
-			base.guiTexture.color = guiColor;
+			guiTexture.color = guiColor;
 			yield return null;
 		}
-		guiColor = base.guiTexture.color;
+		guiColor = guiTexture.color;
 		guiColor.a = 1f;
-		base.guiTexture.color = guiColor;
+		guiTexture.color = guiColor;
 		yield return null;
 		fadeCounter = 0f;
 		while (fadeCounter < fadeLength)
@@ -622,21 +622,21 @@ public class GameUtils : MonoBehaviour
 			// With the bounds swapped, InverseLerp goes from 1 down to 0 as fadeCounter grows. For
 			// a fade length of 2, a counter of 0.5 gives 0.75.
 			float higherToLower = Mathf.InverseLerp(fadeLength, 0f, fadeCounter);
-			guiColor = base.guiTexture.color;
+			guiColor = guiTexture.color;
 			guiColor.a = higherToLower;
-			base.guiTexture.color = guiColor;
+			guiTexture.color = guiColor;
 			yield return null;
 		}
-		guiColor = base.guiTexture.color;
+		guiColor = guiTexture.color;
 		guiColor.a = 0f;
-		base.guiTexture.color = guiColor;
+		guiTexture.color = guiColor;
 		yield return null;
 		// Destroy is deferred to the end of the frame, so reading guiTexture.texture on the next
 		// line still works.
 		Destroy(gameObject);
 		if (destroyTexture)
 		{
-			Destroy(base.guiTexture.texture);
+			Destroy(guiTexture.texture);
 		}
 	}
 
@@ -648,19 +648,19 @@ public class GameUtils : MonoBehaviour
 		{
 			fadeCounter += Time.deltaTime;
 			float higherToLower = Mathf.InverseLerp(fadeLength, 0f, fadeCounter);
-			guiColor = base.guiTexture.color;
+			guiColor = guiTexture.color;
 			guiColor.a = higherToLower;
-			base.guiTexture.color = guiColor;
+			guiTexture.color = guiColor;
 			yield return null;
 		}
-		guiColor = base.guiTexture.color;
+		guiColor = guiTexture.color;
 		guiColor.a = 0f;
-		base.guiTexture.color = guiColor;
+		guiTexture.color = guiColor;
 		yield return null;
 		Destroy(gameObject);
 		if (destroyTexture)
 		{
-			Destroy(base.guiTexture.texture);
+			Destroy(guiTexture.texture);
 		}
 	}
 
@@ -672,19 +672,19 @@ public class GameUtils : MonoBehaviour
 		{
 			fadeCounter += Time.deltaTime;
 			float lowerToHigher = Mathf.InverseLerp(0f, fadeLength, fadeCounter);
-			guiColor = base.guiTexture.color;
+			guiColor = guiTexture.color;
 			guiColor.a = lowerToHigher;
-			base.guiTexture.color = guiColor;
+			guiTexture.color = guiColor;
 			yield return null;
 		}
-		guiColor = base.guiTexture.color;
+		guiColor = guiTexture.color;
 		guiColor.a = 0f;
-		base.guiTexture.color = guiColor;
+		guiTexture.color = guiColor;
 		yield return null;
 		Destroy(gameObject);
 		if (destroyTexture)
 		{
-			Destroy(base.guiTexture.texture);
+			Destroy(guiTexture.texture);
 		}
 	}
 

@@ -331,7 +331,7 @@ public class GameplaySrc : MonoBehaviour
 		Globals.guiMgr.SetGuiState((int)GuiStates.GameplayGUI);
 		GUIMgr.guiGameplaySrc.SetGuiVisible(false);
 		Globals.camMgr.SetNewTarget(Globals.playerTr);
-		Globals.camMgr.SetCamState((int)CamStates.CamFollow);
+		Globals.camMgr.SetCamState((int)CamMgr.CamStates.CamFollow);
 		if (!Globals.playerMesh.active)
 		{
 			Globals.player.SetActiveRecursively(true);

@@ -764,13 +764,13 @@ public class Globals : MonoBehaviour {
                 }
 
         public IEnumerator InitPlayer() {
-                GameObject temp = null;
+                GameObject playerRoot = null;
                 // Expects an object tagged PlayerRoot with an ObjectInfo whose namedChild is the
-                // player; temp stays null when player is already set.
+                // player; playerRoot stays null when player is already set.
                 if(!player) {
-                        temp = GameObject.FindWithTag("PlayerRoot");
-                        ObjectInfo temp2 = temp.GetComponent<ObjectInfo>();
-                        player = temp2.namedChild;
+                        playerRoot = GameObject.FindWithTag("PlayerRoot");
+                        ObjectInfo playerRootInfo = playerRoot.GetComponent<ObjectInfo>();
+                        player = playerRootInfo.namedChild;
                 }
 
                 if(!playerTr) playerTr = player.transform;
@@ -793,7 +793,7 @@ public class Globals : MonoBehaviour {
                 SceneMgr.gameplaySrc.InitInputLimits();
 
         //don't destroy
-        AddObjectToDontDestroy(temp);
+        AddObjectToDontDestroy(playerRoot);
 
                 yield return null;
         }

@@ -177,16 +177,15 @@ public class SinkPad : MonoBehaviour
 			while (t < duration)
 			{
 				float newY = Mathf.Lerp(startY, endY, t / duration);
-				Vector3 temp = this.transform.localPosition;
-				temp.y = newY;
-				this.transform.localPosition = temp;
+				Vector3 position = this.transform.localPosition;
+				position.y = newY;
+				this.transform.localPosition = position;
 				yield return null;
 				t += Time.deltaTime;
 			}
-			float fill = endY;
-			Vector3 temp2 = this.transform.localPosition;
-			temp2.y = fill;
-			this.transform.localPosition = temp2;
+			Vector3 endPosition = this.transform.localPosition;
+			endPosition.y = endY;
+			this.transform.localPosition = endPosition;
 			// The pad counts as maxed out once it is at or below startPos.y + sinkMax, for example
 			// 0 + (-8) = -8.
 			if (!(this.transform.localPosition.y > (startPos.y + sinkMax)))

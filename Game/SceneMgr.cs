@@ -111,7 +111,7 @@ public class SceneMgr : MonoBehaviour
 				mainMenuObj.SetActiveRecursively(false);
 				break;
 			case (int)Scenes.Gameplay:
-				Globals.camMgr.SetCamState((int)CamStates.DoNothing); // also for safety reasons
+				Globals.camMgr.SetCamState((int)CamMgr.CamStates.DoNothing); // also for safety reasons
 				// Globals.playerTr is checked, but Globals.player is the object deactivated.
 				if(Globals.playerTr) { Globals.player.SetActiveRecursively(false); }
 				gameplayObj.SetActiveRecursively(false);
@@ -164,7 +164,7 @@ public class SceneMgr : MonoBehaviour
 				break;
 			case (int)Scenes.Gameplay:
 				gameplayObj.SetActiveRecursively(true);
-				Globals.camMgr.SetCamState((int)CamStates.CamFollow); // frontSpying
+				Globals.camMgr.SetCamState((int)CamMgr.CamStates.CamFollow); // frontSpying
 				break;
 			case (int)Scenes.PauseMenu:
 				pauseObj.SetActiveRecursively(true);
