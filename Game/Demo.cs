@@ -66,29 +66,29 @@ public class NoiseVertexAnimNoZ : MonoBehaviour
 		// Rolled once per instance so identical copies drift at different rates; for speed 1 and
 		// randomness 0.2 the result lies in 0.8 to 1.2.
 		realSpeed = UnityEngine.Random.Range((speed - randomness), (speed + randomness));
-		mesh = (Mesh)((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh;
+		mesh = ((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh;
 	}
 
 	public void Update()
 	{
 		// The unmodified mesh is captured on the first frame only, so each frame's noise is
 		// applied to the rest pose and does not accumulate.
-		if (((object)baseVertices == null))
+		if (baseVertices == null)
 		{
 			baseVertices = mesh.vertices;
 		}
 		Vector3[] vertices = new Vector3[baseVertices.Length];
 		// The two fixed offsets give x and y separate noise fields; with one shared offset both
 		// axes would move identically.
-		float time = (Time.time * System.Convert.ToSingle(realSpeed)) + 0.1365143f;
-		float time2 = (Time.time * System.Convert.ToSingle(realSpeed)) + 1.21688f;
+		float timeX = (Time.time * System.Convert.ToSingle(realSpeed)) + 0.1365143f;
+		float timeY = (Time.time * System.Convert.ToSingle(realSpeed)) + 1.21688f;
 		for (int i = 0; i < vertices.Length; i++)
 		{
 			Vector3 vertex = baseVertices[i];
 			noise = new Perlin();
 			// Only x and y are displaced; z always keeps its base value.
-			vertex.x += ((float)(Perlin.Noise(time + vertex.x, time + vertex.y, time + vertex.z) * scale));
-			vertex.y += ((float)(Perlin.Noise(time2 + vertex.x, time2 + vertex.y, time2 + vertex.z) * scale));
+			vertex.x += Perlin.Noise(timeX + vertex.x, timeX + vertex.y, timeX + vertex.z) * scale;
+			vertex.y += Perlin.Noise(timeY + vertex.x, timeY + vertex.y, timeY + vertex.z) * scale;
 			vertices[i] = vertex;
 		}
 		if (mesh)
@@ -231,8 +231,8 @@ public class AnglePad : MonoBehaviour
 	{
 		if (rotateOnContact)
 		{
-			string tag = col.collider.gameObject.tag;
-			if (tag == "Player")
+			string otherTag = col.collider.gameObject.tag;
+			if (otherTag == "Player")
 			{
 				StartCoroutine_Auto(FlipAround());
 			}
@@ -250,18 +250,18 @@ public class AnglePad : MonoBehaviour
 		// The flip starts a quarter second after contact.
 		yield return new WaitForSeconds(0.25f);
 		Globals.soundMgr.GetPlayerSounds().PlaySound("flip");
-		Transform pos = this.transform.parent;
-		Quaternion startRot = pos.rotation;
+		Transform parent = this.transform.parent;
+		Quaternion startRot = parent.rotation;
 		Quaternion endRot = new Quaternion();
 		if (rotateQuarter)
 		{
 			// rotateQuarter faces the parent along its old left, a 90 degree turn; otherwise it
 			// faces backwards, a 180 degree turn.
-			endRot = Quaternion.LookRotation(pos.right * -1);
+			endRot = Quaternion.LookRotation(parent.right * -1);
 		}
 		else
 		{
-			endRot = Quaternion.LookRotation(pos.forward * -1);
+			endRot = Quaternion.LookRotation(parent.forward * -1);
 		}
 		Globals.gameUtils.StartCoroutine_Auto(Globals.gameUtils.RotateLerp(this.transform.parent, startRot, endRot, duration));
 		// The flag is cleared as soon as the rotation coroutine is launched, not when it finishes,
@@ -333,12 +333,12 @@ public class ChangeGoalTextOnCollision : MonoBehaviour
 	{
 		if (this.enabled)
 		{
-			string tag = col.collider.gameObject.tag;
+			string otherTag = col.collider.gameObject.tag;
 			if (allow)
 			{
 				// Non-momentary text is set once and stays; repeated contacts while it is shown do
 				// nothing.
-				if (((tag == "Player") && (GUIMgr.guiGameplaySrc.GetGuiGoalTextRef() != newGoalText)) && !momentary)
+				if (((otherTag == "Player") && (GUIMgr.guiGameplaySrc.GetGuiGoalTextRef() != newGoalText)) && !momentary)
 				{
 					GUIMgr.guiGameplaySrc.SetGuiGoalText(newGoalText);
 					if (updateLevelInfo)
@@ -348,7 +348,7 @@ public class ChangeGoalTextOnCollision : MonoBehaviour
 				}
 				else
 				{
-					if ((tag == "Player") && momentary)
+					if ((otherTag == "Player") && momentary)
 					{
 						momentaryTimeActive = true;
 						// Each momentary contact restarts the revert timer.

@@ -448,9 +448,9 @@ public class GuiUnlockSrc : MonoBehaviour
 	/// </summary>
 	public void DoGuiVisibility()
 	{
-		float DT = GameTimeMgr.GetRealDeltaTime();
-		if(guiVisible) guiAlpha = Mathf.Min(guiAlpha + guiAlphaChangeRate * DT, 1.0f);
-		else guiAlpha = Mathf.Max(guiAlpha - guiAlphaChangeRate * DT, 0.0f);
+		float realDeltaTime = GameTimeMgr.GetRealDeltaTime();
+		if(guiVisible) guiAlpha = Mathf.Min(guiAlpha + guiAlphaChangeRate * realDeltaTime, 1.0f);
+		else guiAlpha = Mathf.Max(guiAlpha - guiAlphaChangeRate * realDeltaTime, 0.0f);
 		
 		Color color = GUI.color;
 		color.a = guiAlpha;

@@ -24,18 +24,17 @@ public class IterateMaterialOnCollection : MonoBehaviour
         // Only direct children are gathered; grandchildren keep their own materials.
         if (this.useChildren)
         {
-            UnityScript.Lang.Array cc = new UnityScript.Lang.Array();
+            UnityScript.Lang.Array children = new UnityScript.Lang.Array();
             {
-                System.Collections.IEnumerator dd = UnityRuntimeServices.GetEnumerator(this.transform);
-                for (; dd.MoveNext();
-                )
+                System.Collections.IEnumerator childEnumerator = UnityRuntimeServices.GetEnumerator(this.transform);
+                while (childEnumerator.MoveNext())
                 {
-                    UnityEngine.Transform t = ((UnityEngine.Transform)(RuntimeServices.Coerce(dd.Current, typeof(UnityEngine.Transform))));
-                    cc.Add(t.gameObject);
-                    UnityRuntimeServices.Update(dd, t);
+                    UnityEngine.Transform child = ((UnityEngine.Transform)(RuntimeServices.Coerce(childEnumerator.Current, typeof(UnityEngine.Transform))));
+                    children.Add(child.gameObject);
+                    UnityRuntimeServices.Update(childEnumerator, child);
                 }
             }
-            this.SetMatOnCollection(this.mat, this.matColor, cc);
+            this.SetMatOnCollection(this.mat, this.matColor, children);
         }
         else
         {
@@ -49,16 +48,16 @@ public class IterateMaterialOnCollection : MonoBehaviour
     /// </summary>
     public void SetMatOnCollection(UnityEngine.Material mat, UnityEngine.Color newColor, UnityScript.Lang.Array collection)
     {
-        System.Collections.IEnumerator aa = UnityRuntimeServices.GetEnumerator(collection);
-        while (aa.MoveNext())
+        System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(collection);
+        while (enumerator.MoveNext())
         {
-            UnityEngine.GameObject obj = ((UnityEngine.GameObject)(RuntimeServices.Coerce(aa.Current, typeof(UnityEngine.GameObject))));
+            UnityEngine.GameObject obj = ((UnityEngine.GameObject)(RuntimeServices.Coerce(enumerator.Current, typeof(UnityEngine.GameObject))));
             if (obj.renderer)
             {
                 obj.renderer.sharedMaterial = mat;
-                UnityRuntimeServices.Update(aa, obj);
+                UnityRuntimeServices.Update(enumerator, obj);
                 obj.renderer.sharedMaterial.color = newColor;
-                UnityRuntimeServices.Update(aa, obj);
+                UnityRuntimeServices.Update(enumerator, obj);
             }
         }
     }

@@ -57,12 +57,12 @@ public class MainMenuSrc : MonoBehaviour
 		Globals.mainCam.backgroundColor = Color.white;
 		this.doFauxSnd.audio.volume = 1f;
 		this.isFadingFauxSnd = false;
-		int e = Globals.instance.GetCurrentEnableCompanionPref();
+		int enableCompanion = Globals.instance.GetCurrentEnableCompanionPref();
 		// Values other than 0 or 1 leave the companion renderer as it is.
-		if (e == 0){
+		if (enableCompanion == 0){
 			this.companionMR.enabled = false;
 		} else 
-		if (e == 1){
+		if (enableCompanion == 1){
 			this.companionMR.enabled = true;
 		} else {}
 		StartCoroutine(this.InitObj());
@@ -103,10 +103,9 @@ public class MainMenuSrc : MonoBehaviour
 		GameUtils.FadeScreenOut(Color.white, 0.5f, 0);
 		// The material is shared, so zeroing alpha affects every object that uses it.
 		if (this.guiTarget.gameObject.renderer.sharedMaterial){
-			float t1 = 0f;
-			Color t2 = this.guiTarget.gameObject.renderer.sharedMaterial.color;
-			t2.a = t1;
-			this.guiTarget.gameObject.renderer.sharedMaterial.color = t2;
+			Color color = this.guiTarget.gameObject.renderer.sharedMaterial.color;
+			color.a = 0f;
+			this.guiTarget.gameObject.renderer.sharedMaterial.color = color;
 		}
 		Globals.gameUtils.MatchTransform(this.squashTarget, this.dummySquashStart);
 		Globals.gameUtils.MatchTransform(Globals.mainCam.transform, this.dummyCam);

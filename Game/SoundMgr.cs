@@ -236,12 +236,12 @@ public class SoundMgr : MonoBehaviour
 	
 	public  float GetMusicDownloadProgress()
 	{
-		float r = 0f;
+		float progress = 0f;
 		if ( currentMusicURL != null )
 		{
-			r = currentMusicURL.progress;
+			progress = currentMusicURL.progress;
 		}
-		return r;
+		return progress;
 	}
 	
 	public  String GetMusicName()
@@ -263,18 +263,17 @@ public class SoundMgr : MonoBehaviour
 	
 	public  void DoQuietMusicPlayerVolume( bool state )
 	{
-		bool r = true;
-		float x = musicPlayer.volume;
-		if ( state == r )
+		float volume = musicPlayer.volume;
+		if ( state )
 		{
 			if ( isMusicVolLerping )
 			{
 				return;
 			}
 			isMusicVolLerping = true;
-			musicVolPreLerp = x;
+			musicVolPreLerp = volume;
 			musicVolReduced = Mathf.Clamp01( musicPlayer.volume * 0.5f );
-			StartCoroutine( DoFadeAudioSrc( musicPlayer, x, musicVolReduced, 1f ) );
+			StartCoroutine( DoFadeAudioSrc( musicPlayer, volume, musicVolReduced, 1f ) );
 		}
 		else
 		{
