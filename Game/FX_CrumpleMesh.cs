@@ -45,7 +45,7 @@ public class FX_CrumpleMesh : MonoBehaviour
             float timeX = Time.time * speed + 0.1365143f;
             float timeY = Time.time * speed + 1.21688f;
             float timeZ = Time.time * speed + 2.5564f;
-            for (int i = 0; i < vertices.Length; i = checked(i + 1))
+            for (int i = 0; i < vertices.Length; i++)
             {
                 Vector3 vertex = baseVertices[i];
                 // Samples at the base position plus time, so neighbouring vertices get similar

@@ -199,7 +199,7 @@ public class GameplaySrc : MonoBehaviour
 				// Level sets are loaded with an index two above the path, so path 0 loads level 2.
 				// After a short wait, the root is looked up by the tag "LevelsRoot" plus the path
 				// number.
-				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(checked(currentPath + 2)));
+				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(currentPath + 2));
 				yield return new WaitForSeconds(0.1f);
 				levelsRoot0 = GameObject.FindWithTag("LevelsRoot" + currentPath).transform;
 			}
@@ -211,7 +211,7 @@ public class GameplaySrc : MonoBehaviour
 		case 1:
 			if (!levelsRoot1)
 			{
-				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(checked(currentPath + 2)));
+				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(currentPath + 2));
 				yield return new WaitForSeconds(0.1f);
 				levelsRoot1 = GameObject.FindWithTag("LevelsRoot" + currentPath).transform;
 			}
@@ -223,7 +223,7 @@ public class GameplaySrc : MonoBehaviour
 		case 2:
 			if (!levelsRoot2)
 			{
-				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(checked(currentPath + 2)));
+				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(currentPath + 2));
 				yield return new WaitForSeconds(0.1f);
 				levelsRoot2 = GameObject.FindWithTag("LevelsRoot" + currentPath).transform;
 			}
@@ -235,7 +235,7 @@ public class GameplaySrc : MonoBehaviour
 		case 3:
 			if (!levelsRoot3)
 			{
-				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(checked(currentPath + 2)));
+				yield return Globals.netMgr.StartCoroutine_Auto(Globals.netMgr.NetLoadLevel(currentPath + 2));
 				yield return new WaitForSeconds(0.1f);
 				levelsRoot3 = GameObject.FindWithTag("LevelsRoot" + currentPath).transform;
 			}
@@ -286,7 +286,7 @@ public class GameplaySrc : MonoBehaviour
 		// Wraps the index into range by adding Count before the modulo, so an index of Count maps
 		// to 0 and loops back to the first level. It cannot recover from values below -Count, and
 		// an empty level list makes the modulo divide by zero.
-		activeLevelInt = checked(activeLevelInt + levelObjs.Count) % levelObjs.Count;
+		activeLevelInt = (activeLevelInt + levelObjs.Count) % levelObjs.Count;
 		activeLevelObj = ((Transform)levelObjs[activeLevelInt]).gameObject;
 		activeLevelInfo = GetActiveLevelInfo();
 		// The old level must finish fading out and be deactivated before the new one is activated.
@@ -627,7 +627,7 @@ public class GameplaySrc : MonoBehaviour
 	public IEnumerator LogLevelObjsArray()
 	{
 		string finalOut = null;
-		for (int i = 0; i < levelObjs.Count; i = checked(i + 1))
+		for (int i = 0; i < levelObjs.Count; i++)
 		{
 			finalOut = finalOut + i + "=" + ((Transform)levelObjs[i]).name + ", ";
 			yield return null;

@@ -47,7 +47,7 @@ public class GuiDemoSrc : UnityEngine.MonoBehaviour
 	{
 		guiDemoWindowRect = Globals.guiMgr.GetGuiWindowRect();
 		guiAlpha = 0.0f;
-		if (!(guiVisible == true))
+		if (!guiVisible)
 			guiVisible = true;
 	}
 	

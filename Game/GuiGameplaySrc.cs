@@ -42,7 +42,7 @@ public class GuiGameplaySrc : UnityEngine.MonoBehaviour
 			playTimeLimitSession = Globals.trackingMgr.GetCurrentPlayTimeLimit();
 		UpdateStrings();
 		guiAlpha = 0.0f;
-		if (!(guiVisible == true))
+		if (!guiVisible)
 			guiVisible = true;
 	}
 	

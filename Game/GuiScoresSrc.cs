@@ -271,11 +271,11 @@ public class GuiScoresSrc : MonoBehaviour
 			// the singular wording.
 			if (Globals.instance.GetMaxBounceCountOverallPref() == 1)
 			{
-				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncy) + " !!", "levelsuccess_arial_black");
+				GUILayout.Label(Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncy) + " !!", "levelsuccess_arial_black");
 			}
 			else
 			{
-				GUILayout.Label(string.Empty + Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncys) + " !!", "levelsuccess_arial_black");
+				GUILayout.Label(Globals.instance.GetMaxBounceCountOverallPref().ToString("f0") + " " + StringMgr.Get(Local.bouncy) + " " + StringMgr.Get(Local.bouncys) + " !!", "levelsuccess_arial_black");
 			}
 			GUILayout.FlexibleSpace();
 			GUILayout.EndHorizontal();
@@ -297,14 +297,14 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.BeginVertical();
 			GUILayout.Label("#", "papyrus_black");
-			for (int i = 0; i < path0Length; i = checked(i + 1))
+			for (int i = 0; i < path0Length; i++)
 			{
-				GUILayout.Label(string.Empty + checked(i + 1) + ".");
+				GUILayout.Label((i + 1) + ".");
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical();
 			GUILayout.Label(StringMgr.Get(Local.scoresSpace), "papyrus_black");
-			for (int i = 0; i < path0Length; i = checked(i + 1))
+			for (int i = 0; i < path0Length; i++)
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 				{
@@ -315,7 +315,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical();
 			GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
-			for (int i = 0; i < path0Length; i = checked(i + 1))
+			for (int i = 0; i < path0Length; i++)
 			{
 				// Scores are clamped to 0 through 2048 before display, so a stored value of 3000
 				// shows as 2048 and a negative one as 0.
@@ -335,14 +335,14 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.BeginVertical();
 			GUILayout.Label("#", "papyrus_black");
-			for (int i = 0; i < path1Length; i = checked(i + 1))
+			for (int i = 0; i < path1Length; i++)
 			{
-				GUILayout.Label(string.Empty + checked(i + 1) + ".");
+				GUILayout.Label((i + 1) + ".");
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical();
 			GUILayout.Label(StringMgr.Get(Local.scoresSpace), "papyrus_black");
-			for (int i = 0; i < path1Length; i = checked(i + 1))
+			for (int i = 0; i < path1Length; i++)
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 				{
@@ -353,7 +353,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical();
 			GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
-			for (int i = 0; i < path1Length; i = checked(i + 1))
+			for (int i = 0; i < path1Length; i++)
 			{
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(1, i), 0, 2048);
 				GUILayout.Label(currentScore.ToString());
@@ -371,14 +371,14 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.BeginVertical();
 			GUILayout.Label("#", "papyrus_black");
-			for (int i = 0; i < path2Length; i = checked(i + 1))
+			for (int i = 0; i < path2Length; i++)
 			{
-				GUILayout.Label(string.Empty + checked(i + 1) + ".");
+				GUILayout.Label((i + 1) + ".");
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical();
 			GUILayout.Label(StringMgr.Get(Local.scoresSpace), "papyrus_black");
-			for (int i = 0; i < path2Length; i = checked(i + 1))
+			for (int i = 0; i < path2Length; i++)
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 				{
@@ -389,7 +389,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical();
 			GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
-			for (int i = 0; i < path2Length; i = checked(i + 1))
+			for (int i = 0; i < path2Length; i++)
 			{
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(2, i), 0, 2048);
 				GUILayout.Label(currentScore.ToString());
@@ -407,14 +407,14 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.BeginVertical();
 			GUILayout.Label("#", "papyrus_black");
-			for (int i = 0; i < path3Length; i = checked(i + 1))
+			for (int i = 0; i < path3Length; i++)
 			{
-				GUILayout.Label(string.Empty + checked(i + 1) + ".");
+				GUILayout.Label((i + 1) + ".");
 			}
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical();
 			GUILayout.Label(StringMgr.Get(Local.scoresSpace), "papyrus_black");
-			for (int i = 0; i < path3Length; i = checked(i + 1))
+			for (int i = 0; i < path3Length; i++)
 			{
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 				{
@@ -425,7 +425,7 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			GUILayout.BeginVertical();
 			GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
-			for (int i = 0; i < path3Length; i = checked(i + 1))
+			for (int i = 0; i < path3Length; i++)
 			{
 				currentScore = Mathf.Clamp(Globals.scoreMgr.GetHighScore(3, i), 0, 2048);
 				GUILayout.Label(currentScore.ToString());
@@ -453,14 +453,14 @@ public class GuiScoresSrc : MonoBehaviour
 				GUILayout.Label("#", "papyrus_black");
 				// The loops stop one short of the array length, so the last element of the online
 				// scores array is never shown; with 11 entries, rows 1 to 10 are drawn.
-				for (int i = 0; i < checked(onlineScoresArr.length - 1); i = checked(i + 1))
+				for (int i = 0; i < onlineScoresArr.length - 1; i++)
 				{
-					GUILayout.Label(string.Empty + checked(i + 1) + ".");
+					GUILayout.Label((i + 1) + ".");
 				}
 				GUILayout.EndVertical();
 				GUILayout.BeginVertical();
 				GUILayout.Label(StringMgr.Get(Local.scoresNick), "papyrus_black");
-				for (int i = 0; i < checked(onlineScoresArr.length - 1); i = checked(i + 1))
+				for (int i = 0; i < onlineScoresArr.length - 1; i++)
 				{
 					// Column 0 of each entry is the nickname and column 1 is the score, as the
 					// column headers above show.
@@ -470,7 +470,7 @@ public class GuiScoresSrc : MonoBehaviour
 				GUILayout.FlexibleSpace();
 				GUILayout.BeginVertical();
 				GUILayout.Label(StringMgr.Get(Local.scoresScore), "papyrus_black");
-				for (int i = 0; i < checked(onlineScoresArr.length - 1); i = checked(i + 1))
+				for (int i = 0; i < onlineScoresArr.length - 1; i++)
 				{
 					PopulateBox2D(onlineScoresArr, i, 1);
 				}
@@ -688,7 +688,7 @@ public class GuiScoresSrc : MonoBehaviour
 	public UnityScript.Lang.Array UpdateLevelNames(int pathInt, int pathLength, UnityScript.Lang.Array pathNameArr)
 	{
 		pathNameArr.Clear();
-		for (int i = 0; i < pathLength; i = checked(i + 1))
+		for (int i = 0; i < pathLength; i++)
 		{
 			string str = "path" + pathInt.ToString() + "LevelName" + i.ToString();
 			pathNameArr.Add(StringMgr.GetFromStr(str));
@@ -698,7 +698,7 @@ public class GuiScoresSrc : MonoBehaviour
 
 	public void SetGuiVisible(bool state)
 	{
-		if (!guiVisible.Equals(state))
+		if (guiVisible != state)
 		{
 			guiVisible = state;
 		}
