@@ -9,12 +9,12 @@ public sealed class CompilerGeneratedExtensions
     /// Shorthand overloads that pass null for the omitted callback and async state.
     /// </summary>
     [Boo.Lang.Extension()]
-    public static System.IAsyncResult BeginInvoke(___callable0 self, System.AsyncCallback callback)
+    public static System.IAsyncResult BeginInvoke(ParameterlessCallable self, System.AsyncCallback callback)
     {
         return self.BeginInvoke(callback, null);
     }
     [Boo.Lang.Extension()]
-    public static System.IAsyncResult BeginInvoke(___callable0 self)
+    public static System.IAsyncResult BeginInvoke(ParameterlessCallable self)
     {
         return self.BeginInvoke(null, null);
     }

@@ -7,16 +7,16 @@ namespace CompilerGenerated
     [System.Serializable()]
     sealed class CallableWindowFunctionAdapter
     {
-        protected ___callable0 _fromFunctionType;
-        public CallableWindowFunctionAdapter(___callable0 from)
+        protected ParameterlessCallable _fromFunctionType;
+        public CallableWindowFunctionAdapter(ParameterlessCallable from)
         {
             _fromFunctionType = from;
         }
-        public void Invoke(int capacity)
+        public void Invoke(int windowId)
         {
             _fromFunctionType();
         }
-        public static UnityEngine.GUI.WindowFunction Adapt(___callable0 from)
+        public static UnityEngine.GUI.WindowFunction Adapt(ParameterlessCallable from)
         {
             return new UnityEngine.GUI.WindowFunction(new CallableWindowFunctionAdapter(from).Invoke);
         }

@@ -3,5 +3,5 @@ namespace CompilerGenerated
     /// <summary>
     /// A parameterless callable, as CallableWindowFunctionAdapter adapts to a window function.
     /// </summary>
-    public delegate void ___callable0();
+    public delegate void ParameterlessCallable();
 }
