@@ -272,13 +272,13 @@ public class GameplaySrc : MonoBehaviour
 			{
 				DoPauseUnPause();
 				yield return Globals.gameTimeMgr.StartCoroutine_Auto(Globals.gameTimeMgr.RealWait(0.5f));
-				Globals.guiMgr.SetGuiState((int)GuiStates.ScoresGUI);
+				Globals.guiMgr.SetGuiState(13);
 			}
 			else
 			{
 				DoPauseUnPause();
 				yield return Globals.gameTimeMgr.StartCoroutine_Auto(Globals.gameTimeMgr.RealWait(0.5f));
-				Globals.guiMgr.SetGuiState((int)GuiStates.DemoGUI);
+				Globals.guiMgr.SetGuiState(8);
 			}
 			yield break;
 		}

@@ -38,8 +38,8 @@ public class GuiUnlockSrc : MonoBehaviour
 		currentPlatform = Globals.instance.GetCurrentPlatform();
 		if(buyNowURL == null) buyNowURL = Globals.netMgr.GetBuyNowURL();
 		if(moreInfoURL == null) moreInfoURL = Globals.netMgr.GetMoreInfoURL();
-		if(userEmail == null) userEmail = StringMgr.Get(Local.unlockEmailExample);
-		if(userRegCode == null) userRegCode = StringMgr.Get(Local.unlockRegCodeExample);
+		if(userEmail == null) userEmail = StringMgr.Get((Local)108);
+		if(userRegCode == null) userRegCode = StringMgr.Get((Local)109);
 		// A license pref of 1 shows the registered view from the start. Otherwise isRegistered
 		// only becomes true after a successful verification.
 		if(Globals.instance.GetLicensePref() == 1) isRegistered = true;
@@ -61,8 +61,8 @@ public class GuiUnlockSrc : MonoBehaviour
 		// are kept.
 		responseString = string.Empty;
 		isUnlockButtonPressed = false;
-		if(userEmail == null) userEmail = StringMgr.Get(Local.unlockEmailExample);
-		if(userRegCode == null) userRegCode = StringMgr.Get(Local.unlockRegCodeExample);
+		if(userEmail == null) userEmail = StringMgr.Get((Local)108);
+		if(userRegCode == null) userRegCode = StringMgr.Get((Local)109);
 	}
 	
 	public void OnDisable()
@@ -76,8 +76,8 @@ public class GuiUnlockSrc : MonoBehaviour
 		DoGuiVisibility();
 		GUI.skin = guiSkin;
 		
-		if(Globals.instance.GetLicensePref() == 0) guiUnlockWindowRect = GUI.Window(0, DoWindowOffscreenCheck(guiUnlockWindowRect), id => GuiUnlockWindow(), StringMgr.Get(Local.unlock) + " " + StringMgr.Get(Local.gameName), "window");
-		else guiUnlockWindowRect = GUI.Window(0, DoWindowOffscreenCheck(guiUnlockWindowRect), id => GuiUnlockWindow(), StringMgr.Get(Local.gameName) + " - " + StringMgr.Get(Local.versionAbrev) + Globals.instance.version, "window");
+		if(Globals.instance.GetLicensePref() == 0) guiUnlockWindowRect = GUI.Window(0, DoWindowOffscreenCheck(guiUnlockWindowRect), id => GuiUnlockWindow(), StringMgr.Get((Local)99) + " " + StringMgr.Get((Local)7), "window");
+		else guiUnlockWindowRect = GUI.Window(0, DoWindowOffscreenCheck(guiUnlockWindowRect), id => GuiUnlockWindow(), StringMgr.Get((Local)7) + " - " + StringMgr.Get((Local)23) + Globals.instance.version, "window");
 		
 		// The return value is ignored here; the call only stores the rect that GUI.Window just
 		// returned.
@@ -90,25 +90,25 @@ public class GuiUnlockSrc : MonoBehaviour
 		{
 			GUILayout.BeginVertical();
 				GUILayout.Space(3);
-				GUILayout.Label(StringMgr.Get(Local.unlockTitle), "papyrus_black");
+				GUILayout.Label(StringMgr.Get((Local)100), "papyrus_black");
 				GUILayout.Space(5);
 			GUILayout.EndVertical();
 			
 			GUILayout.BeginVertical();
-				GUILayout.Label(StringMgr.Get(Local.unlockBlurb01a), "arial_small_left_black");
-				GUILayout.Label(StringMgr.Get(Local.unlockBlurb01b), "arial_small_left_darkgrey");
+				GUILayout.Label(StringMgr.Get((Local)101), "arial_small_left_black");
+				GUILayout.Label(StringMgr.Get((Local)102), "arial_small_left_darkgrey");
 				GUILayout.FlexibleSpace();
 				
 				GUILayout.BeginHorizontal();
 					GUILayout.BeginVertical(GUILayout.Width(guiUnlockWindowRect.width * 0.55f));
 						GUILayout.FlexibleSpace();
-						GUILayout.Label(StringMgr.Get(Local.unlockBlurb02a), "arial_small_left_black");
-						GUILayout.Label(StringMgr.Get(Local.unlockBlurb02b), "arial_small_left_darkgrey");
+						GUILayout.Label(StringMgr.Get((Local)103), "arial_small_left_black");
+						GUILayout.Label(StringMgr.Get((Local)104), "arial_small_left_darkgrey");
 						GUILayout.BeginHorizontal();
 							userEmail = GUILayout.TextField(userEmail, GUILayout.MaxWidth(210));
 						GUILayout.EndHorizontal();
-						GUILayout.Label(StringMgr.Get(Local.unlockBlurb03a), "arial_small_left_black");
-						GUILayout.Label(StringMgr.Get(Local.unlockBlurb03b), "arial_small_left_darkgrey");
+						GUILayout.Label(StringMgr.Get((Local)105), "arial_small_left_black");
+						GUILayout.Label(StringMgr.Get((Local)106), "arial_small_left_darkgrey");
 						GUILayout.BeginHorizontal();
 							userRegCode = GUILayout.TextField(userRegCode, GUILayout.MaxWidth(210));
 						GUILayout.EndHorizontal();
@@ -127,23 +127,23 @@ public class GuiUnlockSrc : MonoBehaviour
 							{
 								// userOK comes from UserInput and lets an outside confirm act like
 								// a click. It is cleared right away so it triggers only once.
-								if(GUILayout.Button(StringMgr.Get(Local.unlock), "unlock_unlock_button", GUILayout.Height(64)) || userOK)
+								if(GUILayout.Button(StringMgr.Get((Local)99), "unlock_unlock_button", GUILayout.Height(64)) || userOK)
 								{
 									userOK = false;
 									
 									// The placeholder texts count as empty input, so a field the
 									// player never edited is rejected before any network call.
-									if(userEmail == StringMgr.Get(Local.unlockEmailExample) || userRegCode == StringMgr.Get(Local.unlockRegCodeExample) || userEmail == string.Empty || userRegCode == string.Empty)
+									if(userEmail == StringMgr.Get((Local)108) || userRegCode == StringMgr.Get((Local)109) || userEmail == string.Empty || userRegCode == string.Empty)
 									{
 										isUnlockButtonPressed = true;
 										isUnlockFailed = true;
-										StartCoroutine(SetReplyString(StringMgr.Get(Local.unlockReturn0), "arial_small_center_red", true, true));
+										StartCoroutine(SetReplyString(StringMgr.Get((Local)111), "arial_small_center_red", true, true));
 									}
 									else if(!IsPreValidEmail(userEmail))
 									{
 										isUnlockButtonPressed = true;
 										isUnlockFailed = true;
-										StartCoroutine(SetReplyString(StringMgr.Get(Local.unlockReturn0), "arial_small_center_red", true, true));
+										StartCoroutine(SetReplyString(StringMgr.Get((Local)111), "arial_small_center_red", true, true));
 										// The email field goes back to its placeholder text only
 										// after the reply has been shown for
 										// replyNotificationTimeout seconds.
@@ -153,7 +153,7 @@ public class GuiUnlockSrc : MonoBehaviour
 									{
 										isUnlockButtonPressed = true;
 										isUnlockFailed = true;
-										StartCoroutine(SetReplyString(StringMgr.Get(Local.unlockReturn0), "arial_small_center_red", true, true));
+										StartCoroutine(SetReplyString(StringMgr.Get((Local)111), "arial_small_center_red", true, true));
 										StartCoroutine(RestoreRegCodeFieldToDefault());
 									}
 									else
@@ -166,23 +166,23 @@ public class GuiUnlockSrc : MonoBehaviour
 							}
 							else if(isUnlockButtonPressed && isUnlockSending && !isUnlockFailed && Globals.instance.GetLicensePref() == 0)
 							{
-								GUILayout.Label(StringMgr.Get(Local.unlockSending), "demo_unlock_label_green", GUILayout.Height(64));
+								GUILayout.Label(StringMgr.Get((Local)118), "demo_unlock_label_green", GUILayout.Height(64));
 							}
 							else if(isUnlockButtonPressed && isUnlockFailed && !isUnlockSending)
 							{
-								GUILayout.Label(StringMgr.Get(Local.unlockFailed), "demo_unlock_label_red", GUILayout.Height(64));
+								GUILayout.Label(StringMgr.Get((Local)120), "demo_unlock_label_red", GUILayout.Height(64));
 							}
 							else if(isUnlockButtonPressed && isUnlockFailed && isUnlockSending)
 							{
-								GUILayout.Label(StringMgr.Get(Local.unlockFailed), "demo_unlock_label_red", GUILayout.Height(64));
+								GUILayout.Label(StringMgr.Get((Local)120), "demo_unlock_label_red", GUILayout.Height(64));
 							}
 							else if(isUnlockButtonPressed && Globals.instance.GetLicensePref() == 1)
 							{
-								GUILayout.Label(StringMgr.Get(Local.unlockSuccess), "demo_unlock_label_green", GUILayout.Height(64));
+								GUILayout.Label(StringMgr.Get((Local)119), "demo_unlock_label_green", GUILayout.Height(64));
 							}
 							else if(!isUnlockButtonPressed && Globals.instance.GetLicensePref() == 1)
 							{
-								GUILayout.Label(StringMgr.Get(Local.unlockSuccess), "demo_unlock_label_green", GUILayout.Height(64));
+								GUILayout.Label(StringMgr.Get((Local)119), "demo_unlock_label_green", GUILayout.Height(64));
 							}
 						GUILayout.EndHorizontal();
 						
@@ -203,7 +203,7 @@ public class GuiUnlockSrc : MonoBehaviour
 				GUILayout.BeginHorizontal();
 					GUILayout.BeginVertical(GUILayout.Width(guiUnlockWindowRect.width * 0.54f));
 						GUILayout.FlexibleSpace();
-						GUILayout.Label(StringMgr.Get(Local.unlockBlurb04), "arial_small_left_black");
+						GUILayout.Label(StringMgr.Get((Local)107), "arial_small_left_black");
 						GUILayout.FlexibleSpace();
 					GUILayout.EndVertical();
 					
@@ -212,7 +212,7 @@ public class GuiUnlockSrc : MonoBehaviour
 						GUILayout.BeginVertical();
 							GUILayout.FlexibleSpace();
 								GUILayout.BeginHorizontal();
-									if(GUILayout.Button(StringMgr.Get(Local.demoBuy02), "demo_buy_button", GUILayout.Height(32)))
+									if(GUILayout.Button(StringMgr.Get((Local)94), "demo_buy_button", GUILayout.Height(32)))
 									{
 										bool webplayerCheck = Globals.instance.GetIsWebPlayer();
 										if(webplayerCheck == false)
@@ -250,7 +250,7 @@ public class GuiUnlockSrc : MonoBehaviour
 		{
 			GUILayout.BeginVertical();
 				GUILayout.Space(3);
-				GUILayout.Label(StringMgr.Get(Local.registeredThankYou), "papyrus_black");
+				GUILayout.Label(StringMgr.Get((Local)124), "papyrus_black");
 				GUILayout.Space(5);
 			GUILayout.EndVertical();
 
@@ -264,7 +264,7 @@ public class GuiUnlockSrc : MonoBehaviour
 				GUILayout.FlexibleSpace();
 				GUILayout.BeginHorizontal();
 					GUILayout.FlexibleSpace();
-					GUILayout.Label(StringMgr.Get(Local.registeredIsRegisteredTo), "levelsuccess_label_small");
+					GUILayout.Label(StringMgr.Get((Local)123), "levelsuccess_label_small");
 					GUILayout.FlexibleSpace();
 				GUILayout.EndHorizontal();
 				if(Globals.instance.GetOverrideCurrentLicense() == true && Globals.instance.GetCurrentLicenseOverride() == 1)
@@ -276,7 +276,7 @@ public class GuiUnlockSrc : MonoBehaviour
 					GUILayout.EndHorizontal();
 					GUILayout.BeginHorizontal();
 						GUILayout.FlexibleSpace();
-						GUILayout.Label(StringMgr.Get(Local.registeredThankYou), "levelsuccess_label_small");
+						GUILayout.Label(StringMgr.Get((Local)124), "levelsuccess_label_small");
 						GUILayout.FlexibleSpace();
 					GUILayout.EndHorizontal();
 					GUILayout.FlexibleSpace();
@@ -314,7 +314,7 @@ public class GuiUnlockSrc : MonoBehaviour
 				GUILayout.FlexibleSpace();
 				
 				GUILayout.BeginHorizontal();
-					if(GUILayout.Button(StringMgr.Get(Local.unlockNeedHelp), "textonly_button"))
+					if(GUILayout.Button(StringMgr.Get((Local)121), "textonly_button"))
 					{
 						bool webplayerCheck = Globals.instance.GetIsWebPlayer();
 						if(webplayerCheck == false)
@@ -334,7 +334,7 @@ public class GuiUnlockSrc : MonoBehaviour
 						}
 					}
 					GUILayout.FlexibleSpace();
-					if(GUILayout.Button(StringMgr.Get(Local.back), "button"))
+					if(GUILayout.Button(StringMgr.Get((Local)2), "button"))
 					{
 						Globals.guiMgr.SetGuiState((int)GuiStates.DemoGUI);
 					}
@@ -355,19 +355,19 @@ public class GuiUnlockSrc : MonoBehaviour
 					GUILayout.BeginHorizontal();
 						if(!isVersionChecking && !isVersionCheckingError && !isNewVersionAvailable && !didVersionCheck)
 						{
-							if(GUILayout.Button(StringMgr.Get(Local.checkUpdates)))
+							if(GUILayout.Button(StringMgr.Get((Local)20)))
 							{
 								StartCoroutine(DoCheckForUpdates());
 							}
 						}
 						else if(isVersionChecking && !isVersionCheckingError && !didVersionCheck)
 						{
-							GUILayout.Label(StringMgr.Get(Local.unlockSending), "label_small");
+							GUILayout.Label(StringMgr.Get((Local)118), "label_small");
 						}
 						else if(!isVersionChecking && isVersionCheckingError && !didVersionCheck)
 						{
-							GUILayout.Label(StringMgr.Get(Local.unlockFailed), "label_small_red");
-							if(GUILayout.Button(StringMgr.Get(Local.unlockNeedHelp), "textonly_button"))
+							GUILayout.Label(StringMgr.Get((Local)120), "label_small_red");
+							if(GUILayout.Button(StringMgr.Get((Local)121), "textonly_button"))
 							{
 								bool webplayerCheck = Globals.instance.GetIsWebPlayer();
 								if(webplayerCheck == false)
@@ -389,7 +389,7 @@ public class GuiUnlockSrc : MonoBehaviour
 						}
 						else if(!isVersionChecking && isNewVersionAvailable)
 						{
-							if(GUILayout.Button(StringMgr.Get(Local.updateAvailable), "button_small_green"))
+							if(GUILayout.Button(StringMgr.Get((Local)21), "button_small_green"))
 							{
 								bool webplayerCheck = Globals.instance.GetIsWebPlayer();
 								if(webplayerCheck == false)
@@ -411,11 +411,11 @@ public class GuiUnlockSrc : MonoBehaviour
 						}
 						else if(!isVersionChecking && !isVersionCheckingError && !isNewVersionAvailable && didVersionCheck)
 						{
-							GUILayout.Label(StringMgr.Get(Local.mostRecent), "label_small");
+							GUILayout.Label(StringMgr.Get((Local)22), "label_small");
 						}
 						GUILayout.FlexibleSpace();
 						// userOK also closes this screen, which goes back to the main menu.
-						if(GUILayout.Button(StringMgr.Get(Local.play), "button") || userOK)
+						if(GUILayout.Button(StringMgr.Get((Local)14), "button") || userOK)
 						{
 							// The noise screen effect is switched off only when leaving from
 							// gameplay.
@@ -448,13 +448,13 @@ public class GuiUnlockSrc : MonoBehaviour
 	/// </summary>
 	public void DoGuiVisibility()
 	{
-		float realDeltaTime = GameTimeMgr.GetRealDeltaTime();
-		if(guiVisible) guiAlpha = Mathf.Min(guiAlpha + guiAlphaChangeRate * realDeltaTime, 1.0f);
-		else guiAlpha = Mathf.Max(guiAlpha - guiAlphaChangeRate * realDeltaTime, 0.0f);
+		float DT = GameTimeMgr.GetRealDeltaTime();
+		if(guiVisible) guiAlpha = Mathf.Min(guiAlpha + guiAlphaChangeRate * DT, 1.0f);
+		else guiAlpha = Mathf.Max(guiAlpha - guiAlphaChangeRate * DT, 0.0f);
 		
-		Color color = GUI.color;
-		color.a = guiAlpha;
-		GUI.color = color;
+		Color tmpColor = GUI.color;
+		tmpColor.a = guiAlpha;
+		GUI.color = tmpColor;
 	}
 	
 	/// <summary>
@@ -528,7 +528,7 @@ public class GuiUnlockSrc : MonoBehaviour
 	
 	public void DoNetworkTimeout()
 	{
-		StartCoroutine(SetReplyString(StringMgr.Get(Local.unlockReturn3), "arial_small_center_red", true, true));
+		StartCoroutine(SetReplyString(StringMgr.Get((Local)114), "arial_small_center_red", true, true));
 		isUnlockFailed = true;
 	}
 	
@@ -579,7 +579,7 @@ public class GuiUnlockSrc : MonoBehaviour
 	{
 		// This countdown passes finished as false, so it does not reset the unlock flags. The
 		// result countdowns started below do that.
-		StartCoroutine(SetReplyString(StringMgr.Get(Local.unlockRequesting), "arial_small_center_black", true, false));
+		StartCoroutine(SetReplyString(StringMgr.Get((Local)122), "arial_small_center_black", true, false));
 		yield return Globals.trackingMgr.StartCoroutine(Globals.trackingMgr.VerifyRegInfo(userEmail, userRegCode));
 		
 		// Both a valid-info flag and a result of exactly 1 are needed. Any other result, or
@@ -589,7 +589,7 @@ public class GuiUnlockSrc : MonoBehaviour
 			// Clearing isUnlockSending before starting the success message makes that message use
 			// the fixed reply countdown and stops the network countdown loop.
 			isUnlockSending = false;
-			StartCoroutine(SetReplyString(StringMgr.Get(Local.unlockReturn1), "arial_small_center_green", true, true));
+			StartCoroutine(SetReplyString(StringMgr.Get((Local)112), "arial_small_center_green", true, true));
 			// The wait lasts as long as the success message is shown, so the registered view
 			// replaces the form only after the countdown has run.
 			yield return new WaitForSeconds(replyNotificationTimeout);
@@ -604,10 +604,10 @@ public class GuiUnlockSrc : MonoBehaviour
 			int result = Globals.trackingMgr.GetVerificationResult();
 			// A result outside -1, 0, 2 and 3 leaves errorMessage null, and that null is passed on
 			// as the reply text.
-			if(result == -1) errorMessage = StringMgr.Get(Local.unlockReturn3);
-			else if(result == 0) errorMessage = StringMgr.Get(Local.unlockReturn2);
-			else if(result == 2) errorMessage = StringMgr.Get(Local.unlockReturn3);
-			else if(result == 3) errorMessage = StringMgr.Get(Local.unlockReturn4);
+			if(result == -1) errorMessage = StringMgr.Get((Local)114);
+			else if(result == 0) errorMessage = StringMgr.Get((Local)113);
+			else if(result == 2) errorMessage = StringMgr.Get((Local)114);
+			else if(result == 3) errorMessage = StringMgr.Get((Local)115);
 			
 			StartCoroutine(SetReplyString(errorMessage, "arial_small_center_red", true, true));
 		}
@@ -616,13 +616,13 @@ public class GuiUnlockSrc : MonoBehaviour
 	public IEnumerator RestoreEmailFieldToDefault()
 	{
 		yield return new WaitForSeconds(replyNotificationTimeout);
-		userEmail = StringMgr.Get(Local.unlockEmailExample);
+		userEmail = StringMgr.Get((Local)108);
 	}
 
 	public IEnumerator RestoreRegCodeFieldToDefault()
 	{
 		yield return new WaitForSeconds(replyNotificationTimeout);
-		userRegCode = StringMgr.Get(Local.unlockRegCodeExample);
+		userRegCode = StringMgr.Get((Local)109);
 	}
 
 
