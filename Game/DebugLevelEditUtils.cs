@@ -44,9 +44,8 @@ public class DebugLevelEditUtils : MonoBehaviour
 	/// </summary>
 	public Material GetLevelMaterial ( string matName  )
 	{
-		string theMat = matName;
-		Material curMat = default(Material);
-		switch( theMat )
+		Material curMat = null;
+		switch( matName )
 		{
 			case "anglePadMat":
 				curMat = anglePadMat;

@@ -324,10 +324,8 @@ public class LevelInfo : MonoBehaviour
 	// Apply a material to all objs of collection type passed from Setup()
 	public void SetMatOnCollection (Material mat, Color newColor, Array collection)
 	{
-		Transform obj;
-		foreach (Transform tr in collection)
+		foreach (Transform obj in collection)
 		{
-			obj = tr;
 			if (obj.renderer)
 			{
 				obj.renderer.sharedMaterial = mat;
@@ -339,10 +337,8 @@ public class LevelInfo : MonoBehaviour
 	// Shared material applytions don't allow individual variations so each object in the collection gets the same
 	public void SetSharedMatOnCollection (Material mat, Color newColor, Array collection)
 	{
-		Transform obj;
-		foreach (Transform tr in collection)
+		foreach (Transform obj in collection)
 		{
-			obj = tr;
 			if (obj.renderer)
 			{
 				obj.renderer.sharedMaterial = mat;
@@ -382,9 +378,8 @@ public class LevelInfo : MonoBehaviour
 	{
 		// Example: a 10-character string gives an x scale of 3.0. Null str throws an exception.
 		float len = (str.Length * .3f);
-		float xScale = len;
 		Vector3 scale = obj.transform.localScale;
-		scale.x = xScale;
+		scale.x = len;
 		obj.transform.localScale = scale;
 	}
 	
@@ -441,11 +436,8 @@ public class LevelInfo : MonoBehaviour
 	// Tint each exit's particles with the exit stage color of the level it leads to
 	public void SetExitParticleMats()
 	{
-		Transform obj;
-		
-		foreach (Transform tr in exitParticlesObjs)
+		foreach (Transform obj in exitParticlesObjs)
 		{
-			obj = tr;
 			// Assumes each particle object is a child of an exit carrying ExitInfo. A root object
 			// or a missing component throws here.
 			ExitInfo exitInfo = (ExitInfo)obj.transform.parent.GetComponent(typeof(ExitInfo));

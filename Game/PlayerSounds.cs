@@ -109,7 +109,7 @@ public class PlayerSounds : MonoBehaviour
 	public AudioSource PlaySound ( string clip  )
 	{
 
-		AudioSource soundSrc = default(AudioSource);
+		AudioSource soundSrc = null;
 		if( playerSoundsEnabled )
 		{
 			// Indexed names need initBounceSnds to hold at least 3 clips and bounceSnds at least
@@ -225,8 +225,7 @@ public class PlayerSounds : MonoBehaviour
 	{
 		if( playerSoundsEnabled )
 		{
-			string theClip = clip;
-			if( theClip == "fullSize" )
+			if( clip == "fullSize" )
 			{
 				float dur = 1f;
 				float curTime = 0f;
@@ -274,7 +273,7 @@ public class PlayerSounds : MonoBehaviour
 					fullSizeAudioSrc.Stop();
 				}
 			}
-			else if( theClip == "exhaust" )
+			else if( clip == "exhaust" )
 			{
 				// The loop flag is set before play or stop. This sound has no fade.
 				if( exhaustAudioSrc.loop != state )
@@ -291,7 +290,7 @@ public class PlayerSounds : MonoBehaviour
 					exhaustAudioSrc.Stop();
 				}
 			}
-			else if( theClip == "completed" )
+			else if( clip == "completed" )
 			{
 				float dur = 0.15f;
 				float curTime = 0f;

@@ -97,28 +97,28 @@ public class SoundMgr : MonoBehaviour
 	
 	public  AudioSource PlayClipAtPointCustom( AudioClip clip, GameObject clipPosition, float clipVolume, bool posAsParent )
 	{
-		AudioSource r = default(AudioSource);
+		AudioSource playedSource = null;
 		if ( clip )
 		{
-			GameObject gameObject = new GameObject( "PlayClipAtPointVol" );
-			gameObject.transform.position = clipPosition.transform.position;
+			GameObject clipObject = new GameObject( "PlayClipAtPointVol" );
+			clipObject.transform.position = clipPosition.transform.position;
 			if ( posAsParent )
 			{
-				gameObject.transform.parent = clipPosition.transform;
+				clipObject.transform.parent = clipPosition.transform;
 			}
 			else
 			{
-				gameObject.transform.parent = cloneParentTR;
+				clipObject.transform.parent = cloneParentTR;
 			}
-			AudioSource audioSource = ( AudioSource )gameObject.AddComponent( typeof( AudioSource ) );
+			AudioSource audioSource = ( AudioSource )clipObject.AddComponent( typeof( AudioSource ) );
 			audioSource.clip = clip;
 			float currentEffectsVolumePref = Globals.instance.GetCurrentEffectsVolumePref();
 			audioSource.volume = clipVolume * currentEffectsVolumePref;
 			audioSource.Play();
-			UnityEngine.Object.Destroy( gameObject, clip.length );
-			r = audioSource;
+			UnityEngine.Object.Destroy( clipObject, clip.length );
+			playedSource = audioSource;
 		}
-		return r;
+		return playedSource;
 	}
 	
 	public  IEnumerator DownloadPlayMusic( String newMusicName )
@@ -133,13 +133,13 @@ public class SoundMgr : MonoBehaviour
 		currentMusicTrackName = newMusicName;
 		if ( !musicPlayer.clip )
 		{
-			AudioClip[] iteratorForPreloadedMusicClips = preloadedMusicClips;
-			int iteratorForIterator = iteratorForPreloadedMusicClips.Length;
-			for ( int iterator = 0; iterator < iteratorForIterator; iterator++ )
+			AudioClip[] clips = preloadedMusicClips;
+			int clipCount = clips.Length;
+			for ( int i = 0; i < clipCount; i++ )
 			{
-				if ( iteratorForPreloadedMusicClips[iterator].name == currentMusicTrackName )
+				if ( clips[i].name == currentMusicTrackName )
 				{
-					musicPlayer.clip = iteratorForPreloadedMusicClips[iterator];
+					musicPlayer.clip = clips[i];
 					musicInternalSource = 0;
 				}
 				yield return null;
@@ -168,16 +168,15 @@ public class SoundMgr : MonoBehaviour
 		musicPlayer.clip.name = musicName;
 		musicPlayer.loop = true;
 		musicPlayer.volume = Globals.instance.GetCurrentMusicVolumePref();
-		int switchOnExpressionResult = musicInternalSource;
-		if ( switchOnExpressionResult == 0 )
+		if ( musicInternalSource == 0 )
 		{
 			StartCoroutine( DoMusicPlay() );
 		}
-		else if ( switchOnExpressionResult == 1 )
+		else if ( musicInternalSource == 1 )
 		{
 			StartCoroutine( DoMusicPlay() );
 		}
-		else if ( switchOnExpressionResult == 2 )
+		else if ( musicInternalSource == 2 )
 		{
 			while ( !( musicPlayer.clip.isReadyToPlay && currentMusicURL.progress > musicPreload ) && !currentMusicURL.isDone )
 			{
@@ -313,12 +312,12 @@ public class SoundMgr : MonoBehaviour
 	
 	public  PlayerSounds GetPlayerSounds()
 	{
-		PlayerSounds r = default(PlayerSounds);
+		PlayerSounds sounds = null;
 		if ( playerSounds )
 		{
-			r = playerSounds;
+			sounds = playerSounds;
 		}
-		return r;
+		return sounds;
 	}
 	
 	public  bool GetPlayerSoundsEnabled()

@@ -340,9 +340,8 @@ public class SplashSrc : MonoBehaviour {
 						t += Time.deltaTime;
 				}
 				if (target) {
-						float endColor = endValue;
 						Color newColor = target.renderer.material.color;
-						newColor.a = endColor;
+						newColor.a = endValue;
 						target.renderer.material.color = newColor;
 				}
 		}

@@ -85,7 +85,7 @@ private Quaternion startRot;
 	
 	public void OnDrawGizmos()
 	{
-		Vector3 sphereOffset = default(Vector3);
+		Vector3 sphereOffset = Vector3.zero;
 		switch (direction)
 		{
 		case FixedDirections.X:
