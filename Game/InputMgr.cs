@@ -36,10 +36,10 @@ public class InputMgr : MonoBehaviour
         }
     }
     
-    public void SetInputGameplayState( int newGameplayInputInputState )
+    public void SetInputGameplayState( int newGameplayInputState )
     {
-        if( gameplayInputState != newGameplayInputInputState )
-            gameplayInputState = newGameplayInputInputState;
+        if( gameplayInputState != newGameplayInputState )
+            gameplayInputState = newGameplayInputState;
     }
 		
 	public void FSM( int state )

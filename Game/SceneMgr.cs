@@ -174,11 +174,11 @@ public class SceneMgr : MonoBehaviour
                 Globals.camMgr.SetCamScreenFX( "blur", true );
 				break;
 			case (int)Scenes.LevelSuccess:
-				Globals.guiMgr.SetGuiState( (int)Scenes.LevelSuccess );
+				Globals.guiMgr.SetGuiState( (int)GuiStates.LevelSuccessGUI );
 				break;
 			case (int)Scenes.DemoMenu:
 				demoObj.SetActiveRecursively(true);
-				Globals.guiMgr.SetGuiState( (int)Scenes.DemoMenu );
+				Globals.guiMgr.SetGuiState( (int)GuiStates.DemoGUI );
 				Globals.camMgr.SetCamScreenFX( "blur", true );
 				break;
 			case (int)Scenes.LangSelectMenu:
@@ -187,7 +187,7 @@ public class SceneMgr : MonoBehaviour
 				break;
 			case (int)Scenes.UnlockMenu:
 				unlockObj.SetActiveRecursively(true);
-				Globals.guiMgr.SetGuiState( (int)Scenes.UnlockMenu );
+				Globals.guiMgr.SetGuiState( (int)GuiStates.UnlockGUI );
 				Globals.camMgr.SetCamScreenFX( "blur", true );
 				break;
 			case (int)Scenes.CreditsMenu:
@@ -195,11 +195,11 @@ public class SceneMgr : MonoBehaviour
 				Globals.camMgr.SetCamScreenFX( "blur", true );
 				break;
 			case (int)Scenes.PathSelect:
-				Globals.guiMgr.SetGuiState( (int)Scenes.PathSelect );
+				Globals.guiMgr.SetGuiState( (int)GuiStates.PathSelectGUI );
 				break;
 			case (int)Scenes.Scores:
 				scoresObj.SetActiveRecursively(true);
-				Globals.guiMgr.SetGuiState( (int)Scenes.Scores );
+				Globals.guiMgr.SetGuiState( (int)GuiStates.ScoresGUI );
 				break;
 		}
 	}
