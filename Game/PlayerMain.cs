@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [System.Serializable] 
 public class PlayerMain : MonoBehaviour {
