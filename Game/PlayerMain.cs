@@ -108,13 +108,13 @@ public class PlayerMain : MonoBehaviour {
 					Collider penetratingObject = (Collider)penetratingObjects[i];
 					float sqrDist = (penetratingObject.transform.position - transform.position).sqrMagnitude;
 					// Compared against squared distance to skip a square root: 4 units becomes 16.
-					float ejnDistMax = 4;
+					float enlargementPadDistMax = 4;
 					if(penetratingObject.tag == "DblJumpPad" 
 						|| (penetratingObject.tag == "JumpPad" && penetratingObject.name != "ColliderPlane" //Ignore the collider plane of the enlargement jump pads
-						&& sqrDist < (ejnDistMax * ejnDistMax)) ) { //Only trigger the close-up for an enlargement pad when the player is close to its middle
+						&& sqrDist < (enlargementPadDistMax * enlargementPadDistMax)) ) { //Only trigger the close-up for an enlargement pad when the player is close to its middle
 						// A pad whose instance ID matches the last collision gets the delayed
 						// close-up; any other pad starts the slow motion at once.
-						if(penetratingObject.gameObject.GetInstanceID() != (int)Globals.playerMove.GetLastCollisionID())
+						if(penetratingObject.gameObject.GetInstanceID() != Globals.playerMove.GetLastCollisionID())
 							StartCoroutine(DoPreBonusCloseUp(false));
 						else
 							StartCoroutine(DoPreBonusCloseUp(true));
