@@ -450,10 +450,10 @@ public class GameUtils : MonoBehaviour
 		}
 	}
 
-	public void MatchTransform(Transform targetObj, Transform dstObj)
+	public void MatchTransform(Transform targetObj, Transform matchObj)
 	{
-		targetObj.position = dstObj.position;
-		targetObj.rotation = dstObj.rotation;
+		targetObj.position = matchObj.position;
+		targetObj.rotation = matchObj.rotation;
 	}
 
 	public void MatchTransformOffset(Transform sourceObj, Transform matchObj, Vector3 offset)
