@@ -260,7 +260,7 @@ public class GuiOptionsSrc : MonoBehaviour
 			this.guiScreenResPre = this.guiScreenResIndex;
 			// The slider returns a float, and the cast truncates it to an index in the range 0 to
 			// the number of resolutions minus 1.
-			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider((float)this.guiScreenResIndex, 0f, (float)(Globals.instance.GetAvailableScreenRes().Length - 1));
+			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider(this.guiScreenResIndex, 0f, Globals.instance.GetAvailableScreenRes().Length - 1);
 			this.guiScreenResPost = this.guiScreenResIndex;
 			// Moving the slider turns on Apply. Moving it back to the start index clears Apply,
 			// but only if fullscreen also matches its start value.
@@ -285,7 +285,7 @@ public class GuiOptionsSrc : MonoBehaviour
 			GUILayout.BeginHorizontal();
 			GUILayout.Space(32);
 			// With min and max both 0, the slider is pinned and cannot change the index.
-			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider((float)this.guiScreenResIndex, 0f, 0f);
+			this.guiScreenResIndex = (int)GUILayout.HorizontalSlider(this.guiScreenResIndex, 0f, 0f);
 			GUILayout.Space(32);
 			GUILayout.EndHorizontal();
 		}
@@ -509,7 +509,6 @@ public class GuiOptionsSrc : MonoBehaviour
 		{
 			Resolution[] resolutions = Globals.instance.GetAvailableScreenRes();
 			string width = resolutions[RuntimeServices.NormalizeArrayIndex(resolutions, baseValue)].width.ToString() + "x";
-			resolutions = Globals.instance.GetAvailableScreenRes();
 			result = width + resolutions[RuntimeServices.NormalizeArrayIndex(resolutions, baseValue)].height;
 		}
 		else

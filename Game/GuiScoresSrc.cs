@@ -540,24 +540,21 @@ public class GuiScoresSrc : MonoBehaviour
 			GUILayout.FlexibleSpace();
 			// While counterInterrupted is true the last reply from SetReplyString is shown;
 			// otherwise the refresh countdown or an error text is rebuilt every frame.
-			if (counterInterrupted != flag)
+			if (!counterInterrupted)
 			{
-				if (!counterInterrupted)
+				responseStyle = "credits_names";
+				// A time remaining of zero or more with no network error means a fetch is
+				// pending, so the countdown is shown; a negative time or an error shows the
+				// error text.
+				if (!(SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining() < 0f) && !SceneMgr.scoresSrc.GetIsWWWError())
 				{
-					responseStyle = "credits_names";
-					// A time remaining of zero or more with no network error means a fetch is
-					// pending, so the countdown is shown; a negative time or an error shows the
-					// error text.
-					if (!(SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining() < 0f) && !SceneMgr.scoresSrc.GetIsWWWError())
-					{
-						responseString = StringMgr.Get(Local.scoresOnlineReloading) + " " + SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining().ToString("f0");
-					}
-					else
-					{
-						responseString = StringMgr.Get(Local.unlockReturn5);
-					}
-					GUILayout.Label(responseString, responseStyle);
+					responseString = StringMgr.Get(Local.scoresOnlineReloading) + " " + SceneMgr.scoresSrc.GetCurrentGetOnlineScoresTimeRemaining().ToString("f0");
 				}
+				else
+				{
+					responseString = StringMgr.Get(Local.unlockReturn5);
+				}
+				GUILayout.Label(responseString, responseStyle);
 			}
 			else
 			{
