@@ -206,16 +206,15 @@ public class SinkPad : MonoBehaviour
 		while (t < (duration * 2))
 		{
 			float newY = Mathf.Lerp(startY, endY, t / (duration * 2));
-			Vector3 temp = this.transform.localPosition;
-			temp.y = newY;
-			this.transform.localPosition = temp;
+			Vector3 position = this.transform.localPosition;
+			position.y = newY;
+			this.transform.localPosition = position;
 			yield return null;
 			t += Time.deltaTime;
 		}
-		float fill = endY;
-		Vector3 temp2 = this.transform.localPosition;
-		temp2.y = fill;
-		this.transform.localPosition = temp2;
+		Vector3 endPosition = this.transform.localPosition;
+		endPosition.y = endY;
+		this.transform.localPosition = endPosition;
 		maxedOut = false;
 		// The timer restarts on return so the pad is not immediately re-triggered.
 		lastTouchTime = Time.time;
